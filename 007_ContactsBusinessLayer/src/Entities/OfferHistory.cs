@@ -1,0 +1,9 @@
+namespace Contacts.BusinessLayer.Entities
+{
+	/// <summary>
+	/// Zmiany zachodzące w ofertach
+	/// </summary>
+	public class OfferHistory : HistoryData
+	{
+	}
+}

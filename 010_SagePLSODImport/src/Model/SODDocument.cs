@@ -1,0 +1,9 @@
+namespace Sage.PL.SODImport.Model
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class SODDocument
+    {
+    }
+}
