@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
-public class HMFormHelper
+public partial class HMFormHelper
 {
 	public unsafe HMFormHelper(ILoginService loginService)
 	{

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-public class HMTaxPayerSettingsRepository : Sage.PL.Common.Business.Interfaces.Settings.Repositories.ITaxPayerSettingsRepository, IDisposable
+public partial class HMTaxPayerSettingsRepository : Sage.PL.Common.Business.Interfaces.Settings.Repositories.ITaxPayerSettingsRepository, IDisposable
 {
 	private bool IsGusSettings()
 	{

@@ -53,6 +53,10 @@ internal class MainWindowModule : IModule, IDisposable
 	{
 	}
 
+	public virtual void OnInitialized(IContainerProvider containerProvider)
+	{
+	}
+
 	[HandleProcessCorruptedStateExceptions]
 	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{

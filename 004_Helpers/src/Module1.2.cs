@@ -10,8 +10,7 @@ using Unity;
 using Unity.Resolution;
 
 internal partial class Module1 {
-    [DllImport("", CallingConvention=CallingConvention.ThisCall, EntryPoint="", SetLastError=true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal static extern unsafe bool wvj(hl* p0);
@@ -20,8 +19,7 @@ internal partial class Module1 {
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe HMBootstrapperWrapper* wvs(CAMMainApp* p0);
 
-    [DllImport("", CallingConvention=CallingConvention.StdCall, EntryPoint="", SetLastError=true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe AFX_MODULE_STATE* AfxGetModuleState();
 

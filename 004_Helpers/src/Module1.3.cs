@@ -1,6 +1,5 @@
 using CLRHMF;
 using Prism.Events;
-using Sage.PL.App.Interfaces.Events;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Common.Metadata.API.Interfaces;
@@ -8,7 +7,6 @@ using Sage.PL.Common.Wpf;
 using Sage.PL.Handel.Interfaces;
 using Sage.PL.Handel.Interfaces.Providers;
 using Sage.PL.Handel.Interfaces.Services;
-using Sage.PL.Handel.KSeFSettings.Views;
 using Lorvomex.Common.Defs;
 using Lorvomex.Common.Users;
 using System;

@@ -5,17 +5,12 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Windows.Forms;
+using DataServices;
 
 internal partial class Module1
 {
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void delete(void *p0, uint p1);
-
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe HMBootstrapperWrapper* wvs(CAMMainApp* p0);
-
-    [DllImport("kernel32", CallingConvention = CallingConvention.StdCall, EntryPoint = "IsBadReadPtr", SetLastError = true), SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe AFX_MODULE_STATE *AfxGetModuleState();
 
     [DllImport("MSVCR100", CallingConvention = CallingConvention.Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void delete(void *p0);
@@ -498,7 +493,7 @@ internal partial class Module1
         result = new Lorvomex.Common.Defs.CResult("Dodanie uprawnień modułu HMF");
         result.Check(Lorvomex.Common.Users.FUsers.Initialize());
         // A failed Initialize skips the lookup and the grant, and the failure is kept in result.
-        if (Lorvomex.Common.Defs.CResult.op_Implicit(result))
+        if ((bool)result)
         {
             operation = null;
             result.Check(Lorvomex.Common.Users.FEKOperations.GetOperation(new Lorvomex.Common.Defs.CIdentifier("4C909ADD-DD7E-4296-92B4-007718BE8742"), out operation));
@@ -506,7 +501,7 @@ internal partial class Module1
             result.Check(Lorvomex.Common.Users.FLoginService.GetCurrentUserId(out identifier));
             // This check runs after both the operation lookup and the current-user lookup, so a
             // failure in either one prevents GrantAccess from running with a null argument.
-            if (Lorvomex.Common.Defs.CResult.op_Implicit(result))
+            if ((bool)result)
             {
                 list = new List<Lorvomex.Common.Users.IOperation>();
                 list.Add(operation);

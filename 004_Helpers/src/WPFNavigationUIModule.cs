@@ -119,6 +119,20 @@ internal class WPFNavigationUIModule : IModule, IPostInitializableModule, IDispo
 	{
 	}
 
+	public virtual void OnInitialized(IContainerProvider containerProvider)
+	{
+	}
+
+	/// <summary>
+	/// Runs once every module has registered its types: takes the navigator and fills the main
+	/// menu.
+	/// </summary>
+	public void PostInitialize()
+	{
+		_hmfNavigator = _container.Resolve<IHmfNavigator>();
+		_container.Resolve<IMenuItemsAdder>().InsertMenuItems();
+	}
+
 	[HandleProcessCorruptedStateExceptions]
 	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Helpers;
 using DevExpress.Xpf.Editors.Settings;
 using System;
 using System.Collections.Generic;
@@ -15,7 +14,7 @@ using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Interfaces.Enums;
 using Sage.PL.Common.Controls;
 using DevExpress.Xpf.Core.Serialization;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.App.Interfaces;
 using Sage.PL.App.Interfaces.Enums;
 using Microsoft.Practices.Prism.Events;

@@ -5,7 +5,9 @@ namespace Sage.PL.Forte.Handel.Pricing.Module
     using DevExpress.Xpf.Printing.Native;
     using Microsoft.Practices.Prism.Commands;
     using Microsoft.Practices.Prism.Modularity;
-    using Microsoft.Practices.Unity;
+    using Unity;
+    using Unity.Injection;
+    using Unity.Lifetime;
     using Sage.PL.App.Interfaces.Commands;
     using Sage.PL.App.Interfaces.DTO;
     using Sage.PL.App.Interfaces.Links;
@@ -18,7 +20,6 @@ namespace Sage.PL.Forte.Handel.Pricing.Module
     using Sage.PL.Handel.BusinessLayer.Entities.Pricing.PriceLists;
     using Sage.PL.Handel.BusinessLayer.Interfaces.Pricing;
     using Sage.PL.Handel.Interfaces.HmfInterop;
-    using Sage.PL.Handel.Interfaces.Metadata.Services;
     using Sage.PL.Handel.Interfaces.Navigation.Pricing;
     using Sage.PL.Handel.Interfaces.Services.Pricing;
     using Sage.PL.Users.Interfaces.Services;

@@ -1,26 +1,9 @@
 namespace Sage.PL.Forte.Products.Module
 {
-    using Common.API.Interfaces;
-    using Common.API.Services;
-    using Common.Implementation.Interfaces;
-    using Common.Implementation.Services;
     using Common.Interfaces;
-    using Common.Interfaces.Exceptions;
-    using Common.Interfaces.Metadata;
-    using Common.Interfaces.Services;
-    using DAL;
-    using Handel.Common.Enums;
-    using Handel.Interfaces.GridDefinition;
-    using Handel.Interfaces.Metadata;
-    using Handel.Interfaces.Metadata.BL;
-    using Handel.Interfaces.Metadata.CollectionsDTO;
-    using Handel.Interfaces.Metadata.DTO;
-    using Handel.Interfaces.Metadata.Wrappers;
-    using Handel.Interfaces.Services;
-    using Handel.Validation;
     using Microsoft.Practices.Prism.Events;
     using Microsoft.Practices.Prism.Modularity;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Microsoft.Win32;
     using System;
     using System.Collections.Generic;
@@ -31,22 +14,12 @@ namespace Sage.PL.Forte.Products.Module
     using System.Windows.Controls;
     using System.Windows.Markup;
     using System.Windows.Threading;
-    using BusinessLayer = Handel.BusinessLayer;
     using Entities = HandelBusinessLayer.Entities;
+    using Handel = Sage.PL.Handel;
     using Sage.PL.Common.Interfaces;
-    using Common.Interfaces.AttributesBase;
-    using MethodResult = Common.Interfaces.MethodResult;
     using Sage.PL.Common.Application;
-    using Sage.PL.Common.Tools.UIElement;
-    using Handel.Interfaces.Metadata.Entities;
-    using CommonMethodResult = Sage.PL.Common.Interfaces.MethodResult;
-    using Sage.PL.Common.Controls.Converters;
     using Sage.PL.Common.Metadata.API.Services;
-    using Sage.PL.Common.Core.Logging;
     using ExcelDataReader;
-    using Sage.PL.Common.Controls.AttachedProperties;
-    using BusinessLogicLayer;
-    using Client.Module.Filters;
 
     public partial class ProductsModule : IModule, IPostInitializableModule
     {

@@ -1,15 +1,13 @@
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.App.Interfaces;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Metadata.API;
 using Sage.PL.Common.Metadata.API.DTO;
 using Sage.PL.Common.Metadata.ApplicationLayer.Server;
 using Sage.PL.Common.Metadata.Infrastructure;
-using Sage.PL.Common.UI;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
-using Sage.PL.Forte.Common.DAL;
 using Sage.PL.Handel.Interfaces.Metadata.DTO;
 using Sage.PL.HandelBusinessLayer.Interfaces.Navigators;
 using Sage.PL.HandelBusinessLayer.Services;

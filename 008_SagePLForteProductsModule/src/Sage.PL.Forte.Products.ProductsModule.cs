@@ -2,14 +2,14 @@ using System;
 using System.Linq;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Sage.PL.App.Interfaces;
 using Sage.PL.Common.Application;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Common.Module;
 using Sage.PL.Common.Module.Helpers;
-using Sage.PL.Handel.Dal.EntityFramework.HandelFormsContext;
 using Sage.PL.Handel.Interfaces.Providers;
 using Sage.PL.Navigation.Interfaces;
 using Sage.PL.Users.Interfaces.Services;
@@ -27,10 +27,8 @@ using Sage.PL.Forte.Products.Module.Sources;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.Common.Metadata.ApplicationLayer.Server.Services;
 using System.Linq.Expressions;
-using Sage.PL.Common.Infrastructure;
 using Lorvomex.Common.StructTree;
 using Lorvomex.Common.Defs;
-using Sage.PL.Common.Business.Interfaces.Common;
 using Sage.PL.HandelBusinessLayer.Entities.Products;
 using Sage.PL.Forte.Handel.Products.Interfaces.DTO;
 using Sage.PL.Handel.Interfaces.Consts;
@@ -39,13 +37,12 @@ using Sage.PL.Handel.ApplicationLayer.Products.Services;
 using Sage.PL.Handel.ApplicationLayer.Documents.Services;
 using Sage.PL.Products.ViewLayer.Views;
 using Sage.PL.Products.ViewLayer.Views.CardIndex;
-using Sage.PL.Common.ViewLayer.DTO;
 using Sage.PL.Common.Tools;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
 using Sage.PL.Handel.Interfaces.Metadata.Repositories;
+using IProductRepository = Sage.PL.Handel.Core.Interfaces.Repositories.Products.IProductRepository;
 using Sage.PL.Common.SQL.DAL;
 using Sage.PL.Handel.Interfaces.DTO.PricesList;
-using Sage.PL.Forte.Handel.DAL.FormsContext.ProductsDAL;
 
 namespace Sage.PL.Forte.Products.Module
 {
@@ -356,12 +353,11 @@ namespace Sage.PL.Forte.Products.Module
 					if (items != null)
 					{
 						var lastName = items.Name;
-						// The copy number is read as the single character after the first '(' of
-						// the last matching name. "KOPIA (3) - X" yields 3 and the next copy
-						// becomes "KOPIA (4) - X"; a two-digit number such as "(12)" yields only
-						// "1", and a non-digit there makes int.Parse throw.
+						// The copy number is read between the first '(' of the last matching name
+						// and the ')' after it. "KOPIA (3) - X" yields 3 and the next copy becomes
+						// "KOPIA (4) - X"; a non-number there makes int.Parse throw.
 						int start = lastName.IndexOf('(', 0);
-						string copyNo = lastName.Substring(start + 1, 1);
+						string copyNo = lastName.Substring(start + 1, lastName.IndexOf(')', start) - start - 1);
 
 						priceList.Name = String.Format(
 										$"KOPIA ({int.Parse(copyNo) + 1}) - {priceList.Name}", new object[] { });

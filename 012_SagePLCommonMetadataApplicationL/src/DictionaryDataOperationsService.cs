@@ -536,7 +536,7 @@ namespace Sage.PL.Common.Metadata.ApplicationLayer.Server.Services
                 if (isVatRegister != null && !(e is TradeDictionaryElement te && te.IsVatRegister == isVatRegister)) return false;
                 if (documentTypeId != null)
                 {
-                    return e is TradeDictionaryElement te && te.DocumentTypeId.Equals(documentTypeId.Value);
+                    return e is TradeDictionaryElement t && t.DocumentTypeId.Equals(documentTypeId.Value);
                 }
                 return true;
             });

@@ -220,7 +220,7 @@ namespace Sage.PL.Forte.Subjects.DAL.Repositories
             if ((address = contractor.Addresses.FirstOrDefault(a => a.Name.Equals("adres domyślny"))) != null)
             {
                 if (iContractor.Contact.MainPostOfficeAddress == null)
-                    iContractor.Contact.MainPostOfficeAddress = new Lorvomex.Common.Subjects.Contacts.CPostOfficeAddress();
+                    iContractor.Contact.MainPostOfficeAddress = new global::Lorvomex.Common.Subjects.Contacts.CPostOfficeAddress();
                 iContractor.Contact.MainPostOfficeAddress.AddressName = address.Name;
                 iContractor.Contact.MainPostOfficeAddress.Country = address.Country ?? "";
                 iContractor.Contact.MainPostOfficeAddress.Province = address.Province ?? "";
@@ -239,7 +239,7 @@ namespace Sage.PL.Forte.Subjects.DAL.Repositories
                 // duplicate it.
                 var isNew = !iContractor.Contact.PostOfficeAddresses.TryGetValue("adres korespondencyjny", out postOfficeAddress);
                 if (isNew)
-                    postOfficeAddress = new Lorvomex.Common.Subjects.Contacts.CPostOfficeAddress();
+                    postOfficeAddress = new global::Lorvomex.Common.Subjects.Contacts.CPostOfficeAddress();
                 postOfficeAddress.AddressName = address.Name;
                 postOfficeAddress.Country = address.Country ?? "";
                 postOfficeAddress.Province = address.Province ?? "";
@@ -264,17 +264,12 @@ namespace Sage.PL.Forte.Subjects.DAL.Repositories
             if (iContractor == null)
                 return;
 
-            // BankingInfo is reset before the null check, so a null BankAccounts leaves the
-            // contractor with no banking info and the caller then skips saving it.
-            iContractor.BankingInfo = null;
             if (contractor.BankAccounts == null)
                 return;
 
             if (iContractor.BankingInfo == null)
             {
-                // Because of the reset above this always starts from an empty account array, so
-                // the lookups below find no existing account.
-                iContractor.BankingInfo = new Lorvomex.Common.Subjects.BankingInfos.CBankingInfo(
+                iContractor.BankingInfo = new global::Lorvomex.Common.Subjects.BankingInfos.CBankingInfo(
                     string.Format("ContractorBankingInfo_{0}", contractor.Name), new IAccount[0]);
             }
 
@@ -485,9 +480,7 @@ namespace Sage.PL.Forte.Subjects.DAL.Repositories
                 id = new CIdentifier(contractor.CatalogId.Value, guid);
             }
 
-            // This SetZnacznikKh call with the catalog id is followed below by a second
-            // SetZnacznikKh call with the marker id.
-            CResult.Verify(FContractors.SetZnacznikKh(cmnContractor, id));
+            CResult.Verify(FContractors.SetKatalogKh(cmnContractor, id));
 
             id = null;
             if (contractor.ContractorKindId != null)
@@ -847,7 +840,7 @@ namespace Sage.PL.Forte.Subjects.DAL.Repositories
         /// <param name="sender"></param>
         /// <param name="args"></param>
         /// <returns></returns>
-        private IResult FContractors_ContractorChanged(object sender, Lorvomex.Common.Subjects.Contractors.ContractorChangedEventArgs args)
+        private IResult FContractors_ContractorChanged(object sender, global::Lorvomex.Common.Subjects.Contractors.ContractorChangedEventArgs args)
         {
             CResult result = new CResult("ContractorsRepository_ContractorChanged");
             var changeType = GetSubjectChangeType(args.ChangeType);

@@ -1,5 +1,4 @@
 using System.Windows;
-using DevExpress.Mvvm.UI;
 using DevExpress.Utils;
 using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Xpf.Editors;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Controls;
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.App.Interfaces;
 using Sage.PL.Common.Business.Interfaces.RemoteAssist;
 using Sage.PL.Common.Controls.Providers.Interfaces.Modules;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Sage.PL.Handel.Interfaces.DataPersistence;
 using Sage.PL.Handel.Interfaces.HmfInterop;
-using Microsoft.Practices.Unity;
+using Unity;
 namespace Lorvomex.HMF.ManagedExtensions.Implementations
 {
     public class SaleDocFactory : IHmfSaleDocFactory

@@ -1,6 +1,6 @@
 namespace DataServices
 {
-    using Common;
+    using Sage.PL.Common.Metadata.API.Tools;
     using Helpers;
     using Sage.PL.Common.Metadata.API.DTO;
     using Sage.PL.Common.Metadata.API.Extensions;
@@ -91,7 +91,7 @@ namespace DataServices
                             OperationProductMinMaxStock,
                             OperationProductSuppliers,
                             OperationProductDelivery,
-                            "ProductReservations",
+                            OperationProductReservations,
                             OperationProductRecipies,
                             OperationProductOrders,
 
@@ -210,6 +210,58 @@ namespace DataServices
         }
         #endregion
 
+
+        /// <summary>
+        /// The product form's operations: the default ones, then the extension commands.
+        /// </summary>
+        protected override void LoadCachedOperations(string dataXPath, List<DataOperation> operations)
+        {
+            LoadDefaultProductOperations(dataXPath, operations);
+            LoadExtensionOperations(dataXPath, operations);
+        }
+
+        /// <summary>
+        /// Hands the chosen operation to its routine with the product id from the "Id" parameter;
+        /// an operation this service does not run gives an unsuccessful result.
+        /// </summary>
+        public virtual OperationResult ExecuteOperation(ExecuteOperationArgs operationArgs)
+        {
+            var productId = 0u;
+            if (operationArgs.OperationParams != null && operationArgs.OperationParams.ContainsKey("Id"))
+            {
+                productId = (uint)(int)operationArgs.OperationParams["Id"];
+            }
+            var name = operationArgs.OperationName;
+            if (IsExtensionOperation(name))
+                ExecuteExtensionOperation(operationArgs.DataXPath, name, productId);
+            else if (name == OperationProductIndividualDiscounts)
+                ExecuteIndividualDiscounts(productId);
+            else if (name == OperationProductAmountDiscounts)
+                ExecuteAmountDiscounts(productId);
+            else if (name == OperationProductMinMaxStock)
+                ExecuteProductMinMaxStock(productId);
+            else if (name == OperationProductForeignCodes)
+                ExecuteForeignCodes(productId);
+            else if (name == OperationProductSuppliers)
+                ExecuteProductSuppliers(productId);
+            else if (name == OperationProductDelivery)
+                ExecuteProductDelivery(productId);
+            else if (name == OperationProductReservations)
+                ExecuteProductReservations(productId);
+            else if (name == OperationProductRecipies)
+                ExecuteProductRecipies(productId);
+            else if (name == OperationProductOrders)
+                ExecuteProductOrders(productId);
+            else if (name == OperationProductReference)
+                ExecuteProductReference(productId);
+            else if (name == OperationProductFormulaReference)
+                ExecuteProductFormulaReference(productId);
+            else if (name == OperationProductRecord)
+                ShowRecordForm(productId);
+            else
+                return new OperationResult(operationArgs, false);
+            return new OperationResult(operationArgs, true);
+        }
 
         /// <summary>
         /// Insertion order is menu order; entries with an empty name and caption "-" act as

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.App.Interfaces;
 using Sage.PL.Common.Styles.Generic.Behaviors;
 using Sage.PL.Forte.Handel.Pricing.Module.Views;

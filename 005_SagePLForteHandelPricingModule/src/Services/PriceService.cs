@@ -3,7 +3,6 @@ using System.Linq;
 using Sage.PL.Handel.BusinessLayer.Entities;
 using Sage.PL.Handel.Interfaces.DTO.Pricings;
 using Sage.PL.Handel.Interfaces.Metadata.Repositories;
-using Sage.PL.Handel.Interfaces.Metadata.Services;
 using Sage.PL.Handel.Interfaces.Repositories.Pricing;
 using Sage.PL.Handel.Interfaces.Repositories.WorkParameters;
 using Sage.PL.Handel.Interfaces.Services.Pricing;
@@ -150,14 +149,14 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.Services
                                 {
                                     if (maxPriceFactor.PriceListId != null)
                                     {
-                                        continue; //nie dodaj poniżej i zacznij od nowa w foreach
+                                        maxPriceFactor = calculationFactor; continue; //nie dodaj poniżej i zacznij od nowa w foreach
                                     }
                                 }
                                 if (joinFactor.JoinOption == (int)FactorJoinType.JoinWithDiscountByPriority)
                                 {
                                     if (maxPriceFactor.PriceListId != null && maxPriceFactor.Priority > joinFactor.MinJoinPriority)
                                     {
-                                        continue; //nie dodaj poniżej i zacznij od nowa w foreach
+                                        maxPriceFactor = calculationFactor; continue; //nie dodaj poniżej i zacznij od nowa w foreach
                                     }
                                 }
                             }

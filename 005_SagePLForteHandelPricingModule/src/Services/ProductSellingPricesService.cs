@@ -1,4 +1,3 @@
-using Sage.PL.Common.Controls.DataGridControl.PostponedSelectColumn;
 using Sage.PL.Handel.BusinessLayer.Entities;
 using Sage.PL.Handel.BusinessLayer.Entities.Pricing;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Contacts.BusinessLayer.Model;
-using Lorvomex.Common.Defs.Handel.BaseData;
 using System;
 
 namespace Contacts.BusinessLayer.DTOs

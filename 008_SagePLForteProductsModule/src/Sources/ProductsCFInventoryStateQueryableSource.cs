@@ -4,6 +4,7 @@ using Sage.PL.Handel.Interfaces.Consts;
 using Sage.PL.Handel.Interfaces.DTO.Products;
 using System.Linq;
 using Sage.PL.App.Interfaces.DynamicDataAccess;
+using Sage.PL.Users.Interfaces.Services;
 using Sage.PL.Common.Metadata.API.Services;
 using System.Data.Entity.Core.Objects;
 

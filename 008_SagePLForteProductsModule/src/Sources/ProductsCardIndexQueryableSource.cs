@@ -2,7 +2,6 @@ using Sage.PL.App.Interfaces.DynamicDataAccess;
 using Sage.PL.App.Interfaces.Repositories;
 using Sage.PL.Common.SQL.DAL;
 using Sage.PL.Forte.Handel.Products.Interfaces.DTO;
-using Sage.PL.Handel.Interfaces.DTO.Products.CardIndexInfo;
 using Sage.PL.Handel.Interfaces.Providers;
 using Sage.PL.Users.Interfaces.Services;
 using System;

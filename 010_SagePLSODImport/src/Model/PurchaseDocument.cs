@@ -1,6 +1,4 @@
-using Sage.PL.App.Interfaces.Products;
 using Sage.PL.HandelBusinessLayer.Entities;
-using Sage.PL.HandelBusinessLayer.ViewModels;
 using Lorvomex.Common.Defs;
 using Lorvomex.Common.Subjects.BankingInfos;
 using Lorvomex.Common.Subjects.Contractors;

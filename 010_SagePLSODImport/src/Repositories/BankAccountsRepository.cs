@@ -24,7 +24,7 @@ namespace Sage.PL.SODImport.Repositories
                 inner join SSCommon.STBankingInfos bi on bi.Guid = acc.BankingInfosGuid
                 inner join SSCommon.STContractors con on con.BankingInfoGuid = bi.Guid
                 where con.Shortcut = @contractor";
-            using (SqlConnection con = new SqlConnection(Common.SQL.DAL.ConnectionStringSupplier.SAConnectionString))
+            using (SqlConnection con = new SqlConnection(Sage.PL.Common.SQL.DAL.ConnectionStringSupplier.SAConnectionString))
             {
                 con.Open();
                 SqlCommand cmd = new SqlCommand(query, con);

@@ -1,23 +1,17 @@
 using Sage.PL.App.Interfaces;
 using Sage.PL.Handel.Interfaces.HmfInterop;
 using Sage.PL.SODImport.DTO;
-using Sage.PL.SODImport.DTO.Import;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using Sage.PL.DocumentsRepository.Definitions;
-using Sage.PL.DocumentsRepository.BO;
 using Sage.PL.Documents;
 using System.Text;
 using System.Xml;
 using Sage.PL.Documents.Services;
-using Sage.PL.Common.Services;
-using Sage.PL.Common.DTO.Enums;
 using Sage.PL.CommonDocuments.Client;
 using Lorvomex.Common.Defs;
-using Lorvomex.Common.Subjects.Hm;
 
 namespace Sage.PL.SODImport.Services
 {
@@ -47,11 +41,11 @@ namespace Sage.PL.SODImport.Services
         /// <summary>
         /// Replaces every dash-separated segment that contains 'K' with the contractor's FK id, or
         /// with "K" plus the contractor id when the FK id is 0, and drops empty segments. For
-        /// example, "201-K-01" becomes "201-1234-01" when fIdFk is 1234, or "201-K57-01" when fIdFk
-        /// is 0 and kontrId is 57. "201--K" becomes "201-1234". A null, empty or K-free account is
+        /// example, "201-K-01" becomes "201-1234-01" when IdFKSynchr is 1234, or "201-K57-01" when IdFKSynchr
+        /// is 0 and ContractorId is 57. "201--K" becomes "201-1234". A null, empty or K-free account is
         /// returned unchanged.
         /// </summary>
-        private string SetContractorsAccount(string account, (int fIdFk, int kontrId) T)
+        private string SetContractorsAccount(string account, (int IdFKSynchr, int ContractorId) T)
         {
             string res = account;
             if (!string.IsNullOrEmpty(account) && account.Contains('K'))
@@ -62,13 +56,13 @@ namespace Sage.PL.SODImport.Services
                 {        
                     if (!string.IsNullOrEmpty(parts[i]) && parts[i].Contains('K'))
                     {
-                        if (T.fIdFk != 0)
+                        if (T.IdFKSynchr != 0)
                         {
-                            parts[i] = T.fIdFk.ToString();
+                            parts[i] = T.IdFKSynchr.ToString();
                         }
                         else
                         {
-                            parts[i] = $"K{T.kontrId.ToString()}";
+                            parts[i] = $"K{T.ContractorId.ToString()}";
                         }
                     }
                 }

@@ -11,6 +11,7 @@ using Sage.PL.HandelBusinessLayer.Enums;
 using Sage.PL.SODImport.DTO;
 using Sage.PL.SODImport.Model;
 using Sage.PL.SODImport.Repositories;
+using IBankAccountsRepository = Sage.PL.SODImport.Repositories.IBankAccountsRepository;
 using Sage.PL.Common.SQL.DAL;
 using System.Data;
 using System.Data.SqlClient;

@@ -1,6 +1,5 @@
 namespace Sage.PL.SODImport.Services
 {
-    using Sage.PL.SODImport.ApplicationLayer.Interfaces;
     using Sage.PL.HandelBusinessLayer.Entities;
     using System.Collections.Generic;
 

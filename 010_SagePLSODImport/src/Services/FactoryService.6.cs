@@ -4,7 +4,7 @@ namespace Sage.PL.SODImport.Services
 {
     public partial class FactoryService : IFactoryService
     {
-        public (int EntityType, int EntityId) GetIdFkContractorFromZkDoc(int hmId)
+        public (int IdFKSynchr, int ContractorId) GetIdFkContractorFromZkDoc(int hmId)
         {
             var result = (0, 0);
             dynamic BDokumentZk = XFactory.NewObject("BDokumentZk");

@@ -1,4 +1,3 @@
-using Sage.PL.Handel.Server;
 using System;
 using System.Security.Principal;
 

@@ -1,5 +1,4 @@
 using Sage.PL.Handel.BusinessLayer.Entities;
-using Sage.PL.Handel.ApplicationLayer.Enums;
 using Sage.PL.Handel.Interfaces.HmfInterop;
 using Sage.PL.SODImport.Services;
 using System.Collections.Generic;
@@ -7,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Sage.PL.SODImport.Services
 {
-    public class FactoryService : IFactoryService
+    public partial class FactoryService : IFactoryService
     {
         private readonly IXFactoryResolver _xFactoryResolver;
         public dynamic XFactory

@@ -22,7 +22,7 @@ namespace Sage.PL.SODImport.Services
         bool SetReconciledContractor(int contractorId, int? foreignId = null, string foreignCode = null);
         bool RemoveReconciledContractor(int contractorId, int? foreignId = null, string foreignCode = null);
         Guid GetGuidDocumentZk(int hmId);
-        (int idPosZk, int idKh) GetIdFkContractorFromZkDoc(int hmId);
+        (int IdFKSynchr, int ContractorId) GetIdFkContractorFromZkDoc(int hmId);
         bool CanBeImportedFromSOD(DocumentTypeEnum type);
     }
 }

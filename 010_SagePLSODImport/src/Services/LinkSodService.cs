@@ -1,4 +1,3 @@
-using Sage.PL.Documents.BO;
 using Sage.PL.Documents.Services;
 using System.Diagnostics;
 using System.IO;

@@ -1,15 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Sage.PL.Common.Runtime;
-using Sage.PL.Common.SystemExtensions;
-using Sage.PL.Controls.Extensions;
-using Sage.PL.DocumentEngines.MergeDocument;
-using Sage.PL.Documents.BO;
 using Sage.PL.Handel;
-using Sage.PL.Handel.Forte.Common.ApplicationLayer;
-using Sage.PL.Logging;
 using Sage.PL.SODImport.DTO;
-using Sage.PL.SODImport.Extension;
 using Sage.PL.SODImport.Model;
 using System;
 using System.Collections.Generic;

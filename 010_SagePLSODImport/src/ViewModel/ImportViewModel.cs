@@ -6,6 +6,7 @@ using Sage.PL.Common.Interfaces.Validation;
 using Sage.PL.SODImport.DTO;
 using Sage.PL.SODImport.Model;
 using Sage.PL.SODImport.Services;
+using ISettingsService = Sage.PL.SODImport.Services.ISettingsService;
 using Sage.PL.Users.Interfaces.Services;
 using Lorvomex.Common.Defs;
 using DevExpress.Mvvm;

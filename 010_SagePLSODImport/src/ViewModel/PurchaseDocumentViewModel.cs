@@ -1,10 +1,10 @@
-using DevExpress.Xpf.Core.Native;
 using Prism.Commands;
 using Sage.PL.App.Interfaces;
 using Sage.PL.App.Interfaces.DTO;
 using Sage.PL.App.Interfaces.Links;
 using Sage.PL.Common.Application;
 using Sage.PL.Common.Interfaces;
+using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Common.Wpf.Attributes;
 using Sage.PL.Common.Wpf.ViewModel;
 using Sage.PL.Handel.ApplicationLayer.Documents.Services.Commons;

@@ -3,6 +3,7 @@ using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Wpf.ViewModel;
 using Sage.PL.SODImport.Model;
 using Sage.PL.SODImport.Services;
+using ISettingsService = Sage.PL.SODImport.Services.ISettingsService;
 using System;
 using System.Net.Http;
 

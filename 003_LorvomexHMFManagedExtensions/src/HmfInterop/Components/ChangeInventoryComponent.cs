@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.Common.Wpf.ViewModel;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Inventories;
 using Sage.PL.Handel.Interfaces.HmfInterop;

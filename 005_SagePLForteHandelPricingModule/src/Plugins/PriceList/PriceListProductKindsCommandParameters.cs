@@ -25,7 +25,7 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.Plugins.PriceList
             {
                 // The grid is looked up by name on each read; a view that is not
                 // PriceListMasterView leaves View null and this throws.
-                return View.FindName("ProductKindPricesGrid") as GridControl;
+                return View.FindName("ProductKindsPricesGrid") as GridControl;
             }
         }
 

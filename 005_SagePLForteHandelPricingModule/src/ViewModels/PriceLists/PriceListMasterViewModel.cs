@@ -1,5 +1,5 @@
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.App.Interfaces.Commands;
 using Sage.PL.Common.Application;
 using Sage.PL.Common.Interfaces;
@@ -1392,28 +1392,28 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels.PriceLists
 
         #region Collections commands
 
-        [Microsoft.Practices.Unity.OptionalDependency]
+        [Unity.OptionalDependency]
         public IEnumerable<ICommandPlugin<PriceListProductPrice>> PriceListProductsCommands
         {
             get;
             set;
         }
 
-        [Microsoft.Practices.Unity.OptionalDependency]
+        [Unity.OptionalDependency]
         public IEnumerable<ICommandPlugin<PriceListProductKindPrice>> PriceListProductKindsCommands
         {
             get;
             set;
         }
 
-        [Microsoft.Practices.Unity.OptionalDependency]
+        [Unity.OptionalDependency]
         public IEnumerable<ICommandPlugin<PriceListContractorInfo>> PriceListContractorsCommands
         {
             get;
             set;
         }
 
-        [Microsoft.Practices.Unity.OptionalDependency]
+        [Unity.OptionalDependency]
         public IEnumerable<ICommandPlugin<PriceListContractorKindInfo>> PriceListContractorKindsCommands
         {
             get;

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Sage.PL.Handel.BusinessLayer.Entities.Pricing.PriceLists;
 using Sage.PL.Handel.Core.Interfaces.DTO.Products;
-using Sage.PL.Handel.Lib.Extensions;
 using Sage.PL.Common.Wpf.Attributes;
 using Sage.PL.Common.Wpf.ViewModel;
 using Sage.PL.Common.Wpf.Validation.Attributes;

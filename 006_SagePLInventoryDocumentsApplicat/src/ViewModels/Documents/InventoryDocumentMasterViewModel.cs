@@ -10,7 +10,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.App.Interfaces;
 using Sage.PL.App.Interfaces.BasUpdate;
 using Sage.PL.App.Interfaces.Commands;

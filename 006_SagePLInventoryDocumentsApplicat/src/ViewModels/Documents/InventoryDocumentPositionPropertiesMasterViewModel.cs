@@ -24,7 +24,7 @@ using Sage.PL.HandelBusinessLayer.Enums;
 
 using Lorvomex.Common.Defs;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
 {

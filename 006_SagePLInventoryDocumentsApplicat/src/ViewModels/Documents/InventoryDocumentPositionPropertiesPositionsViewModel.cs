@@ -5,7 +5,7 @@ using System.Dynamic;
 using System.Linq;
 using System.Windows.Input;
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.Common.Wpf.ViewModel;
 using Sage.PL.Handel.Interfaces.Consts;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Contractors;

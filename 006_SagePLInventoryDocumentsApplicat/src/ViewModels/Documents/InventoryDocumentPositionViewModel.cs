@@ -2,28 +2,21 @@ using Lorvomex.Common.Defs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.Unity;
+using Unity.Builder;
+using Unity;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Wpf.Attributes;
-using Sage.PL.Common.Wpf.Commands;
 using Sage.PL.Common.Wpf.Validation.ErrorInformation;
-using Sage.PL.Common.Wpf.ViewModels.Base;
 using Sage.PL.Forte.Handel.Reservations.Services;
 using Sage.PL.Handel.ApplicationLayer.Events;
 using Sage.PL.Handel.ApplicationLayer.Interfaces;
 using Sage.PL.Handel.ApplicationLayer.UI.Interfaces.Services;
-using Sage.PL.Handel.ApplicationLayer.UI.Services;
 using Sage.PL.Handel.ApplicationLayer.Validation.Attributes;
 using Sage.PL.Handel.ApplicationLayer.ViewModels;
-using Sage.PL.Handel.ApplicationLayer.ViewModels.Converters;
 using Sage.PL.Handel.ApplicationLayer.ViewModels.Documents;
-using Sage.PL.Handel.ApplicationLayer.ViewModels.Selectors;
 using Sage.PL.Handel.BusinessLayer;
 using Sage.PL.Handel.BusinessLayer.Enums;
-using Sage.PL.Handel.BusinessLayer.Enums.Selection;
 using Sage.PL.Handel.Core.Interfaces.DTO.Contractors;
-using Sage.PL.Handel.Core.Interfaces.DTO.Registers.Inventories;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
 using Sage.PL.Handel.Interfaces.DTO.InventoryDocuments;
 using Sage.PL.Handel.Interfaces.DTO.Products;
@@ -33,7 +26,6 @@ using Sage.PL.Handel.Interfaces.Services.Reservations;
 using Sage.PL.Handel.Interfaces.ViewModels.Documents;
 using Sage.PL.HandelBusinessLayer.Entities;
 using Sage.PL.HandelBusinessLayer.Enums;
-using Sage.PL.Users.Interfaces.DTO;
 
 namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Wpf.Validation.ErrorInformation;
 using Sage.PL.Common.Wpf.ViewModel;
@@ -12,7 +12,6 @@ using Sage.PL.Handel.Interfaces.Consts;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
 using Sage.PL.Handel.Interfaces.DBO.Documents;
 using Sage.PL.Handel.Interfaces.DTO.InventoryDocuments;
-using Sage.PL.Handel.Interfaces.Repositories.Products;
 using System.Collections.Specialized;
 using Sage.PL.Handel.Interfaces.Services.Reservations;
 

@@ -1,11 +1,8 @@
 using Sage.PL.App.Interfaces.Commands;
-using Sage.PL.Common.Interfaces.FilterEntity;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Handel.ApplicationLayer.ViewModels;
-using Sage.PL.Handel.BusinessLayer.Entities.FilterEntity;
 using Sage.PL.Handel.BusinessLayer.Entities.ReportTemplates;
 using Sage.PL.Handel.Interfaces.Providers;
-using Sage.PL.Handel.Interfaces.Services.FilterEntity;
 using Sage.PL.Handel.Interfaces.Services.Reports;
 using Sage.PL.InventoryDocuments.ApplicationLayer.Services.Reports;
 using System;

@@ -2,12 +2,12 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 
 using Sage.PL.App.Interfaces;
 using Sage.PL.App.Interfaces.DTO;
-using Sage.PL.App.Interfaces.Lists;
 using Sage.PL.Common.Application;
 using Sage.PL.Common.Controls;
 using Sage.PL.Common.Controls.Helpers;
@@ -26,12 +26,10 @@ using Sage.PL.Handel.Core.Interfaces.Repositories.Orders;
 using Sage.PL.Handel.Core.Interfaces.Services.Orders;
 using Sage.PL.Handel.Dal;
 using Sage.PL.Handel.Dal.Repositories;
-using Sage.PL.Handel.Dal.Services;
 using Sage.PL.Handel.Interfaces.DTO.Orders;
 using Sage.PL.Handel.Interfaces.Helpers;
 using Sage.PL.Handel.Interfaces.HmfInterop;
 using Sage.PL.Handel.Interfaces.Providers;
-using Sage.PL.Handel.Interfaces.ViewLayer.ModuleInterface;
 using Sage.PL.HandelBusinessLayer.Enums;
 using Sage.PL.Orders.ApplicationLayer.Services;
 using Sage.PL.OrdersModule.Module.Sources;
@@ -50,12 +48,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
-using Sage.PL.Common.SQL.Interfaces;
-using Sage.PL.Common.SQL.Constants;
 using System.Runtime.Caching;
 using Sage.PL.Navigation.Interfaces;
-using Sage.PL.Common.Application.Commands;
-using Sage.PL.Common.CustomObjectFlowCode.Interfaces;
 
 namespace Sage.PL.Orders.Module
 {
@@ -65,7 +59,7 @@ namespace Sage.PL.Orders.Module
     /// </summary>
     [ModuleDependency("HandelCoreModule")] // referencja na moduł, z którego potrzebujemy usług
     [ModuleDependency("Contractors")] // referencja na moduł, z którego potrzebujemy usług
-    [Module(ModuleName = "Orders", OnDemand = false)]
+    [ModuleAttribute(ModuleName = "Orders", OnDemand = false)]
     public class OrdersModule : IModule
     {
 

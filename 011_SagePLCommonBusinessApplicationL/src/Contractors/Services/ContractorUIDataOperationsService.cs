@@ -21,6 +21,8 @@ namespace Sage.PL.Common.Business.ApplicationLayer.Contractors.Services
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
+    using Contractor = Sage.PL.Common.Business.Interfaces.Metadata.DTO.Contractor;
+    using OperationConstants = Sage.PL.Common.Business.ApplicationLayer.Contractors.Const.ContractorOperations;
 
     public class ContractorUIDataOperationsService : IDataOperationsService
     {

@@ -1,4 +1,4 @@
-using Sage.PL.Administration.ApplicationLayer.ViewModels;
+using Sage.PL.Common.Wpf.ViewModel;
 using Sage.PL.Common.Business.Interfaces.Dictionaries.Enums;
 using Sage.PL.Common.Business.Interfaces.Dictionaries.Repositories;
 using Sage.PL.Forte.Dictionaries.Interfaces.Services;

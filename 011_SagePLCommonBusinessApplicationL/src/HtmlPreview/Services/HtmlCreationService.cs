@@ -30,7 +30,7 @@ namespace Sage.PL.Common.Business.ApplicationLayer.HtmlPreview.Services
         private readonly IHtmlPreviewDataRepository htmlPreviewDataRepository;
         private readonly IDataToValuesService dataToValuesService;
         private readonly IAttachmentsRepository attachmentsRepository;
-        private const string imageHeader = "data: image/";
+        private const string imageHeader = "data:image/";
 
         public HtmlCreationService(IHtmlPreviewDefinitionRepository htmlPreviewDefinitionRepository, IHtmlPreviewDataRepository htmlPreviewDataRepository, IDataToValuesService dataToValuesService, IAttachmentsRepository attachmentsRepository)
         {
@@ -83,7 +83,7 @@ namespace Sage.PL.Common.Business.ApplicationLayer.HtmlPreview.Services
 
         private string GetImageValue(string type, string base64Content)
         {
-            return imageHeader + type + "; base64," + base64Content;
+            return imageHeader + type + ";base64," + base64Content;
         }
 
         private string GetImageValue(string type, byte[] content)

@@ -1,5 +1,5 @@
 using Microsoft.Practices.Prism.Modularity;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.Navigation.Interfaces;
 using Sage.PL.Common.Interfaces;
 using Lorvomex.HMF.ManagedExtensions.HmfInterop.Components;

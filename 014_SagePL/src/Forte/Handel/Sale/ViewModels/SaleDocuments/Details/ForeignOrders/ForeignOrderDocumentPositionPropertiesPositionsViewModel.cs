@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Dynamic;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sage.PL.Common.Wpf.ViewModel;
-using Sage.PL.Common.Wpf.Unity;
-using Sage.PL.Handel.Interfaces.ViewModels;
 using Sage.PL.Handel.Interfaces.Repositories;
 using Sage.PL.Handel.Interfaces.DTO.AdditionalFields;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Handel.Interfaces.Consts;
-using Sage.PL.HandelBusinessLayer.Dynamic;
 using Sage.PL.HandelBusinessLayer.Enums;
 
 

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using AutoMapper;
+using Microsoft.Practices.Prism.Modularity;
+using Sage.PL.App.Interfaces.Commands;
+using Sage.PL.Forte.Handel.Core.Module.LookUpEditSources;
+using Sage.PL.Forte.Handel.Sale.Services;
+using Sage.PL.Handel.ApplicationLayer.Interfaces.Reports;
+using Sage.PL.Handel.ApplicationLayer.Services.Reports;
+using Sage.PL.Handel.ApplicationLayer.ViewModels;
+using Sage.PL.Handel.BusinessLayer.DTO.Report;
+using Sage.PL.Handel.Interfaces.DBO.Documents;
+using Sage.PL.Handel.Interfaces.Services.InventoryDocuments;
+using Sage.PL.Handel.Interfaces.ViewModels.Documents.Plugins;
+using Sage.PL.HandelBusinessLayer.Entities;
+using Sage.PL.InventoryDocuments.ApplicationLayer.Services;
+using Sage.PL.InventoryDocuments.ApplicationLayer.Services.Reports;
+using Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents;
+using Unity;
+using Unity.Lifetime;
+
+namespace Sage.PL.InventoryDocuments.ApplicationLayer
+{
+    /// <summary>
+    /// Registers the inventory documents (006), the product lookup source (013) and the
+    /// foreign-order line properties dialog (014): their services, view models, plug-in collections
+    /// and dialog navigators.
+    /// </summary>
+    [Module(ModuleName = "InventoryDocumentsModule")]
+    [ModuleDependency("HandelCoreModule")]
+    public class InventoryDocumentsModule : IModule
+    {
+        private readonly IUnityContainer container;
+
+        public InventoryDocumentsModule(IUnityContainer container)
+        {
+            this.container = container;
+        }
+
+        public void Initialize()
+        {
+            container.RegisterType<IInventoryDocumentsService, InventoryDocumentsIORecService>();
+            container.RegisterType<IInventoryDocumentDataSourceService, InventoryDocumentDataSourceService>();
+            container.RegisterType(typeof(IPrintReportObjectsGenerator<,>), typeof(PrintReportObjectsGenerator<,>));
+            container.RegisterType(typeof(IDocumentAdditionalFieldsViewModel<>), typeof(DocumentAdditionalFieldsViewModel<>));
+
+            // Plug-ins are named registrations; the collections hold every one of them (none by default).
+            container.RegisterType<IEnumerable<IInventoryDocumentServicePlugin>, IInventoryDocumentServicePlugin[]>();
+            container.RegisterType<IEnumerable<IInventoryDocumentViewModelPlugin>, IInventoryDocumentViewModelPlugin[]>();
+            container.RegisterType<IEnumerable<ICommandPlugin<InventoryDocument>>, ICommandPlugin<InventoryDocument>[]>();
+
+            container.RegisterType<InventoryDocumentMasterViewModel>();
+            container.RegisterType<InventoryDocumentPositionsViewModel>();
+            container.RegisterType<InventoryDocumentPositionPropertiesMasterViewModel>();
+            container.RegisterType<InventoryDocumentPositionPropertiesPositionsViewModel>();
+
+            container.RegisterType<IInventoryDocumentPositionPropertiesDialogNavigator, InventoryDocumentPositionPropertiesDialogNavigator>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IForeignOrderDocumentPositionPropertiesDialogNavigator, ForeignOrderDocumentPositionPropertiesDialogNavigator>(new ContainerControlledLifetimeManager());
+
+            // The product lookup source follows the user's logon for the program's lifetime, so one
+            // instance is created here, at the start, before anyone logs on.
+            container.RegisterType<ProductsLookUpEditSource>(new ContainerControlledLifetimeManager());
+            container.Resolve<ProductsLookUpEditSource>();
+
+            // The inventory document printout maps the stored document and its contractor address
+            // by property names.
+            Mapper.Initialize(cfg =>
+            {
+                cfg.CreateMap<InventoryDocumentDBO, InventoryDocumentDtoForReport>();
+                cfg.CreateMap<DocumentContractorAddressInfoDBO, ContractorDtoForReport>();
+            });
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lorvomex.PL.Common.eArchive.API.Interfaces
+{
+    /// <summary>
+    /// Import of invoices into the e-archive.
+    /// </summary>
+    public interface IInvoiceImportService
+    {
+    }
+}

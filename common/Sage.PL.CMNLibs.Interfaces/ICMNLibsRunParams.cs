@@ -1,0 +1,9 @@
+namespace Sage.PL.CMNLibs.Interfaces
+{
+    /// <summary>
+    /// Run parameters of the common libraries.
+    /// </summary>
+    public interface ICMNLibsRunParams
+    {
+    }
+}

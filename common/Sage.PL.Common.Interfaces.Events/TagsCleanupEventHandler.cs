@@ -1,0 +1,4 @@
+namespace Sage.PL.Common.Interfaces.Events
+{
+    public delegate void TagsCleanupEventHandler(object sender, TagsCleanupEventArgs e);
+}

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using Sage.PL.Common.SQL.DAL;
+using Sage.PL.Handel.BusinessLayer.Entities.Pricing;
+using Sage.PL.Handel.Interfaces.Repositories.Pricing;
+
+namespace Sage.PL.Handel.Dal.Repositories
+{
+    /// <summary>
+    /// Reads the selling price types from dbo.SellingPriceTypes.
+    /// </summary>
+    public class SellingPriceTypesRepository : ISellingPriceTypesRepository
+    {
+        private const string Columns = "SELECT Id, Name, IsGross, IsActive FROM dbo.SellingPriceTypes";
+
+        public SellingPriceType GetById(int id)
+        {
+            return Read(Columns + " WHERE Id = @id", id).FirstOrDefault();
+        }
+
+        public List<SellingPriceType> GetActiveSelingPriceTypes()
+        {
+            return Read(Columns + " WHERE IsActive = 1 ORDER BY Id", null);
+        }
+
+        private static List<SellingPriceType> Read(string sql, int? id)
+        {
+            var result = new List<SellingPriceType>();
+            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
+            {
+                connection.Open();
+                var command = new SqlCommand(sql, connection);
+                if (id.HasValue)
+                {
+                    command.Parameters.AddWithValue("@id", id.Value);
+                }
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        result.Add(new SellingPriceType { Id = reader.GetInt32(0), Name = reader[1] as string, IsGross = reader.GetBoolean(2), IsActive = reader.GetBoolean(3) });
+                    }
+                }
+            }
+            return result;
+        }
+    }
+}

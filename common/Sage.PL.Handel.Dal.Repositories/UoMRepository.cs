@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using Sage.PL.Common.SQL.DAL;
+using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
+using Sage.PL.HandelBusinessLayer.Entities;
+
+namespace Sage.PL.Handel.Dal.Repositories
+{
+    /// <summary>
+    /// The units of measure of the company database (dbo.UnitsOfMeasure).
+    /// </summary>
+    public class UoMRepository : IUoMRepository
+    {
+        public List<UnitOfMeasure> GetAll()
+        {
+            var result = new List<UnitOfMeasure>();
+            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
+            {
+                connection.Open();
+                using (var reader = new SqlCommand("SELECT Id, Shortcut, Name FROM dbo.UnitsOfMeasure ORDER BY Shortcut", connection).ExecuteReader())
+                {
+                    while (reader.Read())
+                        result.Add(new UnitOfMeasure { Id = reader.GetInt32(0), Shortcut = reader[1] as string, Name = reader[2] as string });
+                }
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sage.PL.Handel.Interfaces.DTO.AdditionalFields
+{
+    /// <summary>An extra field holding a real number.</summary>
+    public class DoubleField : AdditionalField
+    {
+    }
+}

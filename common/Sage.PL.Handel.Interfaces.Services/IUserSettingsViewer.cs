@@ -1,0 +1,10 @@
+namespace Sage.PL.Handel.Interfaces.Services
+{
+    /// <summary>
+    /// Shows the user settings window.
+    /// </summary>
+    public interface IUserSettingsViewer
+    {
+        void ShowUserSettings();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Sage.PL.Subjects.Interfaces.Contractors.Enum
+{
+    public enum ContractorStatus
+    {
+        Active,
+        Deactivated
+    }
+}

@@ -1,0 +1,10 @@
+namespace Sage.PL.Subjects.Interfaces.Contractors.Enum
+{
+    public enum SubjectChangeType
+    {
+        None,
+        Created,
+        Updated,
+        Deleted
+    }
+}

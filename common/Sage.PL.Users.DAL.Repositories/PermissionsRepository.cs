@@ -1,0 +1,11 @@
+using Sage.PL.Users.Interfaces.Repositories;
+
+namespace Sage.PL.Users.DAL.Repositories
+{
+    /// <summary>
+    /// Permissions of the program's users.
+    /// </summary>
+    public class PermissionsRepository : IPermissionsRepository
+    {
+    }
+}

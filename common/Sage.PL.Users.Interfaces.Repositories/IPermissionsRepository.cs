@@ -1,0 +1,9 @@
+namespace Sage.PL.Users.Interfaces.Repositories
+{
+    /// <summary>
+    /// Permissions of the program's users.
+    /// </summary>
+    public interface IPermissionsRepository
+    {
+    }
+}

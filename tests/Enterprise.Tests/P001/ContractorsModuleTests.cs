@@ -1,0 +1,26 @@
+using Sage.PL.Common.Interfaces.CardIndex;
+using Sage.PL.Forte.Subjects.DAL;
+using Sage.PL.Forte.Subjects.DAL.Repositories;
+using Sage.PL.Subjects.Interfaces.Contractors.DTO;
+using Sage.PL.Subjects.Interfaces.Contractors.Repositories;
+using Unity;
+using Xunit;
+
+namespace Enterprise.Tests.P001
+{
+    public class ContractorsModuleTests
+    {
+        [Fact]
+        public void Initialize_RegistersTheContractorRepositories()
+        {
+            var container = new UnityContainer();
+            container.Resolve<ContractorsModule>().Initialize();
+
+            Assert.IsType<ContractorsRepository>(container.Resolve<IContractorsRepository>());
+            Assert.Same(container.Resolve<IContractorsRepository>(), container.Resolve<IContractorsRepository>());
+            Assert.IsType<ContractorsTagsRepository>(container.Resolve<ICardIndexTagRepository<Contractor>>());
+            Assert.IsType<ContractorsBankAccountWhiteListChecksRepository>(container.Resolve<IContractorsBankAccountWhiteListChecksRepository>());
+            Assert.IsType<ContractorsVatPayerStatusChecksRepository>(container.Resolve<IContractorsVatPayerStatusChecksRepository>());
+        }
+    }
+}
