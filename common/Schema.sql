@@ -250,7 +250,9 @@ CREATE TABLE dbo.Products (
     UnitOfMeasure NVARCHAR(10) NULL,
     DefaultUnitOfMeasure INT NOT NULL DEFAULT 0,
     IsPriceNegotiable SMALLINT NOT NULL DEFAULT 0,
-    IsPriceCalculatedFromElements BIT NOT NULL DEFAULT 0);
+    IsPriceCalculatedFromElements BIT NOT NULL DEFAULT 0,
+    SaleMethod SMALLINT NOT NULL DEFAULT 0,
+    LastPurchasePrice DECIMAL(19, 4) NOT NULL DEFAULT 0);
 CREATE TABLE dbo.ProductUnitsOfMeasure (
     ProductId INT NOT NULL REFERENCES dbo.Products(Id),
     OrderNumber INT NOT NULL,
@@ -384,7 +386,8 @@ CREATE TABLE HM.KH (
     id INT PRIMARY KEY,
     kod NVARCHAR(50) NULL,
     nazwa NVARCHAR(255) NULL,
-    plattyp INT NULL);
+    plattyp INT NULL,
+    uwagi NVARCHAR(MAX) NULL);
 CREATE TABLE HM.ZZ (
     typ INT NOT NULL,
     id1 INT NOT NULL,
@@ -466,7 +469,8 @@ CREATE TABLE HM.OwnOrderCatalog (
 CREATE TABLE dbo.UnitsOfMeasure (
     Id INT IDENTITY PRIMARY KEY,
     Shortcut NVARCHAR(10) NOT NULL,
-    Name NVARCHAR(50) NULL);
+    Name NVARCHAR(50) NULL,
+    IsActive BIT NOT NULL DEFAULT 1);
 CREATE TABLE dbo.InventoryStates (
     ProductId INT NOT NULL REFERENCES dbo.Products(Id),
     InventoryId INT NOT NULL,
@@ -574,4 +578,189 @@ CREATE VIEW HM.OwnOrdersPositionsDocumentsCardIndexView AS
 GO
 CREATE VIEW HM.ForeignOrdersPositionsDocumentsCardIndexView AS
     SELECT p.Id, p.OrderId AS Super FROM dbo.OrderPositions p JOIN dbo.Orders o ON o.Id = p.OrderId WHERE o.IsOwn = 0;
+GO
+-- 006/013/014 inventory documents (H006): documents with lines, deliveries and the lines'
+-- settlements on them, reservations, the lookups of the document screens, additional fields and
+-- their values, files, notes, the company's printout data and printout templates
+CREATE TABLE HM.InventoryDocuments (
+    Id INT IDENTITY PRIMARY KEY,
+    Guid UNIQUEIDENTIFIER NOT NULL,
+    BaseType SMALLINT NOT NULL,
+    DocumentTypeShortcut NVARCHAR(20) NULL,
+    NumerationShortcut NVARCHAR(20) NULL,
+    DocumentNumber NVARCHAR(50) NULL,
+    IsIssued BIT NOT NULL DEFAULT 0,
+    Canceled INT NOT NULL DEFAULT 0,
+    HmImported BIT NOT NULL DEFAULT 0,
+    DocumentStatus SMALLINT NOT NULL DEFAULT 0,
+    DocumentStatusDescription NVARCHAR(100) NULL,
+    InventoryId INT NULL,
+    CatalogId INT NULL,
+    KindId INT NULL,
+    Tag INT NOT NULL DEFAULT 0,
+    Description NVARCHAR(255) NULL,
+    IssueDate DATETIME NULL,
+    OperationDate DATETIME NULL,
+    Deadline DATETIME NULL,
+    RecipientName NVARCHAR(100) NULL,
+    Issuer NVARCHAR(100) NULL,
+    AccountingPattern NVARCHAR(50) NULL,
+    ReservationType SMALLINT NOT NULL DEFAULT 0,
+    ValueNet DECIMAL(19, 2) NOT NULL DEFAULT 0,
+    ContractorId INT NULL,
+    ContractorName NVARCHAR(255) NULL,
+    AddressName NVARCHAR(100) NULL,
+    Street NVARCHAR(100) NULL,
+    HouseNumber NVARCHAR(20) NULL,
+    FlatNumber NVARCHAR(20) NULL,
+    PostalCode NVARCHAR(20) NULL,
+    City NVARCHAR(100) NULL,
+    CountryCode NVARCHAR(10) NULL,
+    Nip NVARCHAR(20) NULL);
+CREATE TABLE HM.InventoryPositions (
+    Id INT IDENTITY PRIMARY KEY,
+    DocumentId INT NOT NULL REFERENCES HM.InventoryDocuments(Id),
+    Guid UNIQUEIDENTIFIER NOT NULL,
+    OrdinalNumber SMALLINT NOT NULL,
+    ProductId INT NULL,
+    ProductShortcut NVARCHAR(50) NULL,
+    Description NVARCHAR(255) NULL,
+    UnitOfMeasurement NVARCHAR(10) NULL,
+    EvidenceUnitOfMeasurement NVARCHAR(10) NULL,
+    Quantity DECIMAL(19, 4) NOT NULL,
+    EvidenceQuantity DECIMAL(19, 4) NOT NULL,
+    Price FLOAT NOT NULL DEFAULT 0,
+    ValueNet DECIMAL(19, 2) NOT NULL DEFAULT 0,
+    ReservationType SMALLINT NOT NULL DEFAULT 0,
+    AccountingPattern NVARCHAR(50) NULL,
+    SettlementMethod SMALLINT NOT NULL DEFAULT 0);
+CREATE TABLE HM.WarehouseDeliveries (
+    Id INT IDENTITY PRIMARY KEY,
+    Guid UNIQUEIDENTIFIER NOT NULL,
+    ProductId INT NOT NULL,
+    InventoryId INT NOT NULL,
+    Name NVARCHAR(100) NULL,
+    CountryOfOriginId INT NULL,
+    Date DATETIME NULL,
+    IsExhausted BIT NOT NULL DEFAULT 0,
+    IsIssued BIT NOT NULL DEFAULT 0,
+    Price DECIMAL(19, 6) NOT NULL DEFAULT 0,
+    StockQuantity DECIMAL(19, 4) NOT NULL DEFAULT 0,
+    StockValue DECIMAL(19, 2) NOT NULL DEFAULT 0,
+    AvailableQuantity DECIMAL(19, 4) NOT NULL DEFAULT 0,
+    AvailableValue DECIMAL(19, 2) NOT NULL DEFAULT 0,
+    IsQuantitativeReservation BIT NOT NULL DEFAULT 0);
+CREATE TABLE HM.InventoryPositionSettlements (
+    Id INT IDENTITY PRIMARY KEY,
+    PositionId INT NOT NULL REFERENCES HM.InventoryPositions(Id),
+    DeliveryId INT NOT NULL REFERENCES HM.WarehouseDeliveries(Id),
+    OperationDate DATETIME NOT NULL,
+    Quantity DECIMAL(19, 4) NOT NULL,
+    Value DECIMAL(19, 2) NOT NULL);
+CREATE TABLE HM.ProductReservations (
+    Id INT IDENTITY PRIMARY KEY,
+    TableId INT NOT NULL,
+    DocumentId INT NULL,
+    DocumentGuid UNIQUEIDENTIFIER NOT NULL,
+    PositionId INT NULL,
+    PositionGuid UNIQUEIDENTIFIER NOT NULL,
+    ProductId INT NOT NULL,
+    InventoryId INT NOT NULL,
+    DeliveryId INT NULL REFERENCES HM.WarehouseDeliveries(Id),
+    ContractorId INT NULL,
+    Quantity DECIMAL(19, 4) NOT NULL,
+    ReservationDate DATETIME NOT NULL,
+    IsTemporary BIT NOT NULL DEFAULT 1);
+CREATE TABLE HM.DocumentsTypesDescriptions (
+    Id INT IDENTITY PRIMARY KEY,
+    IdDocumentType INT NOT NULL,
+    Description NVARCHAR(255) NOT NULL);
+CREATE TABLE HM.DocumentCatalogs (
+    Id INT PRIMARY KEY,
+    ParentId INT NULL,
+    Name NVARCHAR(100) NOT NULL);
+CREATE TABLE HM.AccountingSchemes (
+    Id INT IDENTITY PRIMARY KEY,
+    Owner INT NOT NULL,
+    Pattern NVARCHAR(50) NOT NULL,
+    Name NVARCHAR(100) NULL,
+    Active BIT NOT NULL DEFAULT 1);
+CREATE TABLE HM.DictionaryEntries (
+    Id INT IDENTITY PRIMARY KEY,
+    DictionaryGuid UNIQUEIDENTIFIER NOT NULL,
+    Shortcut NVARCHAR(50) NOT NULL,
+    Name NVARCHAR(100) NULL);
+CREATE TABLE HM.DocumentKinds (
+    Id INT PRIMARY KEY,
+    DocumentCharacter INT NOT NULL,
+    Shortcut NVARCHAR(50) NOT NULL,
+    Name NVARCHAR(100) NULL,
+    Tag INT NOT NULL DEFAULT 0,
+    DepartmentId INT NULL,
+    DocumentTypeShortcut NVARCHAR(20) NULL,
+    NumerationShortcut NVARCHAR(20) NULL,
+    AccountingPattern NVARCHAR(50) NULL,
+    ReservationType INT NOT NULL DEFAULT 0);
+CREATE TABLE HM.DocumentTags (
+    Id INT IDENTITY PRIMARY KEY,
+    TagOwner NVARCHAR(50) NOT NULL,
+    Shortcut NVARCHAR(50) NOT NULL,
+    Name NVARCHAR(100) NULL,
+    Active BIT NOT NULL DEFAULT 1);
+CREATE TABLE HM.Countries (
+    Id INT IDENTITY PRIMARY KEY,
+    Shortcut NVARCHAR(10) NOT NULL,
+    Name NVARCHAR(100) NOT NULL,
+    IsActive BIT NOT NULL DEFAULT 1);
+CREATE TABLE HM.ContractorPostOfficeAddresses (
+    Id INT IDENTITY PRIMARY KEY,
+    Khid INT NOT NULL,
+    Name NVARCHAR(100) NULL);
+CREATE TABLE HM.RelatedDocuments (
+    DocumentId INT NOT NULL,
+    TableId INT NOT NULL,
+    RelatedDocumentId INT NOT NULL,
+    RelatedTableId INT NOT NULL,
+    RelatedDocumentNumber NVARCHAR(50) NULL);
+CREATE TABLE HM.AdditionalFields (
+    Id INT IDENTITY PRIMARY KEY,
+    ClasificationGuid UNIQUEIDENTIFIER NOT NULL,
+    DimensionSymbol NVARCHAR(50) NOT NULL,
+    Name NVARCHAR(100) NULL,
+    IsActive BIT NOT NULL DEFAULT 1);
+CREATE TABLE HM.AdditionalFieldValues (
+    ClasificationGuid UNIQUEIDENTIFIER NOT NULL,
+    OwnerId INT NOT NULL,
+    DimensionSymbol NVARCHAR(50) NOT NULL,
+    Value NVARCHAR(MAX) NULL,
+    PRIMARY KEY (ClasificationGuid, OwnerId, DimensionSymbol));
+CREATE TABLE HM.DocumentFiles (
+    Id INT IDENTITY PRIMARY KEY,
+    DocumentId INT NOT NULL,
+    TableId INT NOT NULL,
+    FileName NVARCHAR(255) NOT NULL,
+    Description NVARCHAR(255) NULL,
+    Content VARBINARY(MAX) NULL,
+    AddTime DATETIME NOT NULL,
+    UserId INT NOT NULL DEFAULT 0,
+    UserInfo NVARCHAR(100) NULL);
+CREATE TABLE HM.DocumentNotes (
+    DocumentId INT NOT NULL,
+    TableId INT NOT NULL,
+    Text NVARCHAR(MAX) NULL,
+    PRIMARY KEY (DocumentId, TableId));
+CREATE TABLE HM.CompanyData (
+    Name NVARCHAR(255) NULL,
+    Nip NVARCHAR(20) NULL,
+    Street NVARCHAR(100) NULL,
+    HouseNo NVARCHAR(20) NULL,
+    ApartmentNo NVARCHAR(20) NULL,
+    PostalCode NVARCHAR(20) NULL,
+    City NVARCHAR(100) NULL);
+CREATE TABLE HM.ReportTemplates (
+    Id INT IDENTITY PRIMARY KEY,
+    Name NVARCHAR(100) NOT NULL,
+    DocumentType INT NOT NULL,
+    IsDefault BIT NOT NULL DEFAULT 0,
+    Layout VARBINARY(MAX) NULL);
 GO

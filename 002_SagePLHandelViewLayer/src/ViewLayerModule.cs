@@ -17,7 +17,7 @@ using Unity.Lifetime;
 namespace Sage.PL.Handel.ViewLayer
 {
     /// <summary>
-    /// Joins the view layer to the program: its dialog services, the two card index screens, the
+    /// Joins the view layer to the program: the extra-field cell templates, its dialog services, the two card index screens, the
     /// line dimensioning views by document base type, and the KSeF settings pages in the settings
     /// tree of the native application.
     /// </summary>
@@ -32,6 +32,11 @@ namespace Sage.PL.Handel.ViewLayer
 
         public void Initialize()
         {
+            // The dictionary cell templates AdditionalFieldGridColumnMapper looks up in the application's resources.
+            System.Windows.Application.Current?.Resources.MergedDictionaries.Add(new System.Windows.ResourceDictionary
+            {
+                Source = new System.Uri("pack://application:,,,/Enterprise;component/002_SagePLHandelViewLayer/src/Resources/AdditionalFieldTemplates.xaml")
+            });
             container.RegisterType<IKsefFileService, KsefFileService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IUserSettingsViewer, UserSettingsViewer>(new ContainerControlledLifetimeManager());
             container.RegisterType<IAttachmentsListViewer, AttachmentsListViewer>(new ContainerControlledLifetimeManager());

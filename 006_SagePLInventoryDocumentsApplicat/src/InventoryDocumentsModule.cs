@@ -1,9 +1,8 @@
+using System;
 using System.Collections.Generic;
 using AutoMapper;
 using Microsoft.Practices.Prism.Modularity;
 using Sage.PL.App.Interfaces.Commands;
-using Sage.PL.Forte.Handel.Core.Module.LookUpEditSources;
-using Sage.PL.Forte.Handel.Sale.Services;
 using Sage.PL.Handel.ApplicationLayer.Interfaces.Reports;
 using Sage.PL.Handel.ApplicationLayer.Services.Reports;
 using Sage.PL.Handel.ApplicationLayer.ViewModels;
@@ -23,7 +22,7 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer
     /// <summary>
     /// Registers the inventory documents (006), the product lookup source (013) and the
     /// foreign-order line properties dialog (014): their services, view models, plug-in collections
-    /// and dialog navigators.
+    /// and dialog navigators, and the maps of the inventory document printout.
     /// </summary>
     [Module(ModuleName = "InventoryDocumentsModule")]
     [ModuleDependency("HandelCoreModule")]
@@ -54,12 +53,24 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer
             container.RegisterType<InventoryDocumentPositionPropertiesPositionsViewModel>();
 
             container.RegisterType<IInventoryDocumentPositionPropertiesDialogNavigator, InventoryDocumentPositionPropertiesDialogNavigator>(new ContainerControlledLifetimeManager());
-            container.RegisterType<IForeignOrderDocumentPositionPropertiesDialogNavigator, ForeignOrderDocumentPositionPropertiesDialogNavigator>(new ContainerControlledLifetimeManager());
+
+            // Parts 013 and 014 are registered by type name, as the program's modules are: a part
+            // that is not built is skipped.
+            var assembly = typeof(InventoryDocumentsModule).Assembly;
+            Type foreignOrderNavigator = assembly.GetType("Sage.PL.Forte.Handel.Sale.Services.ForeignOrderDocumentPositionPropertiesDialogNavigator");
+            if (foreignOrderNavigator != null)
+            {
+                container.RegisterType(assembly.GetType("Sage.PL.Forte.Handel.Sale.Services.IForeignOrderDocumentPositionPropertiesDialogNavigator"), foreignOrderNavigator, null, new ContainerControlledLifetimeManager());
+            }
 
             // The product lookup source follows the user's logon for the program's lifetime, so one
             // instance is created here, at the start, before anyone logs on.
-            container.RegisterType<ProductsLookUpEditSource>(new ContainerControlledLifetimeManager());
-            container.Resolve<ProductsLookUpEditSource>();
+            Type productsLookUpEditSource = assembly.GetType("Sage.PL.Forte.Handel.Core.Module.LookUpEditSources.ProductsLookUpEditSource");
+            if (productsLookUpEditSource != null)
+            {
+                container.RegisterType(productsLookUpEditSource, new ContainerControlledLifetimeManager());
+                container.Resolve(productsLookUpEditSource);
+            }
 
             // The inventory document printout maps the stored document and its contractor address
             // by property names.

@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using Lorvomex.Common.Defs;
 using Lorvomex.Common.StructTree.Struct;
 

@@ -25,6 +25,22 @@ namespace Sage.PL.Common.Controls.Helpers
             return found ?? Down<T>(root);
         }
 
+        /// <summary>The first element inside the parent that is a T named childName; null when there is none.</summary>
+        public static T FindChild<T>(DependencyObject parent, string childName) where T : DependencyObject
+        {
+            int count = parent is Visual ? VisualTreeHelper.GetChildrenCount(parent) : 0;
+            for (int i = 0; i < count; i++)
+            {
+                var child = VisualTreeHelper.GetChild(parent, i);
+                if (child is T found && (child as FrameworkElement)?.Name == childName)
+                    return found;
+                var inner = FindChild<T>(child, childName);
+                if (inner != null)
+                    return inner;
+            }
+            return null;
+        }
+
         private static T Up<T>(DependencyObject current) where T : class
         {
             while (current != null)

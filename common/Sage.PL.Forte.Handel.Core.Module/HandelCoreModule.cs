@@ -14,6 +14,7 @@ using Sage.PL.Handel.Core.Interfaces.Repositories.Inventories;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Orders;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
 using Sage.PL.Handel.Dal.Repositories;
+using Sage.PL.Handel.Interfaces.HmfInterop;
 using Unity;
 using Unity.Lifetime;
 
@@ -21,7 +22,8 @@ namespace Sage.PL.Forte.Handel.Core.Module
 {
     /// <summary>
     /// The trade core module the card-index modules (products, orders) depend on: registers the
-    /// card-index services and the trade repositories they resolve.
+    /// card-index services and the trade repositories they resolve, and hands the record forms no
+    /// module opens on to the native application.
     /// </summary>
     [Module(ModuleName = "HandelCoreModule", OnDemand = false)]
     public class HandelCoreModule : IModule
@@ -47,6 +49,38 @@ namespace Sage.PL.Forte.Handel.Core.Module
             container.RegisterType<IInventoryStateRepository, InventoryStateRepository>(new ContainerControlledLifetimeManager());
             container.RegisterType<IOperationProgressService, OperationProgressService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IValidationInfoUIService, ValidationInfoUIService>(new ContainerControlledLifetimeManager());
+
+            container.Resolve<ICardIndexFormsNavigator>().RegisterHandler(OpenNativeForm, 0);
+        }
+
+        /// <summary>
+        /// Last handler of the forms navigator: the record forms no module opened are the native
+        /// application's, opened for the record through its navigator (products, orders, price
+        /// lists); a new record of these has no native form to hand on to.
+        /// </summary>
+        private CardIndexViewOpenResult OpenNativeForm(OpenEditFormArgs args)
+        {
+            var navigator = container.Resolve<IHmfNavigator>();
+            bool edit = args.FormState == FormState.Edit;
+            if (args.FormState == FormState.New || args.ItemId <= 0)
+                return false;
+            switch (args.FormName)
+            {
+                case "Towar":
+                    navigator.OpenProduct(args.ItemId, edit);
+                    return true;
+                case "Zamówienie własne":
+                    navigator.OpenOwnOrder(args.ItemId, edit);
+                    return true;
+                case "Zamówienie obce":
+                    navigator.OpenForeignOrder(args.ItemId, edit);
+                    return true;
+                case "Cennik":
+                    navigator.OpenPricesList(args.ItemId, edit);
+                    return true;
+                default:
+                    return false;
+            }
         }
     }
 }

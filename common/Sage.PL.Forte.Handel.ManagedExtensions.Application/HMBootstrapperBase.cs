@@ -135,6 +135,27 @@ namespace Sage.PL.Forte.Handel.ManagedExtensions.Application
             container.RegisterSingleton<Sage.PL.Common.Business.Infrastructure.Settings.Repositories.LayoutSettingsService>();
             container.RegisterFactory<ISettingsService>(c => c.Resolve<Sage.PL.Common.Business.Infrastructure.Settings.Repositories.LayoutSettingsService>());
             container.RegisterFactory<Sage.PL.Common.Interfaces.ILayoutSettingsService>(c => c.Resolve<Sage.PL.Common.Business.Infrastructure.Settings.Repositories.LayoutSettingsService>());
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.Inventories.IInventoryDocumentsRepository, Sage.PL.Handel.Dal.Repositories.InventoryDocumentsRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.IDocumentsTypesDescriptionsRepository, Sage.PL.Handel.Dal.Repositories.DocumentsTypesDescriptionsRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.ICatalogLookupRepository, Sage.PL.Handel.Dal.Repositories.CatalogLookupRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.IFieldLookupRepository, Sage.PL.Handel.Dal.Repositories.FieldLookupRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.IDocumentsKindsRepository, Sage.PL.Handel.Dal.Repositories.DocumentsKindsRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.IRelatedDocumentsRepository, Sage.PL.Handel.Dal.Repositories.RelatedDocumentsRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.IAdditionalFieldsRepository, Sage.PL.Handel.Dal.Repositories.AdditionalFieldsRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.IDocumentToXMLToSQLRepository, Sage.PL.Handel.Dal.Repositories.DocumentToXMLToSQLRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Core.Interfaces.Repositories.Contractors.ICountryRepository, Sage.PL.Handel.Dal.Repositories.CountryRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Core.Interfaces.Repositories.Contractors.IContractorPostOfficeAddressesRepository, Sage.PL.Handel.Dal.Repositories.ContractorPostOfficeAddressesRepository>();
+            container.RegisterSingleton<Sage.PL.Handel.Core.Interfaces.Services.Documents.IDocumentAttachmentsService, Sage.PL.Handel.Dal.Repositories.DocumentAttachmentsService>();
+            container.RegisterSingleton<Sage.PL.Handel.Core.Interfaces.Services.Documents.IDocumentNoticesService, Sage.PL.Handel.Dal.Repositories.DocumentNoticesService>();
+            container.RegisterSingleton<Sage.PL.Handel.Core.Interfaces.Services.Inventories.IInventorySettlementsService, Sage.PL.Handel.Dal.Repositories.InventoryStockService>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Services.Orders.IForeignOrdersService, Sage.PL.Handel.Dal.Repositories.InventoryStockService>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Services.Reservations.IProductReservationService, Sage.PL.Handel.Dal.Repositories.ProductReservationService>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Services.Reservations.IDocumentReservationManager, Sage.PL.Handel.Dal.Repositories.DocumentReservationManager>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Services.Documents.IDocumentRelatedDataInfoService, Sage.PL.Handel.Dal.Repositories.DocumentRelatedDataInfoService>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Services.Documents.IDynamicColumnService, Sage.PL.Handel.Dal.Repositories.DynamicColumnService>();
+            container.RegisterSingleton<Sage.PL.Company.Interfaces.Services.ICompanyDataService, Sage.PL.Handel.Dal.Repositories.CompanyDataService>();
+            container.RegisterSingleton<Sage.PL.Handel.Dal.ITradeDbContextFactory, Sage.PL.Handel.Dal.Repositories.TradeDbContextFactory>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Services.Reports.IReportTemplateService, Sage.PL.Handel.Dal.Repositories.ReportTemplateService>();
         }
 
         public void Run()

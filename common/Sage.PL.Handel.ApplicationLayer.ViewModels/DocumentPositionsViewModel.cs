@@ -109,7 +109,6 @@ namespace Sage.PL.Handel.ApplicationLayer.ViewModels
                     }
                 }
             }
-            OnPropertyChanged(nameof(Positions));
         }
 
         /// <summary>

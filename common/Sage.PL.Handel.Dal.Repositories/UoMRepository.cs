@@ -17,10 +17,10 @@ namespace Sage.PL.Handel.Dal.Repositories
             using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
             {
                 connection.Open();
-                using (var reader = new SqlCommand("SELECT Id, Shortcut, Name FROM dbo.UnitsOfMeasure ORDER BY Shortcut", connection).ExecuteReader())
+                using (var reader = new SqlCommand("SELECT Id, Shortcut, Name, IsActive FROM dbo.UnitsOfMeasure ORDER BY Shortcut", connection).ExecuteReader())
                 {
                     while (reader.Read())
-                        result.Add(new UnitOfMeasure { Id = reader.GetInt32(0), Shortcut = reader[1] as string, Name = reader[2] as string });
+                        result.Add(new UnitOfMeasure { Id = reader.GetInt32(0), Shortcut = reader[1] as string, Name = reader[2] as string, IsActive = reader.GetBoolean(3) });
                 }
             }
             return result;

@@ -48,12 +48,11 @@ namespace Sage.PL.Subjects.Services.TaxPayer
         public ContractorSynchronizationResult<TaxPayerStatus> GetContractorStatusVatFromVatRegistry(string nip)
         {
             var data = GetContractorDataFromTaxPayerRegistry(new TaxPayerId(TaxPayerIdType.NIP, nip), DateTime.Today);
-            return new ContractorSynchronizationResult<TaxPayerStatus>
+            // No answer from the registry gives no result; a NIP the list does not hold is an
+            // unregistered taxpayer.
+            return data.IsError ? null : new ContractorSynchronizationResult<TaxPayerStatus>
             {
-                // A NIP the list does not hold is an unregistered taxpayer.
                 ResultData = data.ResultData?.StatusVat ?? TaxPayerStatus.Unregistered,
-                ErrorCode = data.ErrorCode,
-                ErrorMessage = data.ErrorMessage,
                 ValidAt = data.ValidAt
             };
         }

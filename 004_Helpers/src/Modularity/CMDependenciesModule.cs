@@ -39,6 +39,9 @@ namespace Lorvomex.HMF.ManagedExtensions.Modularity
 			UnityContainerExtensions.RegisterSingleton<IRemoteAssistProvider, RemoteAssistProvider>(_container);
 			UnityContainerExtensions.RegisterSingleton<IHmfDocumentCalculator, Lorvomex.HMF.ManagedExtensions.HmfInterop.DocumentCalculator>(_container);
 			UnityContainerExtensions.RegisterSingleton<IHmfSaleDocFactory, Lorvomex.HMF.ManagedExtensions.Implementations.SaleDocFactory>(_container);
+			UnityContainerExtensions.RegisterSingleton<Sage.PL.Handel.Interfaces.HmfInterop.IHmfInventoryDocumentFactory, HmfInventoryDocumentFactory>(_container);
+			UnityContainerExtensions.RegisterSingleton<Sage.PL.Handel.Interfaces.HmfInterop.IHmfPositionManager, HmfPositionManager>(_container);
+			UnityContainerExtensions.RegisterType<Sage.PL.App.Interfaces.BasUpdate.IBasUpdateSubscription, BasUpdateSubscription>(_container);
 		}
 
 		public virtual void OnInitialized(IContainerProvider containerProvider)

@@ -32,14 +32,25 @@ namespace Enterprise.Tests.P010
         public void Dispose() => Server.Dispose();
     }
 
-    /// <summary>Settings service of the tests: hands out the given settings and type settings by name.</summary>
+    /// <summary>
+    /// Settings service of the tests: keeps the settings as the program's service does (each read gives a new
+    /// copy of what was saved) and hands out type settings by name.
+    /// </summary>
     internal sealed class TestSettingsService : ISettingsService
     {
         public Settings Settings { get; set; } = new Settings();
         public System.Collections.Generic.Dictionary<string, TypeSettings> Types { get; } = new System.Collections.Generic.Dictionary<string, TypeSettings>();
 
-        public Settings ReadSettings() => Settings;
-        public bool SaveSettings(Settings settings) { Settings = settings; return true; }
+        public Settings ReadSettings() => Copy(Settings);
+        public bool SaveSettings(Settings settings) { Settings = Copy(settings); return true; }
+
+        private static Settings Copy(Settings settings)
+        {
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(Settings));
+            var text = new StringWriter();
+            serializer.Serialize(text, settings);
+            return (Settings)serializer.Deserialize(new StringReader(text.ToString()));
+        }
         public TypeSettings ReadTypeSettings(string name = null) => Types.TryGetValue(name ?? "Default", out var t) ? t : new TypeSettings();
         public bool SaveTypeSettings(TypeSettings type, string name = null) { Types[name ?? "Default"] = type; return true; }
         public bool RemoveSettings(string name) => Types.Remove(name);

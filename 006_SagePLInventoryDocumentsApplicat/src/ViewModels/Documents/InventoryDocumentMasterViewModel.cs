@@ -89,7 +89,7 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
         private IDocumentTypeRepository documentTypeRepository;
 
         [Dependency]
-        private IUoMRepository UoMRepository { get; set; }
+        public IUoMRepository UoMRepository { get; set; }
 
         private IHmfInventoryDocumentFactory inventoryDocumentFactory;
         private IInventoryDocumentPositionPropertiesDialogNavigator inventoryDocumentPositionPropertiesDialogNavigator;

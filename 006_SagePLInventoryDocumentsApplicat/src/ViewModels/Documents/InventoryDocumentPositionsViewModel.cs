@@ -93,7 +93,7 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
         }
 
         [Dependency]
-        private IUoMRepository UoMRepository { get; set; }
+        public IUoMRepository UoMRepository { get; set; }
 
         public override Guid? PositionsAdditionalFieldsClasificationGuid { get { return Clasifications.InventoryDocumentsPositionsAdditonalFieldsClasificationGuid; } }
 

@@ -665,18 +665,19 @@ namespace Sage.PL.Forte.Handel.Sale.ViewModels.SaleDocuments.Details.ForeignOrde
             }
 
             decimal totalQuantity = PositionsViewModel.PositionsDeliveries.Sum(x => x.Quantity);
-            // Quantities are refilled only when the deliveries do not already add up to the line
-            // quantity. Quantities that already match are kept as loaded.
-            if (totalQuantity != PositionQuantity)
+            // Quantities are refilled only when the deliveries do not already add up to the line's
+            // evidence quantity (deliveries hold record units). Quantities that already match are
+            // kept as loaded.
+            if (totalQuantity != EvidencePositionQuantity)
             {
                 decimal remainingPositionQuantity = 0;
                 decimal totalAvailableQuantity = PositionsViewModel.PositionsDeliveries.Sum(x => x.AvailableQuantity);
                 decimal documentSettlementsQuantity = PositionsViewModel.PositionsInventoryDocuments.Sum(x => x.AvailableQuantity);
 
-                // Worked example: the line quantity is 10 and the deliveries have 4, 3 and 5
+                // Worked example: the line's evidence quantity is 10 and the deliveries have 4, 3 and 5
                 // available, 12 in all. Inventory documents have 0 available, so 10 is spread.
                 // When only 6 is available in all, 6 is spread, and the line stays short.
-                remainingPositionQuantity = totalAvailableQuantity < PositionQuantity ? totalAvailableQuantity - documentSettlementsQuantity : PositionQuantity - documentSettlementsQuantity ;
+                remainingPositionQuantity = totalAvailableQuantity < EvidencePositionQuantity ? totalAvailableQuantity - documentSettlementsQuantity : EvidencePositionQuantity - documentSettlementsQuantity ;
 
                 // Deliveries are filled in list order, so the sort applied after loading decides
                 // which deliveries are used first. With 10 to spread over 4, 3 and 5, the rows get
