@@ -531,10 +531,10 @@ RETURNS TABLE AS RETURN (
     HAVING @showEmptyState = 1 OR ISNULL(SUM(s.AmountInStore), 0) <> 0);
 GO
 
--- 002 view layer (H011): document numbers read by the line dimensioning views, the change
--- history and KSeF departments card indexes
+-- 002 view layer (H011): document number, issue date and base type (HM.DK) read by the line
+-- dimensioning views and the issue-date rule, the change history and KSeF departments card indexes
 GO
-ALTER TABLE HM.DK ADD kod NVARCHAR(50) NULL;
+ALTER TABLE HM.DK ADD kod NVARCHAR(50) NULL, data DATETIME NULL, typ INT NULL;
 CREATE TABLE HM.ChangeHistory (
     Id INT IDENTITY PRIMARY KEY,
     ChangeDate DATETIME NOT NULL,

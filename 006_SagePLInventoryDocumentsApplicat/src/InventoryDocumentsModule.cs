@@ -1,16 +1,12 @@
 using System;
-using System.Collections.Generic;
 using AutoMapper;
 using Microsoft.Practices.Prism.Modularity;
-using Sage.PL.App.Interfaces.Commands;
 using Sage.PL.Handel.ApplicationLayer.Interfaces.Reports;
 using Sage.PL.Handel.ApplicationLayer.Services.Reports;
 using Sage.PL.Handel.ApplicationLayer.ViewModels;
 using Sage.PL.Handel.BusinessLayer.DTO.Report;
 using Sage.PL.Handel.Interfaces.DBO.Documents;
 using Sage.PL.Handel.Interfaces.Services.InventoryDocuments;
-using Sage.PL.Handel.Interfaces.ViewModels.Documents.Plugins;
-using Sage.PL.HandelBusinessLayer.Entities;
 using Sage.PL.InventoryDocuments.ApplicationLayer.Services;
 using Sage.PL.InventoryDocuments.ApplicationLayer.Services.Reports;
 using Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents;
@@ -21,8 +17,8 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer
 {
     /// <summary>
     /// Registers the inventory documents (006), the product lookup source (013) and the
-    /// foreign-order line properties dialog (014): their services, view models, plug-in collections
-    /// and dialog navigators, and the maps of the inventory document printout.
+    /// foreign-order line properties dialog (014): their services, view models and dialog
+    /// navigators, and the maps of the inventory document printout.
     /// </summary>
     [Module(ModuleName = "InventoryDocumentsModule")]
     [ModuleDependency("HandelCoreModule")]
@@ -42,10 +38,8 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer
             container.RegisterType(typeof(IPrintReportObjectsGenerator<,>), typeof(PrintReportObjectsGenerator<,>));
             container.RegisterType(typeof(IDocumentAdditionalFieldsViewModel<>), typeof(DocumentAdditionalFieldsViewModel<>));
 
-            // Plug-ins are named registrations; the collections hold every one of them (none by default).
-            container.RegisterType<IEnumerable<IInventoryDocumentServicePlugin>, IInventoryDocumentServicePlugin[]>();
-            container.RegisterType<IEnumerable<IInventoryDocumentViewModelPlugin>, IInventoryDocumentViewModelPlugin[]>();
-            container.RegisterType<IEnumerable<ICommandPlugin<InventoryDocument>>, ICommandPlugin<InventoryDocument>[]>();
+            // Plug-ins are named registrations (none by default): Unity 5 resolves each IEnumerable<>
+            // of them as every one registered by itself; it does not support mapping it to an array.
 
             container.RegisterType<InventoryDocumentMasterViewModel>();
             container.RegisterType<InventoryDocumentPositionsViewModel>();

@@ -8,6 +8,11 @@ namespace Lorvomex.Common.DAL
     {
         private static readonly object sync = new object();
 
+        /// <summary>
+        /// Raised before a database upgrade starts; a handler may cancel it.
+        /// </summary>
+        public static event System.EventHandler<StartingUpgradeEventArgs> StartingUpgrade;
+
         public static CommonSession CurrentSession { get; private set; }
 
         public static bool CurrentSessionOpened => CurrentSession != null;

@@ -14,6 +14,16 @@ namespace Lorvomex.Common.StructTree.Struct
     /// </summary>
     public static class FElements
     {
+        /// <summary>
+        /// Raised before an element is stored; a handler may cancel the change.
+        /// </summary>
+        public static event EventHandler<CancelElementChangingEventArgs> ElementChanging;
+
+        /// <summary>
+        /// Raised after an element was stored by this session (no remote notification).
+        /// </summary>
+        public static event ElementChangedEventHandler ElementChanged;
+
         private const string Select = "SELECT Id, Guid, KindGuid, Title, Shortcut, Active FROM SSCommon.STElements e ";
 
         private static CElement Map(IDataRecord r) => new CElement
@@ -98,10 +108,16 @@ namespace Lorvomex.Common.StructTree.Struct
 
         /// <summary>
         /// Inserts or updates the element and replaces its extended attributes; a new element
-        /// gets its id back.
+        /// gets its id back. Raises <see cref="ElementChanging"/> first (a cancel stops the save)
+        /// and <see cref="ElementChanged"/> after.
         /// </summary>
         internal static void SaveElement(IElement element)
         {
+            var changeType = element.Id != null && element.Id.IntId > 0 ? DataChangeType.DCT_Mod : DataChangeType.DCT_Add;
+            var changing = new CancelElementChangingEventArgs(element, changeType);
+            ElementChanging?.Invoke(null, changing);
+            if (changing.Cancel)
+                throw new InvalidOperationException(changing.CancelReason);
             element.Id = SqlAccess.Save("SSCommon.STElements", element.Id, new Dictionary<string, object>
             {
                 ["KindGuid"] = element.ElementKind.GuidId,
@@ -116,6 +132,7 @@ namespace Lorvomex.Common.StructTree.Struct
                     new SqlParameter("@guid", element.Id.GuidId),
                     new SqlParameter("@name", attribute.Name),
                     new SqlParameter("@value", attribute.Value?.ToString()));
+            ElementChanged?.Invoke(null, new ElementChangedEventArgs(element, changeType));
         }
     }
 }

@@ -122,6 +122,7 @@ namespace Sage.PL.Forte.Handel.ManagedExtensions.Application
             container.RegisterSingleton<Sage.PL.Common.Interfaces.UserSettings.IUserSettingsService, Sage.PL.Common.Application.Services.UserSettingsService>();
             container.RegisterSingleton<Sage.PL.Common.Interfaces.CardIndex.ICardIndexIdentifiersRepository, Sage.PL.Common.Application.Services.CardIndexIdentifiersRepository>();
             container.RegisterSingleton<Sage.PL.Common.Interfaces.CardIndex.ISearchColumnFilter, Sage.PL.Common.Application.Services.SearchColumnFilter>();
+            container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.Sales.ISaleDocumentRepository, Sage.PL.Handel.Dal.Repositories.DocumentHeadersRepository>();
             container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.Orders.IForeignOrderRepository, Sage.PL.Handel.Dal.Repositories.DocumentHeadersRepository>();
             container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.Offers.IOfferDocumentsRepository, Sage.PL.Handel.Dal.Repositories.DocumentHeadersRepository>();
             container.RegisterSingleton<Sage.PL.Handel.Interfaces.Repositories.Purchases.IPurchaseDocumentRepository, Sage.PL.Handel.Dal.Repositories.DocumentHeadersRepository>();
@@ -161,6 +162,7 @@ namespace Sage.PL.Forte.Handel.ManagedExtensions.Application
         public void Run()
         {
             Container = new UnityContainer();
+            Container.AddExtension(new ArrayMappingExtension());
             Container.RegisterInstance<IModulesContainer>(modulesContainer, new ContainerControlledLifetimeManager());
             var containerExtension = new UnityContainerExtension(Container);
             Container.RegisterInstance<IContainerRegistry>(containerExtension, new ContainerControlledLifetimeManager());

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
@@ -9,13 +10,25 @@ using Sage.PL.Handel.Interfaces.DTO.Documents;
 using Sage.PL.Handel.Interfaces.Repositories.Offers;
 using Sage.PL.Handel.Interfaces.Repositories.Orders;
 using Sage.PL.Handel.Interfaces.Repositories.Purchases;
+using Sage.PL.Handel.Interfaces.Repositories.Sales;
 using Sage.PL.HandelBusinessLayer.Enums;
 
 namespace Sage.PL.Handel.Dal.Repositories
 {
-    /// <summary>Numbers and edit locks of foreign orders, offers and purchase documents (HM.DK, dbo.AppLocks).</summary>
-    public class DocumentHeadersRepository : IForeignOrderRepository, IOfferDocumentsRepository, IPurchaseDocumentRepository
+    /// <summary>Numbers, dates and edit locks of sale and purchase documents, foreign orders and offers (HM.DK, dbo.AppLocks).</summary>
+    public class DocumentHeadersRepository : ISaleDocumentRepository, IForeignOrderRepository, IOfferDocumentsRepository, IPurchaseDocumentRepository
     {
+        /// <summary>The latest issue date of a sale document or an internal release (RW).</summary>
+        public DateTime? GetLatestDocumentIssueDate()
+        {
+            return SqlAccess.Scalar("SELECT MAX(data) FROM HM.DK WHERE typ IN (@sale, @release)",
+                new SqlParameter("@sale", (int)DocumentBaseTypeEnum.Sales), new SqlParameter("@release", (int)DocumentBaseTypeEnum.ibtIO)) as DateTime?;
+        }
+
+        public IAppLock GetSaleDocumentLock(WorkingContext workingContext, int documentId) => DocumentLocks.Get((int)DocumentBaseTypeEnum.Sales, documentId);
+
+        public void ReleaseSaleDocumentLocks(WorkingContext workingContext, List<IAppLock> locks) => DocumentLocks.Release(locks);
+
         public IQueryable<DocumentHeader> GetQueryable(WorkingContext workingContext)
         {
             return workingContext.GetDbContext<TradeDbContext>().DocumentHeaders;

@@ -44,8 +44,14 @@ namespace Lorvomex.HMF.ManagedExtensions.Modularity
 			UnityContainerExtensions.RegisterType<Sage.PL.App.Interfaces.BasUpdate.IBasUpdateSubscription, BasUpdateSubscription>(_container);
 		}
 
+		/// <summary>
+		/// Subscribes the bridge's handlers of the common libraries' events, once, as the bridge starts.
+		/// </summary>
 		public virtual void OnInitialized(IContainerProvider containerProvider)
 		{
+			Lorvomex.Common.StructTree.Struct.FElements.ElementChanging += Module1.phn;
+			Lorvomex.Common.StructTree.Struct.FElements.ElementChanged += Module1.php;
+			Lorvomex.Common.DAL.FCommonServer.StartingUpgrade += Module1.phx;
 		}
 	}
 }

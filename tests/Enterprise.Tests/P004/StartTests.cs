@@ -14,9 +14,17 @@ namespace Enterprise.Tests.P004
 
         public class ClassicModule : Microsoft.Practices.Prism.Modularity.IModule, IPostInitializableModule
         {
-            public ClassicModule(IModulesContainer modulesContainer) { modulesContainer.Register(this); }
-            public void Initialize() { Calls.Add("classic"); }
-            public void PostInitialize() { Calls.Add("classic.post"); }
+            private readonly IUnityContainer container;
+            public ClassicModule(IUnityContainer container, IModulesContainer modulesContainer) { this.container = container; modulesContainer.Register(this); }
+            public void Initialize()
+            {
+                Calls.Add("classic");
+                // The older modules' way to have every named plug-in handed in as one collection.
+                container.RegisterType<IEnumerable<System.IComparable>, System.IComparable[]>();
+                container.RegisterInstance<System.IComparable>("first", "A");
+                container.RegisterInstance<System.IComparable>("second", "B");
+            }
+            public void PostInitialize() { Calls.Add("classic.post:" + string.Concat(container.Resolve<IEnumerable<System.IComparable>>())); }
         }
 
         public class ModernModule : IModule
@@ -42,13 +50,13 @@ namespace Enterprise.Tests.P004
         }
 
         [Fact]
-        public void Run_CallsTheHooks_InitializesModulesOfBothGenerationsInOrder_ThenPostInitializes()
+        public void Run_CallsTheHooks_InitializesModulesOfBothGenerationsInOrder_ThenPostInitializes_WithNamedPluginsAsOneCollection()
         {
             Calls.Clear();
 
             new Bootstrapper().Run(true);
 
-            Assert.Equal(new[] { "hook", "hook", "hook", "hook", "classic", "modern.register", "modern.initialized", "classic.post" }, Calls);
+            Assert.Equal(new[] { "hook", "hook", "hook", "hook", "classic", "modern.register", "modern.initialized", "classic.post:AB" }, Calls);
         }
     }
 }
