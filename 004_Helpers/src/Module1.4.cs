@@ -59,6 +59,11 @@ internal partial class Module1
                     mainDataOperationsService.RegisterDataOperationsService<HMPurchaseDocumentCommonDataOperationsServiceWithGUI>(HMPurchaseDocumentCommonDataOperationsServiceWithGUI.DataXPaths);
                     mainDataOperationsService.RegisterDataOperationsService<HMSaleDocumentDataOperationsService>(HMSaleDocumentDataOperationsService.DataXPaths);
                     mainDataOperationsService.RegisterDataOperationsService<HMInventoryDocumentDataOperationsServiceWithGUI>(HMInventoryDocumentDataOperationsServiceWithGUI.DataXPaths);
+                    mainDataOperationsService.RegisterDataOperationsService<Sage.PL.Common.Business.ApplicationLayer.Contractors.Services.ContractorUIDataOperationsService>(Sage.PL.Common.Business.ApplicationLayer.Contractors.Services.ContractorUIDataOperationsService.DataXPaths);
+                    mainDataOperationsService.RegisterDataOperationsService<Sage.PL.Common.Business.ApplicationLayer.UserSettings.Services.UserSettingsUIDataOperationsService>(Sage.PL.Common.Business.ApplicationLayer.UserSettings.Services.UserSettingsUIDataOperationsService.DataXPaths);
+                    mainDataOperationsService.RegisterDataOperationsService<Sage.PL.Common.Metadata.ApplicationLayer.Server.Services.DictionaryDataOperationsService>(Sage.PL.Common.Metadata.ApplicationLayer.Server.Services.DictionaryDataOperationsService.DataXPaths);
+                    mainDataOperationsService.RegisterDataOperationsService<Sage.PL.Common.Business.ApplicationLayer.Attachments.Services.AttachmentUIDataOperationsService>(Sage.PL.Common.Business.ApplicationLayer.Attachments.Services.AttachmentUIDataOperationsService.DataXPaths("Contractor"));
+                    mainDataOperationsService.RegisterDataOperationsService<Sage.PL.Common.Business.ApplicationLayer.Attachments.Services.AttachmentUIDataOperationsService>(Sage.PL.Common.Business.ApplicationLayer.Attachments.Services.AttachmentUIDataOperationsService.DataXPaths("Product"));
                 }
             }
         }
