@@ -44,11 +44,15 @@ namespace DevExpress.Xpf.Grid
             DataGrid.InitializingNewItem += (s, e) => { newItem = e.NewItem; (View as TableView)?.RaiseInitNewRow(NewItemRowHandle); };
             DataGrid.CellEditEnding += DataGrid_CellEditEnding;
             DataGrid.RowEditEnding += DataGrid_RowEditEnding;
+            DataGrid.SelectionChanged += (s, e) => { if (e.OriginalSource == DataGrid) SelectionChanged?.Invoke(this, e); };
             Columns.CollectionChanged += (s, e) => InvalidateColumns();
             Content = DataGrid;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>Raised when the selected rows (<see cref="SelectedItems"/>) change.</summary>
+        public event SelectionChangedEventHandler SelectionChanged;
 
         /// <summary>The WPF grid that shows the rows.</summary>
         internal DataGrid DataGrid { get; }

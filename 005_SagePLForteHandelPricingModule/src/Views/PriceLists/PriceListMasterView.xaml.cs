@@ -678,6 +678,27 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.Views.PriceLists
         {
         }
 
+        // The grid commands read the selection from the view model, so each grid's selected rows
+        // are copied into it whenever they change.
+        private void ProductPricesGrid_SelectionChanged(object sender, EventArgs e) => CopySelection(ProductPricesGrid, viewModel.SelectedProducts);
+        private void ProductKindsPricesGrid_SelectionChanged(object sender, EventArgs e) => CopySelection(ProductKindsPricesGrid, viewModel.SelectedProductKinds);
+        private void ContractorsGrid_SelectionChanged(object sender, EventArgs e) => CopySelection(ContractorsGrid, viewModel.SelectedContractors);
+        private void ContractorKindsGrid_SelectionChanged(object sender, EventArgs e) => CopySelection(ContractorKindsGrid, viewModel.SelectedContractorKinds);
+
+        /// <summary>
+        /// Replaces the contents of <paramref name="selection"/> with the grid's selected rows (the
+        /// new-item row left out) and asks WPF to re-query the commands' CanExecute.
+        /// </summary>
+        private static void CopySelection<T>(GridControl grid, ICollection<T> selection)
+        {
+            selection.Clear();
+            foreach (T item in grid.SelectedItems.OfType<T>())
+            {
+                selection.Add(item);
+            }
+            System.Windows.Input.CommandManager.InvalidateRequerySuggested();
+        }
+
 
         /// <summary>
         /// Standard dispose pattern. The view model is disposed only once, and only on an explicit

@@ -1,0 +1,32 @@
+using Sage.PL.Forte.Handel.Pricing.Module.Plugins.PriceList;
+using System;
+using System.Globalization;
+using System.Windows.Controls;
+using System.Windows.Data;
+
+namespace Sage.PL.Forte.Handel.Pricing.Module.Converters
+{
+    /// <summary>
+    /// Turns the bound master view into product-kinds command parameters; any other value is
+    /// passed through unchanged.
+    /// </summary>
+    public class PriceListMasterViewToProductKindsGridCommandParameterConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value is UserControl)
+            {
+                return new PriceListProductKindsCommandParameters(value as UserControl);
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// One-way only: binding back throws.
+        /// </summary>
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
