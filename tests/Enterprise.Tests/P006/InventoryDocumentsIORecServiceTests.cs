@@ -79,8 +79,8 @@ namespace Enterprise.Tests.P006
         private readonly Engine engine = new Engine();
         private readonly Store store = new Store();
 
-        private InventoryDocumentsIORecService Service() => new InventoryDocumentsIORecService(engine, new PositionPropertiesDialogTests.Messages(), store, store, store,
-            new PositionPropertiesDialogTests.NoFields(), new IInventoryDocumentServicePlugin[] { store }, null, null, store);
+        private InventoryDocumentsIORecService Service() => new InventoryDocumentsIORecService(engine, new Messages(), store, store, store,
+            new NoFields(), new IInventoryDocumentServicePlugin[] { store }, null, null, store);
 
         private static InventoryDocumentDTO Release() => new InventoryDocumentDTO
         {

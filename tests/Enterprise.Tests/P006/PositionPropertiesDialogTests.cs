@@ -18,34 +18,6 @@ namespace Enterprise.Tests.P006
     /// <summary>The inventory line properties dialog: load (FIFO/LIFO), spreading, validation, save.</summary>
     public class PositionPropertiesDialogTests
     {
-        internal class Messages : IShowMessage
-        {
-            public List<string> Shown = new List<string>();
-            private MessageResult Show(string message) { Shown.Add(message); return MessageResult.Ok; }
-            public MessageResult ShowMessage(string message, object owner = null) => Show(message);
-            public MessageResult ShowMessage(string message, string caption, PossibleResults possibleResults = PossibleResults.Ok, MessageType messageType = MessageType.Information, MessageResult defaultResult = MessageResult.None, object owner = null) => Show(message);
-            public MessageResult ShowError(string message, object owner = null) => Show(message);
-            public MessageResult ShowError(string message, string caption, PossibleResults possibleResults = PossibleResults.Ok, object owner = null) => Show(message);
-            public MessageResult ShowError(string message, string caption, object owner) => Show(message);
-            public MessageResult ShowWarning(string message, object owner = null) => Show(message);
-            public MessageResult ShowWarning(string message, string caption, PossibleResults possibleResults = PossibleResults.Ok, object owner = null) => Show(message);
-            public MessageResult ShowValidationResultInfo(string caption, ValidationResult result, string header, string okText, string cancelText, MessageType messageType) => Show(caption);
-            public MessageResult ShowQuestion(string message, object owner = null) => Show(message);
-            public MessageResult ShowQuestion(string message, string caption, PossibleResults possibleResults = PossibleResults.YesNo, object owner = null) => Show(message);
-        }
-
-        internal class NoFields : IAdditionalFieldsRepository
-        {
-            public IEnumerable<AdditionalField> GetFields(Guid clasificationGuid, bool onlyActive) => new AdditionalField[0];
-            public IDictionary<string, object> GetDocumentFieldsValues(Guid clasificationGuid, int documentId) => null;
-            public Dictionary<int, Dictionary<string, object>> GetPositionsFieldsValues(Guid clasificationGuid, int documentId) => null;
-            public Dictionary<int, Dictionary<string, object>> GetWarehouseDeliveriesFieldsValues(int inventoryPositionId) => null;
-            public Dictionary<int, Dictionary<string, object>> GetWarehouseDeliveriesFieldsValuesFromPositionReservation(int positionId, DocumentBaseTypeEnum documentBaseType) => null;
-            public Dictionary<int, Dictionary<string, object>> GetWarehouseDeliveriesFieldsValuesFromPositionReservation(Guid positionGuid) => null;
-            public Dictionary<int, Dictionary<string, object>> GetProductWarehouseDeliveriesFromInventoryFieldsValues(int productId, int inventoryId) => null;
-            public void SaveDoucmentFieldsValues(Guid clasificationGuid, int ownerId, object values) { }
-        }
-
         private class Stock : IInventorySettlementsService, IInventoryDocumentsService
         {
             public decimal Reservable;

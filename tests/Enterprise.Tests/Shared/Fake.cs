@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 
-namespace Enterprise.Tests.P008
+namespace Enterprise.Tests
 {
     /// <summary>
     /// Test double for an interface: answers the methods given by name, default values elsewhere,
@@ -35,5 +35,21 @@ namespace Enterprise.Tests.P008
                 : returnType.IsValueType && returnType != typeof(void) ? Activator.CreateInstance(returnType) : null;
             return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
         }
+    }
+
+    /// <summary>
+    /// The same double, typed: <c>new Fake&lt;IRepository&gt;().On("Get", …).Object</c>.
+    /// </summary>
+    internal class Fake<T> : Fake where T : class
+    {
+        public Fake() : base(typeof(T)) { }
+
+        public new Fake<T> On(string method, Func<object[], object> answer)
+        {
+            base.On(method, answer);
+            return this;
+        }
+
+        public new T Object => (T)base.Object;
     }
 }
