@@ -1,8 +1,4 @@
 using Microsoft.Practices.Prism.Modularity;
-using Sage.PL.App;
-using Sage.PL.App.Interfaces;
-using Sage.PL.Common.Business.Interfaces.Tags.Repositories;
-using Sage.PL.Common.Business.Tags.Repositories;
 using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Forte.Subjects.DAL.Repositories;
 using Sage.PL.Subjects.Interfaces.Contractors.DTO;
@@ -28,13 +24,6 @@ namespace Sage.PL.Forte.Subjects.DAL
 
         public void Initialize()
         {
-            // The application info and the tag cache are shared; registered here unless the start
-            // did so already.
-            if (!container.IsRegistered<IApplicationInfo>())
-                container.RegisterType<IApplicationInfo, ApplicationInfo>(new ContainerControlledLifetimeManager());
-            if (!container.IsRegistered<ICachedTagsRepository>())
-                container.RegisterType<ICachedTagsRepository, CachedTagsRepository>(new ContainerControlledLifetimeManager());
-
             // One instance each: they subscribe to the facades' change events when created.
             container.RegisterType<IContractorsRepository, ContractorsRepository>(new ContainerControlledLifetimeManager());
             container.RegisterType<ICardIndexTagRepository<Contractor>, ContractorsTagsRepository>(new ContainerControlledLifetimeManager());

@@ -11,7 +11,6 @@ using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.Common.SQL.DAL;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Inventories;
-using Sage.PL.Handel.Core.Interfaces.Repositories.Orders;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
 using Sage.PL.Handel.Dal.Repositories;
 using Sage.PL.Handel.Interfaces.HmfInterop;
@@ -45,7 +44,6 @@ namespace Sage.PL.Forte.Handel.Core.Module
             container.RegisterType<IClassificationsDependentSqlViewsRefresher, ClassificationsDependentSqlViewsRefresher>(new ContainerControlledLifetimeManager());
             container.RegisterType<IUoMRepository, UoMRepository>(new ContainerControlledLifetimeManager());
             container.RegisterType<IProductKindsRepository, ProductKindsRepository>(new ContainerControlledLifetimeManager());
-            container.RegisterType<IDocumentTypeRepository, DocumentTypeRepository>(new ContainerControlledLifetimeManager());
             container.RegisterType<IInventoryStateRepository, InventoryStateRepository>(new ContainerControlledLifetimeManager());
             container.RegisterType<IOperationProgressService, OperationProgressService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IValidationInfoUIService, ValidationInfoUIService>(new ContainerControlledLifetimeManager());

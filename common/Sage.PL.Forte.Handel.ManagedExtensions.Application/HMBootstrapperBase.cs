@@ -157,6 +157,8 @@ namespace Sage.PL.Forte.Handel.ManagedExtensions.Application
             container.RegisterSingleton<Sage.PL.Company.Interfaces.Services.ICompanyDataService, Sage.PL.Handel.Dal.Repositories.CompanyDataService>();
             container.RegisterSingleton<Sage.PL.Handel.Dal.ITradeDbContextFactory, Sage.PL.Handel.Dal.Repositories.TradeDbContextFactory>();
             container.RegisterSingleton<Sage.PL.Handel.Interfaces.Services.Reports.IReportTemplateService, Sage.PL.Handel.Dal.Repositories.ReportTemplateService>();
+            container.RegisterSingleton<Sage.PL.App.Interfaces.IApplicationInfo, Sage.PL.App.ApplicationInfo>();
+            container.RegisterSingleton<Sage.PL.Common.Business.Interfaces.Tags.Repositories.ICachedTagsRepository, Sage.PL.Common.Business.Tags.Repositories.CachedTagsRepository>();
         }
 
         public void Run()

@@ -14,6 +14,9 @@ namespace Enterprise.Tests.P001
         public void Initialize_RegistersTheContractorRepositories()
         {
             var container = new UnityContainer();
+            // Shared services the start registers before the modules.
+            container.RegisterSingleton<Sage.PL.App.Interfaces.IApplicationInfo, Sage.PL.App.ApplicationInfo>();
+            container.RegisterSingleton<Sage.PL.Common.Business.Interfaces.Tags.Repositories.ICachedTagsRepository, Sage.PL.Common.Business.Tags.Repositories.CachedTagsRepository>();
             container.Resolve<ContractorsModule>().Initialize();
 
             Assert.IsType<ContractorsRepository>(container.Resolve<IContractorsRepository>());
