@@ -8,7 +8,7 @@ using Sage.PL.Common.SQL.DAL;
 namespace Lorvomex.Common.DAL
 {
     /// <summary>
-    /// Plain SqlClient access of the facades to the company database. Each call opens its own
+    /// Plain SqlClient access of the facades and repositories to the company database. Each call opens its own
     /// connection, which joins the ambient <see cref="TransScope"/> if there is one.
     /// </summary>
     internal static class SqlAccess
@@ -56,6 +56,15 @@ namespace Lorvomex.Common.DAL
                 var value = Command(connection, sql, parameters).ExecuteScalar();
                 return value == DBNull.Value ? null : value;
             }
+        }
+
+        /// <summary>
+        /// Runs the statement and returns the number of rows it affected.
+        /// </summary>
+        public static int Execute(string sql, params SqlParameter[] parameters)
+        {
+            using (var connection = Open())
+                return Command(connection, sql, parameters).ExecuteNonQuery();
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.Interfaces.DBO.Documents;
 
 namespace Sage.PL.Handel.Dal.Repositories
@@ -12,51 +12,27 @@ namespace Sage.PL.Handel.Dal.Repositories
     {
         public static List<T> Read<T>(string sql, Func<SqlDataReader, T> map, params object[] nameValuePairs)
         {
-            var result = new List<T>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            using (var command = Command(connection, sql, nameValuePairs))
-            {
-                connection.Open();
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        result.Add(map(reader));
-                    }
-                }
-            }
-            return result;
+            return SqlAccess.Query(sql, record => map((SqlDataReader)record), Parameters(nameValuePairs));
         }
 
         public static object Scalar(string sql, params object[] nameValuePairs)
         {
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            using (var command = Command(connection, sql, nameValuePairs))
-            {
-                connection.Open();
-                var value = command.ExecuteScalar();
-                return value is DBNull ? null : value;
-            }
+            return SqlAccess.Scalar(sql, Parameters(nameValuePairs));
         }
 
         public static int Execute(string sql, params object[] nameValuePairs)
         {
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            using (var command = Command(connection, sql, nameValuePairs))
-            {
-                connection.Open();
-                return command.ExecuteNonQuery();
-            }
+            return SqlAccess.Execute(sql, Parameters(nameValuePairs));
         }
 
-        private static SqlCommand Command(SqlConnection connection, string sql, object[] nameValuePairs)
+        private static SqlParameter[] Parameters(object[] nameValuePairs)
         {
-            var command = new SqlCommand(sql, connection);
+            var parameters = new List<SqlParameter>();
             for (var i = 0; i + 1 < nameValuePairs.Length; i += 2)
             {
-                command.Parameters.AddWithValue((string)nameValuePairs[i], nameValuePairs[i + 1] ?? DBNull.Value);
+                parameters.Add(new SqlParameter((string)nameValuePairs[i], nameValuePairs[i + 1]));
             }
-            return command;
+            return parameters.ToArray();
         }
 
         public static T Get<T>(this SqlDataReader reader, string column)
