@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Data.SqlClient;
+using Lorvomex.Common.DAL;
 
 namespace Sage.PL.Common.SQL.DAL
 {
@@ -12,15 +12,10 @@ namespace Sage.PL.Common.SQL.DAL
         public static IDictionary<int, string> Read(string table)
         {
             var result = new Dictionary<int, string>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                using (var reader = new SqlCommand("SELECT Id, Name FROM " + table + " ORDER BY Name", connection).ExecuteReader())
-                {
-                    while (reader.Read())
-                        result[reader.GetInt32(0)] = reader[1] as string;
-                }
-            }
+            var rows = SqlAccess.Query("SELECT Id, Name FROM " + table + " ORDER BY Name",
+                reader => new KeyValuePair<int, string>(reader.GetInt32(0), reader[1] as string));
+            foreach (var row in rows)
+                result[row.Key] = row.Value;
             return result;
         }
     }

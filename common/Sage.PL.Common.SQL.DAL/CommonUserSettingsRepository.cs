@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using Lorvomex.Common.DAL;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Interfaces.Entities;
 
@@ -10,23 +11,18 @@ namespace Sage.PL.Common.SQL.DAL
     {
         public bool SaveSetting(CommonUserSetting setting)
         {
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand(@"UPDATE Common.UserSettings SET value=@value, userId=@user, lastUsed=@lastUsed, irremovable=@irremovable
+            return SqlAccess.Execute(@"UPDATE Common.UserSettings SET value=@value, userId=@user, lastUsed=@lastUsed, irremovable=@irremovable
                     WHERE app=@app AND settingKey=@key AND settingName=@name;
                     IF @@ROWCOUNT = 0
                     INSERT INTO Common.UserSettings (app, userId, settingKey, settingName, lastUsed, irremovable, value)
-                    VALUES (@app, @user, @key, @name, @lastUsed, @irremovable, @value);", connection);
-                command.Parameters.AddWithValue("@app", setting.App);
-                command.Parameters.AddWithValue("@user", (object)setting.UserId ?? DBNull.Value);
-                command.Parameters.AddWithValue("@key", setting.SettingKey);
-                command.Parameters.AddWithValue("@name", setting.SettingName);
-                command.Parameters.AddWithValue("@lastUsed", setting.LastUsed);
-                command.Parameters.AddWithValue("@irremovable", setting.Irremovable);
-                command.Parameters.AddWithValue("@value", (object)setting.Value ?? DBNull.Value);
-                return command.ExecuteNonQuery() > 0;
-            }
+                    VALUES (@app, @user, @key, @name, @lastUsed, @irremovable, @value);",
+                new SqlParameter("@app", setting.App),
+                new SqlParameter("@user", (object)setting.UserId ?? DBNull.Value),
+                new SqlParameter("@key", setting.SettingKey),
+                new SqlParameter("@name", setting.SettingName),
+                new SqlParameter("@lastUsed", setting.LastUsed),
+                new SqlParameter("@irremovable", setting.Irremovable),
+                new SqlParameter("@value", (object)setting.Value ?? DBNull.Value)) > 0;
         }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Data.SqlClient;
 using System.IO;
+using Lorvomex.Common.DAL;
 using Lorvomex.Common.Defs;
-using Sage.PL.Common.SQL.DAL;
 using Sage.PL.Documents;
 using Sage.PL.Documents.Services;
 
@@ -15,13 +15,7 @@ namespace Sage.PL.CommonDocuments.Client
     {
         public static IResult CheckDocumentExists(Guid documentGuid, out bool exists)
         {
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand("SELECT COUNT(*) FROM dbo.Documents WHERE Guid = @guid", connection);
-                command.Parameters.AddWithValue("@guid", documentGuid);
-                exists = (int)command.ExecuteScalar() > 0;
-            }
+            exists = (int)SqlAccess.Scalar("SELECT COUNT(*) FROM dbo.Documents WHERE Guid = @guid", new SqlParameter("@guid", documentGuid)) > 0;
             return CResult.Ok(nameof(CheckDocumentExists));
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using Lorvomex.Common.DAL;
 using Lorvomex.Common.Defs;
 using Sage.PL.Common.SQL.DAL;
 
@@ -17,27 +18,17 @@ namespace Sage.PL.Documents.Services
         public static IResult GetDocument(IIdentifier id, out IDocument document)
         {
             document = null;
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var exists = new SqlCommand("SELECT COUNT(*) FROM dbo.Documents WHERE Guid = @guid", connection);
-                exists.Parameters.AddWithValue("@guid", id.GuidId);
-                if ((int)exists.ExecuteScalar() == 0)
-                    return CResult.Fail(nameof(GetDocument), $"Brak dokumentu {id}");
+            if ((int)SqlAccess.Scalar("SELECT COUNT(*) FROM dbo.Documents WHERE Guid = @guid", new SqlParameter("@guid", id.GuidId)) == 0)
+                return CResult.Fail(nameof(GetDocument), $"Brak dokumentu {id}");
 
-                var loaded = new Document(id.GuidId);
-                var command = new SqlCommand("SELECT Id, Type, ContentType, Name, Description, Content FROM dbo.DocumentAttachments WHERE DocumentGuid = @guid ORDER BY Id", connection);
-                command.Parameters.AddWithValue("@guid", id.GuidId);
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        loaded.AddAttachment(new Attachment((AttachmentType)reader.GetInt32(1), new AttachmentContentType(reader.GetGuid(2)),
-                            reader[3] as string, reader[4] as string, new MemoryStream((byte[])reader[5])) { Id = reader.GetInt32(0) });
-                    }
-                }
-                document = loaded;
-            }
+            var loaded = new Document(id.GuidId);
+            var attachments = SqlAccess.Query("SELECT Id, Type, ContentType, Name, Description, Content FROM dbo.DocumentAttachments WHERE DocumentGuid = @guid ORDER BY Id",
+                reader => new Attachment((AttachmentType)reader.GetInt32(1), new AttachmentContentType(reader.GetGuid(2)),
+                    reader[3] as string, reader[4] as string, new MemoryStream((byte[])reader[5])) { Id = reader.GetInt32(0) },
+                new SqlParameter("@guid", id.GuidId));
+            foreach (var attachment in attachments)
+                loaded.AddAttachment(attachment);
+            document = loaded;
             return CResult.Ok(nameof(GetDocument));
         }
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using System.Data.SqlClient;
+using Lorvomex.Common.DAL;
 using Sage.PL.Common.Interfaces.CardIndex;
-using Sage.PL.Common.SQL.DAL;
 using Sage.PL.Handel.BusinessLayer.Entities.Documents;
 
 namespace Sage.PL.Handel.ApplicationLayer.DAL
@@ -13,17 +12,8 @@ namespace Sage.PL.Handel.ApplicationLayer.DAL
     {
         public IList<OwnDocumentOrderKind> GetAll()
         {
-            var result = new List<OwnDocumentOrderKind>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                using (var reader = new SqlCommand("SELECT Id, Shortcut, Name FROM dbo.OwnOrderKinds ORDER BY Shortcut", connection).ExecuteReader())
-                {
-                    while (reader.Read())
-                        result.Add(new OwnDocumentOrderKind { Id = reader.GetInt32(0), Shortcut = reader[1] as string, Name = reader[2] as string });
-                }
-            }
-            return result;
+            return SqlAccess.Query("SELECT Id, Shortcut, Name FROM dbo.OwnOrderKinds ORDER BY Shortcut",
+                reader => new OwnDocumentOrderKind { Id = reader.GetInt32(0), Shortcut = reader[1] as string, Name = reader[2] as string });
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Data.SqlClient;
 using System.Threading.Tasks;
+using Lorvomex.Common.DAL;
 using Sage.PL.Common.Interfaces.CardIndex;
-using Sage.PL.Common.SQL.DAL;
 using Sage.PL.Users.Interfaces.Services;
 
 namespace Sage.PL.Handel.Dal.Repositories
@@ -28,15 +28,10 @@ namespace Sage.PL.Handel.Dal.Repositories
             int userId = loginService.CurrentUser?.Id ?? 0;
             return Task.Run(() =>
             {
-                using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-                {
-                    connection.Open();
-                    var command = new SqlCommand(Save, connection);
-                    command.Parameters.AddWithValue("@user", userId);
-                    command.Parameters.AddWithValue("@cardIndex", cardIndexName);
-                    command.Parameters.AddWithValue("@item", itemId);
-                    command.ExecuteNonQuery();
-                }
+                SqlAccess.Execute(Save,
+                    new SqlParameter("@user", userId),
+                    new SqlParameter("@cardIndex", cardIndexName),
+                    new SqlParameter("@item", itemId));
             });
         }
     }

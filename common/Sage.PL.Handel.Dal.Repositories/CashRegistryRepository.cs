@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using System.Data.SqlClient;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.Interfaces.Repositories;
 using Sage.PL.HandelBusinessLayer.Entities;
 
@@ -14,26 +13,14 @@ namespace Sage.PL.Handel.Dal.Repositories
     {
         public IList<CashRegistry> GetAll()
         {
-            var result = new List<CashRegistry>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand("SELECT id, kod, nazwa, ISNULL(plattyp, 0) FROM HM.KH WHERE id IN (SELECT id2 FROM HM.ZZ WHERE typ=0x6A)", connection);
-                using (var reader = command.ExecuteReader())
+            return SqlAccess.Query("SELECT id, kod, nazwa, ISNULL(plattyp, 0) FROM HM.KH WHERE id IN (SELECT id2 FROM HM.ZZ WHERE typ=0x6A)",
+                reader => new CashRegistry
                 {
-                    while (reader.Read())
-                    {
-                        result.Add(new CashRegistry
-                        {
-                            Id = reader.GetInt32(0),
-                            Code = reader[1].ToString(),
-                            Name = reader[2].ToString(),
-                            RegistryType = reader.GetInt32(3)
-                        });
-                    }
-                }
-            }
-            return result;
+                    Id = reader.GetInt32(0),
+                    Code = reader[1].ToString(),
+                    Name = reader[2].ToString(),
+                    RegistryType = reader.GetInt32(3)
+                });
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Data.SqlClient;
 using System.Linq;
+using Lorvomex.Common.DAL;
 using Sage.PL.Common.Application;
-using Sage.PL.Common.SQL.DAL;
 using Sage.PL.Handel.Core.Interfaces.DTO.Contractors;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Contractors;
 using Sage.PL.HandelBusinessLayer.Entities;
@@ -16,16 +16,9 @@ namespace Sage.PL.Handel.Dal.Repositories
     {
         public Contractor GetContractor(int id)
         {
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand("SELECT Id, ISNULL(RodzajKhId, 0), VATPayerActive FROM SSCommon.STContractors WHERE Id = @id", connection);
-                command.Parameters.AddWithValue("@id", id);
-                using (var reader = command.ExecuteReader())
-                {
-                    return reader.Read() ? new Contractor { Id = reader.GetInt32(0), ContractorKindId = reader.GetInt32(1), VATPayerActive = reader.GetBoolean(2) } : null;
-                }
-            }
+            return SqlAccess.Query("SELECT Id, ISNULL(RodzajKhId, 0), VATPayerActive FROM SSCommon.STContractors WHERE Id = @id",
+                reader => new Contractor { Id = reader.GetInt32(0), ContractorKindId = reader.GetInt32(1), VATPayerActive = reader.GetBoolean(2) },
+                new SqlParameter("@id", id)).FirstOrDefault();
         }
 
         public IQueryable<ContractorsShort> GetContractorsShortIQueryable(WorkingContext workingContext)

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.BusinessLayer.Entities;
 using Sage.PL.Handel.Interfaces.Repositories.Departments;
 
@@ -14,34 +14,19 @@ namespace Sage.PL.Handel.Dal.Repositories
     {
         public IEnumerable<Department> GetAll()
         {
-            return Read("SELECT d.Id, d.Shortcut, d.Code, d.IsActive FROM dbo.Departments d", null);
+            return Read("SELECT d.Id, d.Shortcut, d.Code, d.IsActive FROM dbo.Departments d");
         }
 
         public IList<Department> GetAllUserDepartments(int userId)
         {
-            return Read("SELECT d.Id, d.Shortcut, d.Code, d.IsActive FROM dbo.Departments d JOIN dbo.UserDepartments u ON u.DepartmentId = d.Id WHERE u.UserId = @user", userId);
+            return Read("SELECT d.Id, d.Shortcut, d.Code, d.IsActive FROM dbo.Departments d JOIN dbo.UserDepartments u ON u.DepartmentId = d.Id WHERE u.UserId = @user", new SqlParameter("@user", userId));
         }
 
-        private static List<Department> Read(string sql, int? userId)
+        private static List<Department> Read(string sql, params SqlParameter[] parameters)
         {
-            var result = new List<Department>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand(sql, connection);
-                if (userId.HasValue)
-                {
-                    command.Parameters.AddWithValue("@user", userId.Value);
-                }
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        result.Add(new Department { Id = reader.GetInt32(0), Shortcut = reader.GetString(1), Code = reader[2] as string, IsActive = reader.GetBoolean(3) });
-                    }
-                }
-            }
-            return result;
+            return SqlAccess.Query(sql,
+                reader => new Department { Id = reader.GetInt32(0), Shortcut = reader.GetString(1), Code = reader[2] as string, IsActive = reader.GetBoolean(3) },
+                parameters);
         }
     }
 }

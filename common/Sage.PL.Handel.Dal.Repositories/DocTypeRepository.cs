@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.Interfaces.Repositories;
 using Sage.PL.HandelBusinessLayer.Entities;
 using Sage.PL.HandelBusinessLayer.Enums;
@@ -13,38 +13,25 @@ namespace Sage.PL.Handel.Dal.Repositories
     {
         public IList<DocumentType> GetByCharacter(DocumentTypeEnum character)
         {
-            var types = new List<DocumentType>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand("SELECT Id, Code, Name, Active, Character, BaseType FROM dbo.DocumentTypes WHERE Character = @character", connection);
-                command.Parameters.AddWithValue("@character", (int)character);
-                using (var reader = command.ExecuteReader())
+            var types = SqlAccess.Query("SELECT Id, Code, Name, Active, Character, BaseType FROM dbo.DocumentTypes WHERE Character = @character",
+                reader => new DocumentType
                 {
-                    while (reader.Read())
-                    {
-                        types.Add(new DocumentType
-                        {
-                            Id = reader.GetInt32(0),
-                            Code = reader[1].ToString(),
-                            Name = reader[2].ToString(),
-                            Active = reader.GetBoolean(3),
-                            Type = (DocumentTypeEnum)reader.GetInt32(4),
-                            BaseType = (DocumentBaseTypeEnum)reader.GetInt32(5)
-                        });
-                    }
-                }
+                    Id = reader.GetInt32(0),
+                    Code = reader[1].ToString(),
+                    Name = reader[2].ToString(),
+                    Active = reader.GetBoolean(3),
+                    Type = (DocumentTypeEnum)reader.GetInt32(4),
+                    BaseType = (DocumentBaseTypeEnum)reader.GetInt32(5)
+                },
+                new SqlParameter("@character", (int)character));
 
-                command = new SqlCommand("SELECT n.Id, n.Shortcut, n.DocumentTypeId FROM dbo.DocumentNumerations n JOIN dbo.DocumentTypes t ON t.Id = n.DocumentTypeId WHERE t.Character = @character", connection);
-                command.Parameters.AddWithValue("@character", (int)character);
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        int typeId = reader.GetInt32(2);
-                        types.First(t => t.Id == typeId).DocumentNumerations.Add(new DocumentNumeration { Id = reader.GetInt32(0), Shortcut = reader[1].ToString() });
-                    }
-                }
+            var numerations = SqlAccess.Query("SELECT n.Id, n.Shortcut, n.DocumentTypeId FROM dbo.DocumentNumerations n JOIN dbo.DocumentTypes t ON t.Id = n.DocumentTypeId WHERE t.Character = @character",
+                reader => new { TypeId = reader.GetInt32(2), Numeration = new DocumentNumeration { Id = reader.GetInt32(0), Shortcut = reader[1].ToString() } },
+                new SqlParameter("@character", (int)character));
+            foreach (var numeration in numerations)
+            {
+                int typeId = numeration.TypeId;
+                types.First(t => t.Id == typeId).DocumentNumerations.Add(numeration.Numeration);
             }
             return types;
         }

@@ -1,5 +1,5 @@
 using System.Data.SqlClient;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.Interfaces.Repositories;
 using Sage.PL.Users.Interfaces.Services;
 
@@ -22,14 +22,9 @@ namespace Sage.PL.Handel.Dal.Repositories
         {
             if (_loginService.CurrentUser == null)
                 return false;
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand("SELECT COUNT(*) FROM dbo.DocumentTypePermissions WHERE UserId = @user AND TypeCode = @code", connection);
-                command.Parameters.AddWithValue("@user", _loginService.CurrentUser.Id);
-                command.Parameters.AddWithValue("@code", documentTypeCode ?? "");
-                return (int)command.ExecuteScalar() > 0;
-            }
+            return (int)SqlAccess.Scalar("SELECT COUNT(*) FROM dbo.DocumentTypePermissions WHERE UserId = @user AND TypeCode = @code",
+                new SqlParameter("@user", _loginService.CurrentUser.Id),
+                new SqlParameter("@code", documentTypeCode ?? "")) > 0;
         }
     }
 }

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
+using Lorvomex.Common.DAL;
 using Sage.PL.Common.Application;
-using Sage.PL.Common.SQL.DAL;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Orders;
 using Sage.PL.HandelBusinessLayer.Entities;
 using Sage.PL.HandelBusinessLayer.Enums;
@@ -16,25 +15,16 @@ namespace Sage.PL.Handel.Dal.Repositories
     {
         public IEnumerable<DocumentType> GetAll()
         {
-            var result = new List<DocumentType>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                using (var reader = new SqlCommand("SELECT Id, Code, Name, Active, Character, BaseType FROM dbo.DocumentTypes", connection).ExecuteReader())
+            return SqlAccess.Query("SELECT Id, Code, Name, Active, Character, BaseType FROM dbo.DocumentTypes",
+                reader => new DocumentType
                 {
-                    while (reader.Read())
-                        result.Add(new DocumentType
-                        {
-                            Id = reader.GetInt32(0),
-                            Code = reader[1] as string,
-                            Name = reader[2] as string,
-                            Active = reader.GetBoolean(3),
-                            Type = (DocumentTypeEnum)reader.GetInt32(4),
-                            BaseType = (DocumentBaseTypeEnum)reader.GetInt32(5)
-                        });
-                }
-            }
-            return result;
+                    Id = reader.GetInt32(0),
+                    Code = reader[1] as string,
+                    Name = reader[2] as string,
+                    Active = reader.GetBoolean(3),
+                    Type = (DocumentTypeEnum)reader.GetInt32(4),
+                    BaseType = (DocumentBaseTypeEnum)reader.GetInt32(5)
+                });
         }
 
         public IQueryable<DocumentType> GetQueryable(WorkingContext workingContext)

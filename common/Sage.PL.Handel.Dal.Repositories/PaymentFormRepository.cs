@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.Interfaces.Repositories;
 using Sage.PL.HandelBusinessLayer.Entities;
 
@@ -16,27 +16,15 @@ namespace Sage.PL.Handel.Dal.Repositories
 
         private static IList<PaymentForm> Read(int? id)
         {
-            var result = new List<PaymentForm>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand("SELECT Id, Name, Long, RegistryType FROM dbo.PaymentForms WHERE @id IS NULL OR Id = @id", connection);
-                command.Parameters.AddWithValue("@id", (object)id ?? System.DBNull.Value);
-                using (var reader = command.ExecuteReader())
+            return SqlAccess.Query("SELECT Id, Name, Long, RegistryType FROM dbo.PaymentForms WHERE @id IS NULL OR Id = @id",
+                reader => new PaymentForm
                 {
-                    while (reader.Read())
-                    {
-                        result.Add(new PaymentForm
-                        {
-                            Id = reader.GetInt32(0),
-                            Name = reader[1].ToString(),
-                            Long = reader.GetInt32(2),
-                            RegistryType = reader.GetInt32(3)
-                        });
-                    }
-                }
-            }
-            return result;
+                    Id = reader.GetInt32(0),
+                    Name = reader[1].ToString(),
+                    Long = reader.GetInt32(2),
+                    RegistryType = reader.GetInt32(3)
+                },
+                new SqlParameter("@id", (object)id ?? System.DBNull.Value));
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using System.Data.SqlClient;
+using Lorvomex.Common.DAL;
 using Sage.PL.Common.Interfaces.CardIndex;
-using Sage.PL.Common.SQL.DAL;
 using Sage.PL.Handel.BusinessLayer.Entities.Documents;
 
 namespace Sage.PL.Handel.Dal.Repositories
@@ -11,18 +10,8 @@ namespace Sage.PL.Handel.Dal.Repositories
     {
         public IList<PurchaseDocumentKind> GetAll()
         {
-            var result = new List<PurchaseDocumentKind>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand("SELECT Id, Code, CardName FROM dbo.PurchaseDocumentKinds", connection);
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                        result.Add(new PurchaseDocumentKind { Id = reader.GetInt32(0), Code = reader[1].ToString(), CardName = reader[2].ToString() });
-                }
-            }
-            return result;
+            return SqlAccess.Query("SELECT Id, Code, CardName FROM dbo.PurchaseDocumentKinds",
+                reader => new PurchaseDocumentKind { Id = reader.GetInt32(0), Code = reader[1].ToString(), CardName = reader[2].ToString() });
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.BusinessLayer.Entities.Pricing;
 using Sage.PL.Handel.Interfaces.Repositories.Pricing;
 
@@ -16,34 +16,19 @@ namespace Sage.PL.Handel.Dal.Repositories
 
         public SellingPriceType GetById(int id)
         {
-            return Read(Columns + " WHERE Id = @id", id).FirstOrDefault();
+            return Read(Columns + " WHERE Id = @id", new SqlParameter("@id", id)).FirstOrDefault();
         }
 
         public List<SellingPriceType> GetActiveSelingPriceTypes()
         {
-            return Read(Columns + " WHERE IsActive = 1 ORDER BY Id", null);
+            return Read(Columns + " WHERE IsActive = 1 ORDER BY Id");
         }
 
-        private static List<SellingPriceType> Read(string sql, int? id)
+        private static List<SellingPriceType> Read(string sql, params SqlParameter[] parameters)
         {
-            var result = new List<SellingPriceType>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand(sql, connection);
-                if (id.HasValue)
-                {
-                    command.Parameters.AddWithValue("@id", id.Value);
-                }
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        result.Add(new SellingPriceType { Id = reader.GetInt32(0), Name = reader[1] as string, IsGross = reader.GetBoolean(2), IsActive = reader.GetBoolean(3) });
-                    }
-                }
-            }
-            return result;
+            return SqlAccess.Query(sql,
+                reader => new SellingPriceType { Id = reader.GetInt32(0), Name = reader[1] as string, IsGross = reader.GetBoolean(2), IsActive = reader.GetBoolean(3) },
+                parameters);
         }
     }
 }

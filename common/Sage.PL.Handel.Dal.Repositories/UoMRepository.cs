@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using System.Data.SqlClient;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
 using Sage.PL.HandelBusinessLayer.Entities;
 
@@ -13,17 +12,8 @@ namespace Sage.PL.Handel.Dal.Repositories
     {
         public List<UnitOfMeasure> GetAll()
         {
-            var result = new List<UnitOfMeasure>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                using (var reader = new SqlCommand("SELECT Id, Shortcut, Name, IsActive FROM dbo.UnitsOfMeasure ORDER BY Shortcut", connection).ExecuteReader())
-                {
-                    while (reader.Read())
-                        result.Add(new UnitOfMeasure { Id = reader.GetInt32(0), Shortcut = reader[1] as string, Name = reader[2] as string, IsActive = reader.GetBoolean(3) });
-                }
-            }
-            return result;
+            return SqlAccess.Query("SELECT Id, Shortcut, Name, IsActive FROM dbo.UnitsOfMeasure ORDER BY Shortcut",
+                reader => new UnitOfMeasure { Id = reader.GetInt32(0), Shortcut = reader[1] as string, Name = reader[2] as string, IsActive = reader.GetBoolean(3) });
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
 using Sage.PL.HandelBusinessLayer.Entities;
 
@@ -18,7 +18,7 @@ namespace Sage.PL.Handel.Dal.Repositories
 
         public VatRate GetById(int id)
         {
-            return Read(Columns + " WHERE Id = @id", ("@id", id)).FirstOrDefault();
+            return Read(Columns + " WHERE Id = @id", new SqlParameter("@id", id)).FirstOrDefault();
         }
 
         public VatRate GetNP()
@@ -28,7 +28,7 @@ namespace Sage.PL.Handel.Dal.Repositories
 
         public VatRate GetDefault(DateTime date)
         {
-            return Read(Columns + " WHERE IsDefault = 1 AND ValidFrom <= @date ORDER BY ValidFrom DESC", ("@date", date.Date)).FirstOrDefault();
+            return Read(Columns + " WHERE IsDefault = 1 AND ValidFrom <= @date ORDER BY ValidFrom DESC", new SqlParameter("@date", date.Date)).FirstOrDefault();
         }
 
         public IEnumerable<VatRate> GetAll()
@@ -36,26 +36,11 @@ namespace Sage.PL.Handel.Dal.Repositories
             return Read(Columns + " ORDER BY OrderNumber");
         }
 
-        private static List<VatRate> Read(string sql, params (string Name, object Value)[] parameters)
+        private static List<VatRate> Read(string sql, params SqlParameter[] parameters)
         {
-            var result = new List<VatRate>();
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand(sql, connection);
-                foreach (var parameter in parameters)
-                {
-                    command.Parameters.AddWithValue(parameter.Name, parameter.Value);
-                }
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        result.Add(new VatRate { Id = reader.GetInt32(0), Name = reader[1] as string, Value = reader.GetDouble(2), IsActive = reader.GetBoolean(3), OrderNumber = reader.GetInt32(4) });
-                    }
-                }
-            }
-            return result;
+            return SqlAccess.Query(sql,
+                reader => new VatRate { Id = reader.GetInt32(0), Name = reader[1] as string, Value = reader.GetDouble(2), IsActive = reader.GetBoolean(3), OrderNumber = reader.GetInt32(4) },
+                parameters);
         }
     }
 }

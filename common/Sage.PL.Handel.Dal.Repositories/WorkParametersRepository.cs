@@ -1,5 +1,5 @@
 using System.Data.SqlClient;
-using Sage.PL.Common.SQL.DAL;
+using Lorvomex.Common.DAL;
 using Sage.PL.Handel.BusinessLayer.Entities;
 using Sage.PL.Handel.Interfaces.Repositories.WorkParameters;
 
@@ -26,14 +26,8 @@ namespace Sage.PL.Handel.Dal.Repositories
 
         public WorkParameter GetParameterById(int id)
         {
-            using (var connection = new SqlConnection(ConnectionStringSupplier.SAConnectionString))
-            {
-                connection.Open();
-                var command = new SqlCommand("SELECT NumericValue FROM dbo.WorkParameters WHERE Id = @id", connection);
-                command.Parameters.AddWithValue("@id", id);
-                var value = command.ExecuteScalar();
-                return new WorkParameter { Id = id, NumericValue = value == null || value is System.DBNull ? 0 : (double)value };
-            }
+            var value = SqlAccess.Scalar("SELECT NumericValue FROM dbo.WorkParameters WHERE Id = @id", new SqlParameter("@id", id));
+            return new WorkParameter { Id = id, NumericValue = value == null || value is System.DBNull ? 0 : (double)value };
         }
     }
 }
