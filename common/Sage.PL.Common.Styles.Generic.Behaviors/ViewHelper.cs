@@ -17,6 +17,12 @@ namespace Sage.PL.Common.Styles.Generic.Behaviors
 
         public static string GetViewType(DependencyObject view) => (string)view.GetValue(ViewTypeProperty);
 
+        /// <summary>Set by <see cref="CloseView"/> once closing is decided, so the window holding the view doesn't ask again.</summary>
+        public static readonly DependencyProperty CloseDecidedProperty = DependencyProperty.RegisterAttached(
+            "CloseDecided", typeof(bool), typeof(ViewHelper), new PropertyMetadata(false));
+
+        public static bool GetCloseDecided(DependencyObject view) => (bool)view.GetValue(CloseDecidedProperty);
+
         public static void ActivateView(FrameworkElement view)
         {
             var window = Window.GetWindow(view);
@@ -62,6 +68,7 @@ namespace Sage.PL.Common.Styles.Generic.Behaviors
             }
             else
             {
+                view.SetValue(CloseDecidedProperty, true);
                 Window.GetWindow(view)?.Close();
             }
             (view as System.IDisposable)?.Dispose();

@@ -138,7 +138,7 @@ namespace Sage.PL.Common.Wpf.ViewModel
             SetErrors(propertyName, found);
         }
 
-        /// <summary>Validates every public property of the view model.</summary>
+        /// <summary>Validates every public property of the view model, then the whole object (policies asked with an empty name).</summary>
         public virtual void ValidateAll()
         {
             foreach (var property in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
@@ -148,6 +148,7 @@ namespace Sage.PL.Common.Wpf.ViewModel
                     ValidateProperty(property.Name);
                 }
             }
+            ValidateProperty(string.Empty);
         }
 
         /// <summary>True when no blocking error is held after validating every property.</summary>
@@ -177,8 +178,13 @@ namespace Sage.PL.Common.Wpf.ViewModel
 
         string IDataErrorInfo.this[string columnName] => this[columnName];
 
-        /// <summary>The messages of all errors held, one a line.</summary>
-        public string Error => string.Join(Environment.NewLine, Errors.Select(e => e.Message));
+        /// <summary>
+        /// The messages the indexer gives for every property with errors held and for the whole object
+        /// (empty name), one a line, each once.
+        /// </summary>
+        public string Error => string.Join(Environment.NewLine, errors.Keys.Concat(new[] { string.Empty }).Distinct().ToList()
+            .Select(name => this[name]).Where(message => !string.IsNullOrEmpty(message))
+            .SelectMany(message => message.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)).Distinct());
 
         /// <summary>The messages of the property's errors, one a line; null when it has none.</summary>
         public virtual string this[string columnName]

@@ -20,6 +20,18 @@ namespace Sage.PL.Handel.BusinessLayer.Entities.Pricing
         /// <summary>The product's price rounding setting.</summary>
         public short? Rounding { get; set; }
         public BasePrice BasePrice { get; set; }
+        /// <summary>The base price's currency, edited in the base-price column; empty for the company currency.</summary>
+        public string BasePriceCurrency
+        {
+            get => BasePrice?.Currency;
+            set
+            {
+                if (BasePrice != null)
+                {
+                    BasePrice.Currency = value;
+                }
+            }
+        }
         /// <summary>One price per selling price type, in the order of the active types.</summary>
         public List<SellingPrice> SellingPrices { get; set; } = new List<SellingPrice>();
     }

@@ -12,7 +12,9 @@ namespace Sage.PL.Handel.Dal.Repositories
     /// The price calculation factors of the company database: the product's own selling price of the
     /// price type (dbo.ProductSellingPrices), and the prices or discounts of the price lists in force
     /// for the date, department and contractor, for the product or, where a list has no row for it,
-    /// for its kind.
+    /// for its kind; the product's quantity discount for the line's amount (dbo.ProductQuantityDiscounts:
+    /// the row of the highest threshold reached, a price in its currency or a percentage) and the
+    /// contractor's individual discount (dbo.ContractorDiscounts).
     /// </summary>
     public class PriceRepository : IPriceRepository
     {
@@ -39,7 +41,15 @@ WHERE l.IsActive = 1
        WHEN 4 THEN l.IsValidOnThursday WHEN 5 THEN l.IsValidOnFriday WHEN 6 THEN l.IsValidOnSaturday ELSE l.IsValidOnSunday END = 1)
   AND (l.IsForAllContractors = 1
        OR EXISTS (SELECT 1 FROM dbo.PriceListContractors c WHERE c.PriceListId = l.Id AND c.ContractorId = @contractor)
-       OR EXISTS (SELECT 1 FROM dbo.PriceListContractorKinds ck WHERE ck.PriceListId = l.Id AND ck.ContractorKindId = @contractorKind))";
+       OR EXISTS (SELECT 1 FROM dbo.PriceListContractorKinds ck WHERE ck.PriceListId = l.Id AND ck.ContractorKindId = @contractorKind))
+UNION ALL
+SELECT @amountDiscount, q.IsPrice, q.Value, q.Currency, NULL, 0, @joinWithAll, 0
+FROM (SELECT TOP 1 d.IsPrice, d.Value, d.Currency FROM dbo.ProductQuantityDiscounts d
+      WHERE d.ProductId = @product AND d.FromAmount <= @amount ORDER BY d.FromAmount DESC) q
+UNION ALL
+SELECT @productRelation, 0, CAST(c.Discount AS DECIMAL(19, 4)), '%', NULL, 0, @joinWithAll, 0
+FROM dbo.ContractorDiscounts c
+WHERE c.ContractorId = @contractor AND c.Discount <> 0";
 
         public IEnumerable<PriceCalculationFactor> GetPriceCalculationFactors(PriceCalculationParameters parameters)
         {
@@ -47,7 +57,7 @@ WHERE l.IsActive = 1
                 r => new PriceCalculationFactor
                 {
                     Type = r.Get<int>("Type"),
-                    IsPrice = r.Get<bool>("IsPrice"),
+                    IsPrice = Convert.ToBoolean(r["IsPrice"]),
                     Price = r.Get<decimal>("Price"),
                     Currency = r.Get<string>("Currency"),
                     PriceListId = r.Get<int?>("PriceListId"),
@@ -57,6 +67,8 @@ WHERE l.IsActive = 1
                 },
                 new SqlParameter("@productRelation", (int)PriceFactorType.ProductRelation),
                 new SqlParameter("@productListRelation", (int)PriceFactorType.ProductListRelation),
+                new SqlParameter("@amountDiscount", (int)PriceFactorType.AmountDiscount),
+                new SqlParameter("@amount", parameters.Amount),
                 new SqlParameter("@discountList", (int)PriceListType.Discount),
                 new SqlParameter("@independent", (int)PriceListsConnectionType.Independent),
                 new SqlParameter("@withDiscounts", (int)PriceListsConnectionType.ConnectedWithCustomerAndContractorDiscounts),

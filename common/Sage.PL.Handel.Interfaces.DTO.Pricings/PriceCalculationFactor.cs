@@ -34,11 +34,12 @@ namespace Sage.PL.Handel.Interfaces.DTO.Pricings
 
         /// <summary>
         /// The weight that orders the factors: prices before discounts, and within each the priority.
-        /// Two factors of the same weight are in conflict.
+        /// A quantity discount weighs as a discount, also when given as a price. Two factors of the same
+        /// weight are in conflict.
         /// </summary>
         public int GetWeight()
         {
-            return (IsPrice ? PriceWeight : 0) + Priority;
+            return (IsPrice && Type != (int)PriceFactorType.AmountDiscount ? PriceWeight : 0) + Priority;
         }
     }
 }

@@ -7,6 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Sage.PL.App.Interfaces;
 using Sage.PL.App.Interfaces.Enums;
+using Sage.PL.Common.Interfaces;
+using Sage.PL.Common.Styles.Generic.Behaviors;
 using Sage.PL.Navigation.Interfaces;
 
 namespace Sage.PL.MFCApplication.ShellNavigator
@@ -21,18 +23,25 @@ namespace Sage.PL.MFCApplication.ShellNavigator
     {
         public Task<T> ShowViewAsync<T>(Func<T> viewBuilder, OpenViewParams openViewParams) where T : class
         {
+            string key = openViewParams?.ViewType;
+            Window window;
+            if (key != null && !openViewParams.OpenNewIfExists && views.TryGetValue(key, out window))
+            {
+                window.Activate();
+                return Task.FromResult(window.Content as T ?? window as T);
+            }
             T view = viewBuilder();
-            var window = view as Window ?? new Window { Content = view };
+            window = view as Window ?? new Window { Content = view };
             if (openViewParams != null && openViewParams.Title != null)
                 window.Title = openViewParams.Title;
             if (openViewParams != null && openViewParams.OpenFullScreen)
                 window.WindowState = WindowState.Maximized;
-            window.Show();
+            Show(window, view, key);
             return Task.FromResult(view);
         }
 
-    private readonly Dictionary<string, ItemsControl> menus = new Dictionary<string, ItemsControl>();
-        private readonly Dictionary<Type, Window> views = new Dictionary<Type, Window>();
+        private readonly Dictionary<string, ItemsControl> menus = new Dictionary<string, ItemsControl>();
+        private readonly Dictionary<string, Window> views = new Dictionary<string, Window>();
 
         public MfcMdiAppNavigator()
         {
@@ -60,17 +69,39 @@ namespace Sage.PL.MFCApplication.ShellNavigator
                 menus[menuItemName] = menuItem;
         }
 
+        /// <summary>
+        /// Shows the view, or brings forward the open one with the same key: the view type the caller set
+        /// (<see cref="ViewHelper.SetViewType"/>), else its C# type.
+        /// </summary>
         public void ShowView<T>(Func<T> createView, bool isClosable = false, object parameter = null) where T : FrameworkElement
         {
+            T view = createView();
+            string key = ViewHelper.GetViewType(view) ?? typeof(T).FullName;
             Window window;
-            if (views.TryGetValue(typeof(T), out window))
+            if (views.TryGetValue(key, out window))
             {
+                (view as IDisposable)?.Dispose();
                 window.Activate();
                 return;
             }
-            window = new Window { Content = createView(), Title = typeof(T).Name };
-            views[typeof(T)] = window;
-            window.Closed += (sender, e) => views.Remove(typeof(T));
+            Show(new Window { Content = view, Title = typeof(T).Name }, view, key);
+        }
+
+        /// <summary>
+        /// Shows the window of a view, kept under its key while open. Closing it asks an
+        /// <see cref="IAskBeforeClose"/> view (unless <see cref="ViewHelper.CloseView"/> decided it already) and
+        /// stays open on false; an <see cref="IClosingAware"/> view is told when it closes.
+        /// </summary>
+        private void Show(Window window, object view, string key)
+        {
+            if (key != null)
+            {
+                views[key] = window;
+                window.Closed += (sender, e) => views.Remove(key);
+            }
+            window.Closing += (sender, e) => e.Cancel = view is IAskBeforeClose ask
+                && !(view is DependencyObject d && ViewHelper.GetCloseDecided(d)) && !ask.CanClose();
+            window.Closed += (sender, e) => (view as IClosingAware)?.ClosingFrame();
             window.Show();
         }
 

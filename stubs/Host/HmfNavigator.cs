@@ -1,9 +1,19 @@
 // Stand-in for the native application's navigator: its forms and actions exist only in the native
-// application, so nothing is opened here and the VAT rate may not be edited.
+// application, so nothing is opened here and the VAT rate may not be edited. The price-list form is this
+// program's own and is opened through its pricing navigator.
 using Sage.PL.Handel.Interfaces.HmfInterop;
+using Sage.PL.Handel.Interfaces.Navigation.Pricing;
+using Unity;
 
 public class HmfNavigator : IHmfNavigator
 {
+    private readonly IUnityContainer container;
+
+    public HmfNavigator(IUnityContainer container)
+    {
+        this.container = container;
+    }
+
     public void OpenSalesDocument(int documentId, bool edit)
     {
     }
@@ -53,14 +63,16 @@ public class HmfNavigator : IHmfNavigator
     {
     }
 
-    /// <summary>The form is the native application's: nothing is opened.</summary>
+    /// <summary>Opens the program's own price-list form (<see cref="IPricingNavigator"/>).</summary>
     public void OpenPricesList(int priceListId, bool edit)
     {
+        container.Resolve<IPricingNavigator>().OpenPriceList(priceListId, edit);
     }
 
-    /// <summary>The form is the native application's: nothing is opened.</summary>
+    /// <summary>Opens the program's own price-list form for a new price list (<see cref="IPricingNavigator"/>).</summary>
     public void NewPricesList()
     {
+        container.Resolve<IPricingNavigator>().NewPriceList();
     }
 
     /// <summary>The form is the native application's: nothing is opened.</summary>

@@ -41,6 +41,8 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels
         private string selectedPriceGridLayout;
         private bool isDirty;
         private bool disposedValue;
+        /// <summary>Set while a price is recalculated, which reports its markup and margin again.</summary>
+        private bool recalculating;
 
         public EditPriceListViewModel(IProductPricingRepository productPricingRepository,
                                       ISellingPriceTypesRepository sellingPriceTypesRepository,
@@ -138,7 +140,8 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels
         }
 
         /// <summary>
-        /// A changed selling price is queued once for saving.
+        /// A changed selling price is queued once for saving; a markup or margin typed on it recalculates
+        /// the price from the base price, as the bulk markup/margin edit does.
         /// </summary>
         private void SellingPrice_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -147,6 +150,18 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels
                 || e.PropertyName == nameof(SellingPrice.MarkUp) || e.PropertyName == nameof(SellingPrice.Margin))
             {
                 var sellingPrice = (SellingPrice)sender;
+                if ((e.PropertyName == nameof(SellingPrice.MarkUp) || e.PropertyName == nameof(SellingPrice.Margin)) && !recalculating)
+                {
+                    recalculating = true;
+                    try
+                    {
+                        sellingPrice.RecalculatePricesFromBase();
+                    }
+                    finally
+                    {
+                        recalculating = false;
+                    }
+                }
                 if (!sellingPricesToSave.Contains(sellingPrice))
                 {
                     sellingPricesToSave.Add(sellingPrice);

@@ -37,7 +37,7 @@ namespace Enterprise.Tests.P003
                 new Fake<IProductRepository>().On("GetProduct", a => products[(int)a[0]]).Object,
                 new Fake<IContractorRepository>().Object,
                 new Fake<IWorkParametersRepository>().On("GetParameterById", a => new WorkParameter { Id = (int)a[0], NumericValue = parameters != null && parameters.TryGetValue((int)a[0], out var v) ? v : 0 }).Object,
-                new HmfNavigator(),
+                new HmfNavigator(null),
                 null);
         }
 

@@ -132,16 +132,18 @@ namespace Enterprise.Tests.P005
         }
 
         [Fact]
-        public void GetPrice_QuantityDiscountAsPriceIsReportedWithItsCurrency()
+        public void GetPrice_QuantityDiscountAsPriceIsReportedWithItsCurrencyBesideTheProductsPrice()
         {
-            var amount = Price(1.5m, 2, type: PriceFactorType.AmountDiscount);
+            var amount = Price(1.5m, 0, type: PriceFactorType.AmountDiscount);
             amount.Currency = "EUR";
-            prices.Factors.Add(amount);
+            prices.Factors.AddRange(new[] { amount, Price(10, 0, type: PriceFactorType.ProductRelation) });
 
             var result = Service().GetPrice(new PriceCalculationParameters());
 
             Assert.Equal(1.5m, result.AmountDiscountPrice);
             Assert.Equal("EUR", result.AmountDiscountCurrency);
+            Assert.False(result.PriceConflict);
+            Assert.Equal(10, result.Price);
         }
 
         [Theory]
