@@ -1,6 +1,7 @@
 // Stand-in for the native application's document-functions automation object. Issuing,
-// correcting and deleting documents is done by the native document engine only, so every call
-// answers "not done" (NotDone) and no document may be edited (0).
+// importing, correcting and deleting documents is done by the native document engine only, so
+// every call answers "not done" (NotDone; issuing: 0), no document is imported (id 0) and no
+// document may be edited (0).
 public class BFunkcja
 {
     /// <summary>Code returned for an operation only the native application can do.</summary>
@@ -13,7 +14,12 @@ public class BFunkcja
 
     public int WystawDokument(string parameters)
     {
-        return NotDone;
+        return 0;
+    }
+
+    public int ImportZK(BIORec record)
+    {
+        return 0;
     }
 
     public int UtworzDokumentMg(string parameters, IdRows idRows)

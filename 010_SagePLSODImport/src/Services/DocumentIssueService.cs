@@ -326,9 +326,9 @@ namespace Sage.PL.SODImport.Services
             {
                 // This runs on the early returns too, so COM references are released on every
                 // path.
-                Marshal.ReleaseComObject(biOR);
-                Marshal.ReleaseComObject(bFunkcja);
-                Marshal.ReleaseComObject(baseDokument);
+                if (Marshal.IsComObject(biOR)) Marshal.ReleaseComObject(biOR);
+                if (Marshal.IsComObject(bFunkcja)) Marshal.ReleaseComObject(bFunkcja);
+                if (Marshal.IsComObject(baseDokument)) Marshal.ReleaseComObject(baseDokument);
 
             }
         }
@@ -387,7 +387,7 @@ namespace Sage.PL.SODImport.Services
             }
             finally
             {
-                Marshal.ReleaseComObject(baseDokument);
+                if (Marshal.IsComObject(baseDokument)) Marshal.ReleaseComObject(baseDokument);
             }
         }
         private bool updatePurchaseDocument(int id,int bankAccountId, bool? splitPayment, bool? whitelist, string jpkAttributes)

@@ -43,9 +43,9 @@ namespace Sage.PL.SODImport.Services
                 // Both COM objects are released explicitly so the host does not keep them alive
                 // until garbage collection; the params object is released even when no department
                 // came back.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(department);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(department)) System.Runtime.InteropServices.Marshal.ReleaseComObject(department);
             }
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(handelFactory);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(handelFactory)) System.Runtime.InteropServices.Marshal.ReleaseComObject(handelFactory);
 
             return registers;
         }

@@ -73,8 +73,8 @@ namespace Sage.PL.SODImport.Services
 
             // The COM objects are released only on the normal path; if Load throws, they stay
             // alive until finalization.
-            Marshal.ReleaseComObject(uzgodnienieParams);
-            Marshal.ReleaseComObject(uzgodnienie);
+            if (Marshal.IsComObject(uzgodnienieParams)) Marshal.ReleaseComObject(uzgodnienieParams);
+            if (Marshal.IsComObject(uzgodnienie)) Marshal.ReleaseComObject(uzgodnienie);
 
             return result;
         }

@@ -63,9 +63,9 @@ namespace Sage.PL.SODImport.Services
                 item.undo();
             }
 
-            Marshal.ReleaseComObject(item);
-            Marshal.ReleaseComObject(uzgodnieniaParams);
-            Marshal.ReleaseComObject(uma);
+            if (Marshal.IsComObject(item)) Marshal.ReleaseComObject(item);
+            if (Marshal.IsComObject(uzgodnieniaParams)) Marshal.ReleaseComObject(uzgodnieniaParams);
+            if (Marshal.IsComObject(uma)) Marshal.ReleaseComObject(uma);
 
             return result;
         }

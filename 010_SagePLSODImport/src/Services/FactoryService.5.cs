@@ -50,8 +50,8 @@ namespace Sage.PL.SODImport.Services
                 }
             }
             // Both COM objects are released on every path that returns normally.
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(BUzgodnienie);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(param)) System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(BUzgodnienie)) System.Runtime.InteropServices.Marshal.ReleaseComObject(BUzgodnienie);
 
             return success;
         }

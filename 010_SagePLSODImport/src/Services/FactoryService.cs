@@ -45,7 +45,7 @@ namespace Sage.PL.SODImport.Services
             }
             // The COM object is released only on the normal path; an exception while loading or
             // reading skips this call.
-            Marshal.ReleaseComObject(factory);
+            if (Marshal.IsComObject(factory)) Marshal.ReleaseComObject(factory);
             return res;
         }
     }

@@ -28,6 +28,12 @@ namespace Sage.PL.SODImport.Views
                 if (_viewModel != null)
                     _viewModel.ExportOperationsExecute += OnExport;
             };
+            // The list is loaded when the view first opens, as the refresh command loads it.
+            Loaded += async (s, e) =>
+            {
+                if (_viewModel != null && _viewModel.SelectedPurchaseInvoiceItems == null)
+                    await _viewModel.LoadDocumentsAsync();
+            };
         }
 
         private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
