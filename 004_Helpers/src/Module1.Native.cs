@@ -360,7 +360,7 @@ internal partial class Module1
 			return null;
 		}
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
-		return (handle.Target as HMBootstrapper)?.Container;
+		return (handle.Target as Sage.PL.Forte.Handel.ManagedExtensions.Application.HMBootstrapperBase)?.Container;
 	}
 
 	/// <summary>
@@ -369,7 +369,7 @@ internal partial class Module1
 	internal static unsafe void mno(HMBootstrapperWrapper* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
-		(handle.Target as HMBootstrapper)?.InitConversion();
+		(handle.Target as Sage.PL.Forte.Handel.ManagedExtensions.Application.HMBootstrapperBase)?.InitConversion();
 	}
 
 	/// <summary>

@@ -10,7 +10,7 @@ namespace Sage.PL.Handel.ApplicationLayer.Providers
     {
         private static readonly Dictionary<string, string> texts = new Dictionary<string, string>
         {
-            { "Validation_LatestDate", "Data wystawienia jest wcześniejsza niż data ostatniego dokumentu sprzedaży lub rozchodu wewnętrznego ({0})." },
+            { "Validation_LatestDate", "Data wystawienia ({0}) jest wcześniejsza niż data ostatniego dokumentu sprzedaży lub rozchodu wewnętrznego." },
             { "Validation_PositionQuantityZero", "Ilość w pozycji musi być większa od zera." },
             { "Validation_MissingInventory", "Nie wybrano magazynu." }
         };

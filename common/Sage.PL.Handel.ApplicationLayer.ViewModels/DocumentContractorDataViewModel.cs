@@ -17,6 +17,7 @@ namespace Sage.PL.Handel.ApplicationLayer.ViewModels
     public class DocumentContractorDataViewModel<T> : DocumentPartViewModel<T> where T : IContractorData
     {
         private int? contractorId;
+        private string contractorCode;
         private IDocumentContractorInfoDTO contractorInfo;
         private IContractorAddressDataDTO addressData = new ContractorAddressDataDTO();
 
@@ -55,6 +56,7 @@ namespace Sage.PL.Handel.ApplicationLayer.ViewModels
             contractorInfo = newContractorInfo;
             addressData = newAddressData ?? new ContractorAddressDataDTO();
             ContractorId = newContractorInfo?.Id;
+            contractorCode = newContractorInfo?.Code;
             OnPropertyChanged(nameof(ContractorCountry));
             ContractorChanged?.Invoke(new ContractorChangedEventArgs(old, newContractorInfo));
         }
@@ -75,6 +77,7 @@ namespace Sage.PL.Handel.ApplicationLayer.ViewModels
             contractorInfo = null;
             addressData = dto.ContractorAddressData ?? new ContractorAddressDataDTO();
             ContractorId = dto.ContractorId;
+            contractorCode = dto.ContractorCode;
             OnPropertyChanged(nameof(ContractorCountry));
         }
 
@@ -82,6 +85,7 @@ namespace Sage.PL.Handel.ApplicationLayer.ViewModels
         {
             base.OnCollectData(dto);
             dto.ContractorId = ContractorId;
+            dto.ContractorCode = contractorCode;
             dto.ContractorAddressData = addressData;
         }
 

@@ -30,7 +30,6 @@ namespace Sage.PL.Handel.Interfaces.DTO.InventoryDocuments
         string ReceivedBy { get; set; }
         string AccountingPattern { get; set; }
         int ReservationType { get; set; }
-        string ContractorCode { get; set; }
         List<IAppLock> AppLocks { get; set; }
         IList<IInventoryPositionDTO> Positions { get; set; }
     }

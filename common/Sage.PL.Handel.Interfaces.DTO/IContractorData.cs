@@ -6,6 +6,8 @@ namespace Sage.PL.Handel.Interfaces.DTO
     public interface IContractorData
     {
         int? ContractorId { get; set; }
+        /// <summary>Code of the contractor.</summary>
+        string ContractorCode { get; set; }
         Sage.PL.Handel.Interfaces.DTO.Contractors.IContractorAddressDataDTO ContractorAddressData { get; set; }
     }
 }

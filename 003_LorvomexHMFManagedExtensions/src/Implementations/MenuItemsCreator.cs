@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Lorvomex.HMF.ManagedExtensions.Interfaces;
 using Lorvomex.HMF.ManagedExtensions.Interfaces.MenuItems;
+using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Navigation.Interfaces;
 
 namespace Lorvomex.HMF.ManagedExtensions.Implementations
@@ -10,17 +11,21 @@ namespace Lorvomex.HMF.ManagedExtensions.Implementations
     /// <summary>
     /// Creates the items of the main menu: plain items, and items that send a command to the native
     /// application. Each item is shown or hidden by its visibility condition as a company is opened
-    /// or closed.
+    /// or closed; the new or the old card-index items by the card-index switch the bridge reads. The
+    /// program holds nothing for the administrator, migration, BI, Smart BI and KSeF conditions, so
+    /// those items show while a company is open.
     /// </summary>
     public class MenuItemsCreator : IMenuItemsCreator
     {
         private readonly INativeCommandSender nativeCommandSender;
+        private readonly ICardIndexFeaturesSwitch cardIndexFeaturesSwitch;
         private readonly List<KeyValuePair<MenuItem, MenuItemVisibilityCondition>> items = new List<KeyValuePair<MenuItem, MenuItemVisibilityCondition>>();
         private bool hasCompany;
 
-        public MenuItemsCreator(INativeCommandSender nativeCommandSender, ICompanyStateProvider companyStateProvider)
+        public MenuItemsCreator(INativeCommandSender nativeCommandSender, ICompanyStateProvider companyStateProvider, ICardIndexFeaturesSwitch cardIndexFeaturesSwitch)
         {
             this.nativeCommandSender = nativeCommandSender;
+            this.cardIndexFeaturesSwitch = cardIndexFeaturesSwitch;
             companyStateProvider.CompanyStateChanged += (company, sqlServerType) =>
             {
                 hasCompany = company;
@@ -71,9 +76,13 @@ namespace Lorvomex.HMF.ManagedExtensions.Implementations
             switch (condition)
             {
                 case MenuItemVisibilityCondition.Always:
-                case MenuItemVisibilityCondition.NewCardIndex:
-                case MenuItemVisibilityCondition.OldCardIndex:
                     visible = true;
+                    break;
+                case MenuItemVisibilityCondition.NewCardIndex:
+                    visible = hasCompany && cardIndexFeaturesSwitch.NewFormsCardIndexAvailable;
+                    break;
+                case MenuItemVisibilityCondition.OldCardIndex:
+                    visible = hasCompany && !cardIndexFeaturesSwitch.NewFormsCardIndexAvailable;
                     break;
                 case MenuItemVisibilityCondition.WhenCompanyClosed:
                     visible = !hasCompany;

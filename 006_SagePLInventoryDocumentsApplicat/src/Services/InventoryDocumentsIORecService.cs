@@ -671,6 +671,8 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.Services
 
 				inventoryDocumentDTO.ContractorId = inventoryDocumentDBO.ContractorId;
 
+				inventoryDocumentDTO.ContractorCode = inventoryDocumentDBO.Contractor?.Code;
+
 				inventoryDocumentDTO.InventoryId = inventoryDocumentDBO.InventoryId;
 
                 inventoryDocumentDTO.Description = inventoryDocumentDBO.Description;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sage.PL.Common.Application;
+using Sage.PL.Handel.ApplicationLayer.ViewModels;
 using Sage.PL.Handel.Core.Interfaces.Services.Documents;
 using Sage.PL.Handel.Interfaces.DBO.Documents;
 using Sage.PL.Handel.Interfaces.DTO;
@@ -118,6 +119,19 @@ namespace Enterprise.Tests.P006
             Assert.Contains("[Dostawa id_dostawy=11 ilosc=3 ]", line);
             Assert.Contains("kod=T1", line);
             Assert.Equal(new[] { "plugin before save", "cart cleared", "attachments 0", "note 42/33 uwagi", "plugin save 42" }, store.Done);
+        }
+
+        [Fact]
+        public void Save_SendsTheChosenContractorsCodeToTheEngine()
+        {
+            var document = Release();
+            var contractor = new DocumentContractorDataViewModel<IInventoryDocumentDTO>();
+            contractor.SetContractor(new Fake<IDocumentContractorInfoDTO>().On("get_Id", a => 501).On("get_Code", a => "K501").Object, document.ContractorAddressData);
+            contractor.CollectData(document);
+
+            Assert.True(Service().Save(document));
+
+            Assert.Contains("khkod=K501", engine.Written);
         }
 
         [Theory]
