@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Sage.PL.App.Interfaces.Commands;
 using Sage.PL.App.Interfaces.DTO;
+using Sage.PL.Common.Business.Interfaces.HtmlPreview;
 using Sage.PL.Common.Business.Interfaces.HtmlPreview.Services;
 using Sage.PL.Common.Module.Helpers;
 using Unity;
@@ -15,7 +16,8 @@ namespace Sage.PL.Common.Business.ViewLayer.HtmlPreview
     /// <summary>
     /// The "Podgląd" toggle of a card index: switches on and off a window showing the HTML preview
     /// of the current row. The data name the preview is made for is the name the toggle button
-    /// was registered under (e.g. "Product"); the window shows the row current when it opens.
+    /// was registered under (e.g. "Product"); the window shows the row current when it opens, or
+    /// the service's error page when the preview cannot be made.
     /// </summary>
     public static class HtmlPreviewCommandHelper
     {
@@ -34,8 +36,21 @@ namespace Sage.PL.Common.Business.ViewLayer.HtmlPreview
             if (parameter?.CurrentItemId == null || dataName == null || !container.IsRegistered<IHtmlCreationService>())
                 return;
 
+            var service = container.Resolve<IHtmlCreationService>();
+            HtmlCreationResult result;
+            try
+            {
+                result = service.CreateHtml(dataName, parameter.CurrentItemId.Value);
+            }
+            catch (Exception ex)
+            {
+                result = service.CreateHtml("Podgląd", ex);
+            }
+            // No preview definition for the data gives no result: the service's page says so.
+            if (result?.Html == null)
+                result = service.CreateHtml("Podgląd", new InvalidOperationException($"Brak definicji podglądu dla danych \"{dataName}\"."));
             var browser = new WebBrowser();
-            browser.NavigateToString(container.Resolve<IHtmlCreationService>().CreateHtml(dataName, parameter.CurrentItemId.Value).Html);
+            browser.NavigateToString(result.Html);
             window = new Window { Title = "Podgląd", Content = browser, Width = 700, Height = 800 };
             window.Closed += (s, a) => openPreviews.Remove(e.Command);
             openPreviews[e.Command] = window;

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Globalization;
 using System.Linq;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Sage.PL.Subjects.Interfaces.Contractors.DTO;
 using Sage.PL.Subjects.Interfaces.Contractors.Services;
@@ -21,6 +22,11 @@ namespace Sage.PL.Subjects.Services.TaxPayer
     public class ContractorsSynchronizationService : IContractorsSynchronizationService
     {
         private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+
+        /// <summary>A white-list address: "ul. Długa 5/3, 00-950 Warszawa" (street, house/apartment, postal code and place).</summary>
+        private static readonly Regex AddressPattern = new Regex(
+            @"^\s*(?<street>.+?)\s+(?<house>\d[^\s/,]*)(?:\s*(?:/|\s(?:lok|m)\.)\s*(?<apartment>[^\s,]+))?\s*,\s*(?<code>\d{2}-\d{3})\s+(?<city>.+?)\s*$",
+            RegexOptions.IgnoreCase);
 
         private static string WhiteListApiUrl => (ConfigurationManager.AppSettings["WhiteListApiUrl"] ?? "https://wl-api.mf.gov.pl").TrimEnd('/');
 
@@ -112,12 +118,12 @@ namespace Sage.PL.Subjects.Services.TaxPayer
             return result;
         }
 
-        private static TaxPayerDataDTO ToTaxPayerData(JToken subject, DateTime date)
+        internal static TaxPayerDataDTO ToTaxPayerData(JToken subject, DateTime date)
         {
             var addresses = new[] { (string)subject["workingAddress"], (string)subject["residenceAddress"] }
                 .Where(a => !string.IsNullOrWhiteSpace(a))
                 .Distinct()
-                .Select(a => new TaxPayerAddressDTO { Address = a, IsAddressMatched = false })
+                .Select(ToAddress)
                 .ToList();
             return new TaxPayerDataDTO
             {
@@ -131,6 +137,26 @@ namespace Sage.PL.Subjects.Services.TaxPayer
                 Accounts = (subject["accountNumbers"] as JArray ?? new JArray())
                     .Select(a => new TaxPayerAccountDTO { AccountNo = (string)a, Active = true, WhiteList = true, WhiteListDate = date.Date })
                     .ToList()
+            };
+        }
+
+        /// <summary>
+        /// The address split into the contractor's address fields; text of another form stays
+        /// unmatched, as free text only.
+        /// </summary>
+        private static TaxPayerAddressDTO ToAddress(string text)
+        {
+            var match = AddressPattern.Match(text);
+            string Part(string name) => match.Groups[name].Success ? match.Groups[name].Value : null;
+            return new TaxPayerAddressDTO
+            {
+                Address = text,
+                IsAddressMatched = match.Success,
+                Street = Part("street"),
+                HouseNumber = Part("house"),
+                ApartmentNumber = Part("apartment"),
+                PostalCode = Part("code"),
+                City = Part("city")
             };
         }
 

@@ -74,6 +74,16 @@ namespace Enterprise.Tests.P011
             Assert.EndsWith("</body></html>", html);
         }
 
+        [Fact]
+        public void ProductPreviewThroughTheShippedDefinitionShowsItsCodeAndName()
+        {
+            var html = new HtmlCreationService(new HtmlPreviewDefinitionRepository(), new Data("<Product><Id>7</Id><Shortcut>KAWA-01</Shortcut>" +
+                "<Name>Kawa ziarnista</Name><BasePrice>49.9000</BasePrice></Product>"), new DataToValuesService(), new Attachments()).CreateHtml("Product", 7).Html;
+
+            Assert.Contains("<td>KAWA-01</td>", html);
+            Assert.Contains("<h1>Kawa ziarnista</h1>", html);
+        }
+
         private class Data : IHtmlPreviewDataRepository
         {
             private readonly string data;
