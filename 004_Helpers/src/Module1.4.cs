@@ -52,6 +52,9 @@ internal partial class Module1
                     // operation hooks below rely on those XPaths having a registered handler.
                     mainDataOperationsService.RegisterDataOperationsService<HMContractorDataOperationsService>(HMContractorDataOperationsService.DataXPaths);
                     mainDataOperationsService.RegisterDataOperationsService<HMProductDataOperationsService>(HMProductDataOperationsService.DataXPaths);
+                    // Before the attachments service, which offers "Update" on every root path: the
+                    // product's "Update" (the import) stores the product.
+                    mainDataOperationsService.RegisterDataOperationsService<Sage.PL.Handel.ApplicationLayer.Products.Services.ProductsDataOperationsService>(Sage.PL.Handel.ApplicationLayer.Products.Services.ProductsDataOperationsService.DataXPaths);
                     mainDataOperationsService.RegisterDataOperationsService<HMTradeBaseDocumentDataOperationsServiceWithGUI>(HMTradeBaseDocumentDataOperationsServiceWithGUI.DataXPaths);
                     mainDataOperationsService.RegisterDataOperationsService<HMSaleDocumentCommonDataOperationsServiceWithGUI>(HMSaleDocumentCommonDataOperationsServiceWithGUI.DataXPaths);
                     mainDataOperationsService.RegisterDataOperationsService<HMForeignOrderDocumentCommonDataOperationsServiceWithGUI>(HMForeignOrderDocumentCommonDataOperationsServiceWithGUI.DataXPaths);

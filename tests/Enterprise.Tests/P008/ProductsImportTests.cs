@@ -2,9 +2,19 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using ExcelDataReader;
 using Sage.PL.Common.Interfaces;
+using Sage.PL.Common.Metadata.API.DTO;
+using Sage.PL.Common.Metadata.API.Services;
+using Sage.PL.Common.Metadata.ApplicationLayer.Server.Services;
+using Sage.PL.Forte.Handel.Products.Interfaces.DTO;
+using Sage.PL.Handel.ApplicationLayer.Products.Services;
+using Sage.PL.Handel.Core.Interfaces.DTO.Products;
 using Sage.PL.Handel.Core.Interfaces.Repositories.Products;
 using Sage.PL.Handel.Interfaces.Metadata.DTO;
+using Sage.PL.Products.ViewLayer.Views;
+using Sage.PL.Users.Interfaces.Services;
+using Unity;
 using Xunit;
 using Entities = Sage.PL.HandelBusinessLayer.Entities;
 
@@ -33,6 +43,57 @@ namespace Enterprise.Tests.P008
 
             Assert.StartsWith(message, shown);
             Assert.Empty(host.FakeOf<IUoMRepository>().Calls);
+            Assert.Empty(host.FakeOf<IMainDataOperationsService>().Calls);
+        }
+
+        [Theory]
+        [InlineData(0, "Insert")]
+        [InlineData(7, "Update 7")]
+        public void An_imported_row_is_stored_as_a_new_product_or_over_the_one_of_its_code(int idOfCode, string stored)
+        {
+            var host = new ProductsModuleHost();
+            var service = new Store();
+            var main = new MainDataOperationsService(new UnityContainer().RegisterInstance(service));
+            main.RegisterDataOperationsService<Store>(ProductsDataOperationsService.DataXPaths);
+            host.FakeOf<IMainDataOperationsService>().On("ExecuteOperation", a => main.ExecuteOperation((ExecuteOperationArgs)a[0]));
+            host.FakeOf<ILoginService>().On("get_CurrentUser", a => new LoggedUser { Id = 1 });
+            var module = host.Resolve();
+            var args = new ExecuteOperationArgs("/Product", "Update", new XmlCreationService().GetInitialData("/Product"));
+            var product = new MetadataDTOFactory().Create<Product>(args, true);
+            ProductsModuleHost.Call(module, "SetDefaultUnitOfMeasure", product, "szt");
+            product.Shortcut.Value = "T1";
+            product.Type.Value = 4;
+
+            var result = (OperationResult)ProductsModuleHost.Call(module, "UpdateProduct", product, args, idOfCode);
+
+            Assert.False(result.IsError);
+            Assert.Equal(stored, service.Stored);
+            Assert.Equal(new Dictionary<string, object> { { "Shortcut", "T1" }, { "UnitOfMeasure", "szt" }, { "Type", 6 } }, service.Columns);
+        }
+
+        [Fact]
+        public void The_special_export_writes_a_file_the_import_takes()
+        {
+            var path = Path.GetTempFileName();
+            var products = new Fake<IProductRepository>()
+                .On("GetProduct", a => new Entities.Products.Article { VatRateId = 2 })
+                .On("GetDocumentProductInfo", a => new DocumentProductInfo { ProductTypeExtId = Sage.PL.HandelBusinessLayer.Enums.ProductType.Service });
+            var rates = new Fake<IVatRatesRepository>().On("GetAll", a => new[] { new Entities.VatRate { Id = 2, Name = "23%" } });
+            ProductsImportSheet.Write(path, new[] { new ProductCardIndexDTO { Id = 3, Shortcut = "T3", Name = "Towar" } }, products.Object, rates.Object);
+            var host = new ProductsModuleHost();
+            string shown = null;
+            host.FakeOf<IShowMessage>().On("ShowError", a => { shown = (string)a[0]; return MessageResult.OK; });
+            var module = host.Resolve();
+
+            // Past the checks the import reads the company database, which is not here.
+            using (var stream = File.Open(path, FileMode.Open, FileAccess.Read))
+                Record.Exception(() => ProductsModuleHost.Call(module, "SaveProductsFromXlsFile", stream));
+
+            Assert.Null(shown);
+            Assert.Contains(host.FakeOf<IUoMRepository>().Calls, c => c.Item1 == "GetAll");
+            using (var stream = File.Open(path, FileMode.Open, FileAccess.Read))
+            using (var reader = ExcelReaderFactory.CreateReader(stream))
+                Assert.Equal(new object[] { "T3", "Towar", "23%", "usługa" }, reader.AsDataSet().Tables[0].Rows[1].ItemArray);
         }
 
         [Theory]
@@ -94,5 +155,18 @@ namespace Enterprise.Tests.P008
 
         private static List<Entities.Currency> Currencies() =>
             new List<Entities.Currency> { new Entities.Currency { Shortcut = "PLN" }, new Entities.Currency { Shortcut = "EUR" } };
+
+        /// <summary>The products' service with its SQL left out: records what it would store.</summary>
+        private class Store : ProductsDataOperationsService
+        {
+            public Store() : base(new MetadataDTOFactory()) { }
+
+            public string Stored;
+            public IDictionary<string, object> Columns;
+
+            protected override int Insert(IDictionary<string, object> columns) { Stored = "Insert"; Columns = columns; return 12; }
+
+            protected override bool Update(int id, IDictionary<string, object> columns) { Stored = "Update " + id; Columns = columns; return true; }
+        }
     }
 }
