@@ -146,31 +146,88 @@ BEGIN
 END
 GO
 
--- XML import (ContractorsRepository.SaveContractorXml): updates the contractors of the XML that
--- have an existing Id, inserts the others; returns the stored ids as XML.
+-- XML import (ContractorsRepository.SaveContractorXml): reads back every field the export writes.
+-- Updates the contractors of the XML that have an existing Id, inserts the others (under the XML's
+-- Guid when no contractor has it yet); their bank accounts (matched by number) and addresses
+-- (matched by name; "adres domyślny" is the main one) are updated or added. Returns the stored ids
+-- as XML.
 CREATE PROCEDURE Common.UpdateContractorFromXML @xml NVARCHAR(MAX), @moduleCode NVARCHAR(20)
 AS
 BEGIN
     SET NOCOUNT ON;
     DECLARE @x XML = CAST(@xml AS XML);
-    DECLARE @rows TABLE (Id INT NULL, Shortcut NVARCHAR(40), Name NVARCHAR(255), NIP NVARCHAR(30), NIP_UE NVARCHAR(30),
-        PESEL NVARCHAR(20), REGON NVARCHAR(20), VATPayerActive BIT, PersonKind INT, VIES BIT, Active BIT, Note NVARCHAR(MAX));
+    DECLARE @rows TABLE (Id INT NULL, Guid UNIQUEIDENTIFIER NULL, Shortcut NVARCHAR(40), Name NVARCHAR(255), NIP NVARCHAR(30),
+        NIP_UE NVARCHAR(30), PESEL NVARCHAR(20), REGON NVARCHAR(20), VATPayerActive BIT, PersonKind INT, VIES BIT, LinkedUnit BIT,
+        Active BIT, Note NVARCHAR(MAX), Limit BIT, LimitAmount DECIMAL(19, 4), LimitCurrency NVARCHAR(3), Negotiation BIT, Node XML);
     DECLARE @ids TABLE (Id INT);
     INSERT INTO @rows
-    SELECT n.value('(Id)[1]', 'INT'), n.value('(Shortcut)[1]', 'NVARCHAR(40)'), n.value('(Name)[1]', 'NVARCHAR(255)'),
-        n.value('(NIP)[1]', 'NVARCHAR(30)'), n.value('(NIP_UE)[1]', 'NVARCHAR(30)'), n.value('(PESEL)[1]', 'NVARCHAR(20)'),
-        n.value('(REGON)[1]', 'NVARCHAR(20)'), ISNULL(n.value('(VATPayerActive)[1]', 'BIT'), 0),
-        ISNULL(n.value('(PersonKind)[1]', 'INT'), 0), ISNULL(n.value('(VIES)[1]', 'BIT'), 0),
-        ISNULL(n.value('(Active)[1]', 'BIT'), 1), n.value('(Note)[1]', 'NVARCHAR(MAX)')
+    SELECT n.value('(Id)[1]', 'INT'), n.value('(Guid)[1]', 'UNIQUEIDENTIFIER'), n.value('(Shortcut)[1]', 'NVARCHAR(40)'),
+        n.value('(Name)[1]', 'NVARCHAR(255)'), n.value('(NIP)[1]', 'NVARCHAR(30)'), n.value('(NIP_UE)[1]', 'NVARCHAR(30)'),
+        n.value('(PESEL)[1]', 'NVARCHAR(20)'), n.value('(REGON)[1]', 'NVARCHAR(20)'), ISNULL(n.value('(VATPayerActive)[1]', 'BIT'), 0),
+        ISNULL(n.value('(PersonKind)[1]', 'INT'), 0), ISNULL(n.value('(VIES)[1]', 'BIT'), 0), ISNULL(n.value('(LinkedUnit)[1]', 'BIT'), 0),
+        ISNULL(n.value('(Active)[1]', 'BIT'), 1), n.value('(Note)[1]', 'NVARCHAR(MAX)'), ISNULL(n.value('(Limit)[1]', 'BIT'), 0),
+        ISNULL(n.value('(LimitAmount)[1]', 'DECIMAL(19, 4)'), 0), n.value('(LimitCurrency)[1]', 'NVARCHAR(3)'),
+        ISNULL(n.value('(Negotiation)[1]', 'BIT'), 0), n.query('.')
     FROM @x.nodes('/Contractors/Contractor') t(n);
+    UPDATE r SET Id = NULL,
+        Guid = CASE WHEN r.Guid IS NULL OR EXISTS (SELECT 1 FROM SSCommon.STContractors c WHERE c.Guid = r.Guid) THEN NEWID() ELSE r.Guid END
+    FROM @rows r WHERE NOT EXISTS (SELECT 1 FROM SSCommon.STContractors c WHERE c.Id = r.Id);
     UPDATE c SET Shortcut = r.Shortcut, Name = r.Name, NIP = r.NIP, NIP_UE = r.NIP_UE, PESEL = r.PESEL, REGON = r.REGON,
-        VATPayerActive = r.VATPayerActive, PersonKind = r.PersonKind, VIES = r.VIES, Active = r.Active, Note = r.Note
+        VATPayerActive = r.VATPayerActive, PersonKind = r.PersonKind, VIES = r.VIES, LinkedUnit = r.LinkedUnit, Active = r.Active,
+        Note = r.Note, Limit = r.Limit, LimitAmount = r.LimitAmount, LimitCurrency = r.LimitCurrency, Negotiation = r.Negotiation,
+        ContactGuid = ISNULL(c.ContactGuid, NEWID()), BankingInfoGuid = ISNULL(c.BankingInfoGuid, NEWID())
     OUTPUT inserted.Id INTO @ids
     FROM SSCommon.STContractors c JOIN @rows r ON r.Id = c.Id;
-    INSERT INTO SSCommon.STContractors (Guid, Shortcut, Name, NIP, NIP_UE, PESEL, REGON, VATPayerActive, PersonKind, VIES, Active, Note)
+    INSERT INTO SSCommon.STContractors (Guid, Shortcut, Name, NIP, NIP_UE, PESEL, REGON, VATPayerActive, PersonKind, VIES, LinkedUnit,
+        Active, Note, Limit, LimitAmount, LimitCurrency, Negotiation, ContactGuid, BankingInfoGuid)
     OUTPUT inserted.Id INTO @ids
-    SELECT NEWID(), r.Shortcut, r.Name, r.NIP, r.NIP_UE, r.PESEL, r.REGON, r.VATPayerActive, r.PersonKind, r.VIES, r.Active, r.Note
-    FROM @rows r WHERE r.Id IS NULL OR NOT EXISTS (SELECT 1 FROM SSCommon.STContractors c WHERE c.Id = r.Id);
+    SELECT r.Guid, r.Shortcut, r.Name, r.NIP, r.NIP_UE, r.PESEL, r.REGON, r.VATPayerActive, r.PersonKind, r.VIES, r.LinkedUnit,
+        r.Active, r.Note, r.Limit, r.LimitAmount, r.LimitCurrency, r.Negotiation, NEWID(), NEWID()
+    FROM @rows r WHERE r.Id IS NULL;
+    UPDATE r SET Id = c.Id FROM @rows r JOIN SSCommon.STContractors c ON c.Guid = r.Guid WHERE r.Id IS NULL;
+    INSERT INTO SSCommon.STContacts (Guid)
+    SELECT c.ContactGuid FROM SSCommon.STContractors c JOIN @rows r ON r.Id = c.Id
+    WHERE NOT EXISTS (SELECT 1 FROM SSCommon.STContacts k WHERE k.Guid = c.ContactGuid);
+    INSERT INTO SSCommon.STBankingInfos (Guid)
+    SELECT c.BankingInfoGuid FROM SSCommon.STContractors c JOIN @rows r ON r.Id = c.Id
+    WHERE NOT EXISTS (SELECT 1 FROM SSCommon.STBankingInfos b WHERE b.Guid = c.BankingInfoGuid);
+
+    DECLARE @addresses TABLE (ContactGuid UNIQUEIDENTIFIER, AddressName NVARCHAR(100), Country NVARCHAR(100), Province NVARCHAR(100),
+        Place NVARCHAR(100), Street NVARCHAR(255), HouseNo NVARCHAR(20), ApartmentNo NVARCHAR(20), PostCode NVARCHAR(20), PostOffice NVARCHAR(100));
+    INSERT INTO @addresses
+    SELECT c.ContactGuid, a.value('(AddressName)[1]', 'NVARCHAR(100)'), a.value('(Country)[1]', 'NVARCHAR(100)'),
+        a.value('(Province)[1]', 'NVARCHAR(100)'), a.value('(Place)[1]', 'NVARCHAR(100)'), a.value('(Street)[1]', 'NVARCHAR(255)'),
+        a.value('(HouseNo)[1]', 'NVARCHAR(20)'), a.value('(ApartmentNo)[1]', 'NVARCHAR(20)'), a.value('(PostCode)[1]', 'NVARCHAR(20)'),
+        a.value('(PostOffice)[1]', 'NVARCHAR(100)')
+    FROM @rows r JOIN SSCommon.STContractors c ON c.Id = r.Id CROSS APPLY r.Node.nodes('/Contractor/Addresses/Address') t(a);
+    UPDATE p SET Country = a.Country, Province = a.Province, Place = a.Place, Street = a.Street, HouseNo = a.HouseNo,
+        ApartmentNo = a.ApartmentNo, PostCode = a.PostCode, PostOffice = a.PostOffice
+    FROM SSCommon.STPostOfficeAddresses p JOIN @addresses a ON a.ContactGuid = p.ContactGuid AND a.AddressName = p.AddressName;
+    INSERT INTO SSCommon.STPostOfficeAddresses (Guid, ContactGuid, IsMain, AddressName, Country, Province, Place, Street, HouseNo,
+        ApartmentNo, PostCode, PostOffice)
+    SELECT NEWID(), a.ContactGuid, CASE WHEN a.AddressName = N'adres domy' + NCHAR(347) + N'lny' THEN 1 ELSE 0 END, a.AddressName,
+        a.Country, a.Province, a.Place, a.Street, a.HouseNo, a.ApartmentNo, a.PostCode, a.PostOffice
+    FROM @addresses a
+    WHERE NOT EXISTS (SELECT 1 FROM SSCommon.STPostOfficeAddresses p WHERE p.ContactGuid = a.ContactGuid AND p.AddressName = a.AddressName);
+
+    DECLARE @accounts TABLE (BankingInfoGuid UNIQUEIDENTIFIER, AccountName NVARCHAR(255), AccountNo NVARCHAR(50), BankName NVARCHAR(255),
+        SWIFT_BIC NVARCHAR(20), Active BIT, VatAccount BIT, Electronic BIT);
+    INSERT INTO @accounts
+    SELECT c.BankingInfoGuid, b.value('(AccountName)[1]', 'NVARCHAR(255)'), b.value('(AccountNo)[1]', 'NVARCHAR(50)'),
+        b.value('(BankName)[1]', 'NVARCHAR(255)'), b.value('(SWIFT_BIC)[1]', 'NVARCHAR(20)'), ISNULL(b.value('(Active)[1]', 'BIT'), 1),
+        ISNULL(b.value('(VatAccount)[1]', 'BIT'), 0), ISNULL(b.value('(Electronic)[1]', 'BIT'), 1)
+    FROM @rows r JOIN SSCommon.STContractors c ON c.Id = r.Id CROSS APPLY r.Node.nodes('/Contractor/BankAccounts/BankAccount') t(b);
+    UPDATE a SET AccountName = s.AccountName, BankName = s.BankName, SWIFT_BIC = s.SWIFT_BIC, Active = s.Active,
+        VatAccount = s.VatAccount, Electronic = s.Electronic
+    FROM SSCommon.STAccounts a JOIN @accounts s ON s.BankingInfoGuid = a.BankingInfosGuid AND s.AccountNo = a.AccountNo;
+    INSERT INTO SSCommon.STAccounts (Guid, BankingInfosGuid, AccountName, AccountNo, BankName, SWIFT_BIC, Active, VatAccount, Electronic)
+    SELECT NEWID(), s.BankingInfoGuid, s.AccountName, s.AccountNo, s.BankName, s.SWIFT_BIC, s.Active, s.VatAccount, s.Electronic
+    FROM @accounts s
+    WHERE NOT EXISTS (SELECT 1 FROM SSCommon.STAccounts a WHERE a.BankingInfosGuid = s.BankingInfoGuid AND a.AccountNo = s.AccountNo);
+    -- A banking info with no main account takes its first one.
+    UPDATE b SET MainAccountGuid = (SELECT TOP 1 a.Guid FROM SSCommon.STAccounts a WHERE a.BankingInfosGuid = b.Guid ORDER BY a.Id)
+    FROM SSCommon.STBankingInfos b JOIN SSCommon.STContractors c ON c.BankingInfoGuid = b.Guid JOIN @rows r ON r.Id = c.Id
+    WHERE b.MainAccountGuid IS NULL;
     SELECT CAST((SELECT @moduleCode AS [@Module], Id FROM @ids FOR XML PATH('Contractor'), ROOT('Contractors')) AS NVARCHAR(MAX));
 END
 GO
@@ -252,7 +309,10 @@ CREATE TABLE dbo.Products (
     IsPriceNegotiable SMALLINT NOT NULL DEFAULT 0,
     IsPriceCalculatedFromElements BIT NOT NULL DEFAULT 0,
     SaleMethod SMALLINT NOT NULL DEFAULT 0,
-    LastPurchasePrice DECIMAL(19, 4) NOT NULL DEFAULT 0);
+    LastPurchasePrice DECIMAL(19, 4) NOT NULL DEFAULT 0,
+    PurchasePriceInCurrency DECIMAL(19, 4) NOT NULL DEFAULT 0,
+    PurchaseCurrency NVARCHAR(3) NULL,
+    BarCode NVARCHAR(50) NULL);
 CREATE TABLE dbo.ProductUnitsOfMeasure (
     ProductId INT NOT NULL REFERENCES dbo.Products(Id),
     OrderNumber INT NOT NULL,
@@ -360,6 +420,17 @@ CREATE TABLE dbo.PriceListContractorKinds (
     PriceListId INT NOT NULL REFERENCES dbo.PriceLists(Id),
     ContractorKindId INT NOT NULL,
     PRIMARY KEY (PriceListId, ContractorKindId));
+-- Quantity discounts of a product (by the amount from which each holds) and contractors' individual discounts (PriceRepository).
+CREATE TABLE dbo.ProductQuantityDiscounts (
+    ProductId INT NOT NULL REFERENCES dbo.Products(Id),
+    FromAmount DECIMAL(19, 4) NOT NULL,
+    IsPrice BIT NOT NULL DEFAULT 0,
+    Value DECIMAL(19, 4) NOT NULL,
+    Currency NVARCHAR(3) NOT NULL DEFAULT '%',
+    PRIMARY KEY (ProductId, FromAmount));
+CREATE TABLE dbo.ContractorDiscounts (
+    ContractorId INT NOT NULL PRIMARY KEY,
+    Discount FLOAT NOT NULL);
 -- Documents that used a price list (written by the document engine).
 CREATE TABLE dbo.PriceListUsages (
     PriceListId INT NOT NULL REFERENCES dbo.PriceLists(Id),
