@@ -145,12 +145,12 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels
         /// </summary>
         private void SellingPrice_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(SellingPrice.Value) || e.PropertyName == nameof(SellingPrice.Currency)
-                || e.PropertyName == nameof(SellingPrice.IsConnectedWithBasePrice)
-                || e.PropertyName == nameof(SellingPrice.MarkUp) || e.PropertyName == nameof(SellingPrice.Margin))
+            bool rateChanged = e.PropertyName == nameof(SellingPrice.MarkUp) || e.PropertyName == nameof(SellingPrice.Margin);
+            if (rateChanged || e.PropertyName == nameof(SellingPrice.Value) || e.PropertyName == nameof(SellingPrice.Currency)
+                || e.PropertyName == nameof(SellingPrice.IsConnectedWithBasePrice))
             {
                 var sellingPrice = (SellingPrice)sender;
-                if ((e.PropertyName == nameof(SellingPrice.MarkUp) || e.PropertyName == nameof(SellingPrice.Margin)) && !recalculating)
+                if (rateChanged && !recalculating)
                 {
                     recalculating = true;
                     try
