@@ -179,12 +179,20 @@ namespace Sage.PL.Common.Wpf.ViewModel
         string IDataErrorInfo.this[string columnName] => this[columnName];
 
         /// <summary>
-        /// The messages the indexer gives for every property with errors held and for the whole object
-        /// (empty name), one a line, each once.
+        /// Validates every property and the whole object (as <see cref="ValidateAll"/> does), then gives the
+        /// messages the indexer gives for every property with errors and for the whole object (empty name),
+        /// one a line, each once.
         /// </summary>
-        public string Error => string.Join(Environment.NewLine, errors.Keys.Concat(new[] { string.Empty }).Distinct().ToList()
-            .Select(name => this[name]).Where(message => !string.IsNullOrEmpty(message))
-            .SelectMany(message => message.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)).Distinct());
+        public string Error
+        {
+            get
+            {
+                ValidateAll();
+                return string.Join(Environment.NewLine, errors.Keys.Concat(new[] { string.Empty }).Distinct().ToList()
+                    .Select(name => this[name]).Where(message => !string.IsNullOrEmpty(message))
+                    .SelectMany(message => message.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)).Distinct());
+            }
+        }
 
         /// <summary>The messages of the property's errors, one a line; null when it has none.</summary>
         public virtual string this[string columnName]

@@ -56,7 +56,7 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.Services
             }
 
             // The quantity discount is the heaviest AmountDiscount factor, and it is read before
-            // the price loop because that loop may return early.
+            // the price loop because that loop may return early; the summing loop leaves it out.
             PriceCalculationFactor amountDiscountFactor = GetAmountDiscountFactor(calculationFactors);
             if (amountDiscountFactor != null)
             {
@@ -126,7 +126,7 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.Services
             maxPriceFactor = null;
             // Each factor is added one step late: it is held in maxPriceFactor and only summed
             // when a strictly lighter successor shows that there was no tie.
-            foreach (PriceCalculationFactor calculationFactor in calculationFactors.Where(f => !f.IsPrice).OrderByDescending(f => f.GetWeight()))
+            foreach (PriceCalculationFactor calculationFactor in calculationFactors.Where(f => !f.IsPrice && f != amountDiscountFactor).OrderByDescending(f => f.GetWeight()))
             {
                 if (calculationFactor.Type != (int)PriceFactorType.PriceLoanPromotion)
                 {

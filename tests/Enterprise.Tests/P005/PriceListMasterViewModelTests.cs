@@ -29,36 +29,31 @@ namespace Enterprise.Tests.P005
                 new Fake<ILoginService>().Object, new Fake<IPermissionsManager>().Object);
         }
 
-        private bool ValidatedSave(PriceListMasterViewModel viewModel)
-        {
-            viewModel.ValidateAll();
-            return viewModel.Save();
-        }
-
+        // Save is called as closing the window calls it ("Tak" to saving the changes), with no validation run before.
         [Fact]
         public void SaveRefusesAMissingNameANameInUseAndARowWithoutProduct()
         {
             var unnamed = Create();
             unnamed.Description = "opis";
-            Assert.False(ValidatedSave(unnamed));
+            Assert.False(unnamed.Save());
             Assert.Contains("Nazwa cennika nie może być pusta", unnamed.Error);
 
             var taken = Create(new PriceList { Id = 1, Name = "Hurt" });
             taken.Name = "Hurt";
             taken.Description = "opis";
-            Assert.False(ValidatedSave(taken));
+            Assert.False(taken.Save());
             Assert.Equal("Istnieje cennik o wskazanej nazwie.", taken["Name"]);
 
             var noProduct = Create();
             noProduct.Name = "Detal";
             noProduct.Description = "opis";
             noProduct.ProductPrices.Add(new ProductPricesInfoViewModel { Parent = noProduct });
-            Assert.False(ValidatedSave(noProduct));
+            Assert.False(noProduct.Save());
             Assert.Contains("Towar o identyfikatorze 0", noProduct.Error);
 
             Assert.DoesNotContain(priceLists.Calls, c => c.Item1 == "Save");
             noProduct.ProductPrices.Clear();
-            Assert.True(ValidatedSave(noProduct));
+            Assert.True(noProduct.Save());
         }
     }
 }

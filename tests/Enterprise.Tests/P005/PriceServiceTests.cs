@@ -146,6 +146,19 @@ namespace Enterprise.Tests.P005
             Assert.Equal(10, result.Price);
         }
 
+        [Fact]
+        public void GetPrice_PercentageQuantityDiscountIsSummedOnceBesideAPriceListDiscount()
+        {
+            var quantity = Discount(3, 0);
+            quantity.Type = (int)PriceFactorType.AmountDiscount;
+            prices.Factors.AddRange(new[] { Price(8, 0, type: PriceFactorType.ProductRelation), Discount(5, 2, priceListId: 1), quantity });
+
+            var result = Service().GetPrice(new PriceCalculationParameters());
+
+            Assert.Equal(8, result.Price);
+            Assert.Equal(8, result.Discount);
+        }
+
         [Theory]
         [InlineData(7, true, true)]
         [InlineData(7, false, false)]
