@@ -91,9 +91,9 @@ namespace Lorvomex.HMF.ManagedExtensions.HmfInterop.Components
           bindingExpression.UpdateTarget();
           var pathOfCurrentValue = theComboBox.SelectedValuePath;
           // The match uses == on dynamic values, which compares the boxed Ids by value.
-          // SelectedItem must be non-null here or GetType throws.
+          // The property is looked up on each item's own type.
           dynamic firstItem = theComboBox.Items.Cast<dynamic>().Where(item =>
-               theComboBox.SelectedItem.GetType().GetProperty(pathOfCurrentValue).GetValue(item, null) == selectedValue
+               ((object)item).GetType().GetProperty(pathOfCurrentValue).GetValue(item, null) == selectedValue
           ).FirstOrDefault();
 
           // Re-selects the equivalent item in the refreshed list, or null when that entry is gone.
