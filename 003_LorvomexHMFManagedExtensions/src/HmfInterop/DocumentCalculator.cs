@@ -120,7 +120,7 @@ namespace Lorvomex.HMF.ManagedExtensions.HmfInterop
                     // is replaced by the NP rate. The next condition then keeps it.
                     if (hasNpRate && request.IsReverseCharge &&
                         request.VatRateId.Value != vatRateRepository.GetNP().Id &&
-                        (request.IssueDate < DateTime.Parse("11/01/2019") || request.SaleDate < DateTime.Parse("11/01/2019")))
+                        (request.IssueDate < new DateTime(2019, 11, 1) || request.SaleDate < new DateTime(2019, 11, 1)))
                     {
                         // This mutates the caller's request, and the change is visible to the
                         // caller after return.
@@ -131,7 +131,7 @@ namespace Lorvomex.HMF.ManagedExtensions.HmfInterop
                     // The product branch then picks the rate again, and the reset stops it from
                     // choosing NP by reverse charge.
                     if ((request.IsReverseCharge || (hasNpRate && request.VatRateId.Value != vatRateRepository.GetNP().Id)) &&
-                        (request.IssueDate < DateTime.Parse("11/01/2019") || request.SaleDate < DateTime.Parse("11/01/2019")))
+                        (request.IssueDate < new DateTime(2019, 11, 1) || request.SaleDate < new DateTime(2019, 11, 1)))
                     {
                         result.VatRateId = request.VatRateId.Value;
                         vatRate = vatRateRepository.GetById(request.VatRateId.Value);
@@ -201,7 +201,7 @@ namespace Lorvomex.HMF.ManagedExtensions.HmfInterop
                         }
                         else if (!isVatRateReset && contractor != null && contractor.VATPayerActive &&
                             productVat.ReverseCharge == 1 &&
-                            (request.IssueDate < DateTime.Parse("11/01/2019") || request.SaleDate < DateTime.Parse("11/01/2019")))
+                            (request.IssueDate < new DateTime(2019, 11, 1) || request.SaleDate < new DateTime(2019, 11, 1)))
                         {
                             productVatRate = vatRateRepository.GetNP();
                             result.IsReverseCharge = true;
