@@ -106,19 +106,20 @@ internal partial class StatusBarProc
 
             System.Text.RegularExpressions.Group group = match.Groups["progress"];
 
-            // An empty digit run such as "x=%" still succeeds here, so int.Parse throws on "" and
-            // on values beyond int range.
-            if (group.Success)
+            // An empty digit run such as "x=%" still succeeds here, so an empty value or one
+            // beyond int range leaves Progress unset.
+            int parsed;
+            if (group.Success && int.TryParse(group.Value, out parsed))
             {
-                int? nullable1 = int.Parse(group.Value);
+                int? nullable1 = parsed;
                 Progress = nullable1;
             }
 
             group = match.Groups["schema"];
 
-            if (group.Success)
+            if (group.Success && int.TryParse(group.Value, out parsed))
             {
-                int? nullable2 = int.Parse(group.Value);
+                int? nullable2 = parsed;
                 Scheme = nullable2;
             }
         }
