@@ -39,6 +39,7 @@ namespace Sage.PL.Forte.Handel.Pricing.Module
         private App.Interfaces.IShellNavigator shellNavigator;
         private IUnityContainer container;
         private IHmfNavigator hmfNavigator;
+        private EventHandler requerySuggestedHandler;
 
         #region Commands
         private DelegateCommand<PriceListCommandParameters> PricingListViewOptions;
@@ -486,9 +487,10 @@ namespace Sage.PL.Forte.Handel.Pricing.Module
                 new InjectionProperty("ImageSourceName", "DeleteIcon"));
 
             // This subscription is made after all the commands exist, because the handler
-            // dereferences every one of them. CommandManager holds the handler weakly, and the
-            // module instance keeps the delegate alive through its own fields.
-            CommandManager.RequerySuggested += CommandManager_RequerySuggested;
+            // dereferences every one of them. CommandManager holds the handler weakly, so the
+            // module instance keeps the delegate alive by storing it in a field.
+            this.requerySuggestedHandler = CommandManager_RequerySuggested;
+            CommandManager.RequerySuggested += this.requerySuggestedHandler;
         }
         #endregion Initialization
 
