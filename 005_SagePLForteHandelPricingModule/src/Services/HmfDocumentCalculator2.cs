@@ -373,7 +373,7 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.Services
             catch (Exception m)
             {
                 quantityDiscount = null;
-                return labourCalculation;
+                throw;
             }
         }
         #endregion
@@ -1085,10 +1085,10 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.Services
 
                 if (!(request.Price != null) || !request.Calculation.Equals(RecalculateVariant.Volume))
                 {
-                    // Sets with a price calculated from elements are not divided by the document
-                    // rate here; their price comes from element results that are already in the
-                    // document currency.
-                    if (!productTypeIsSetWithPrice || (productTypeIsSetWithPrice && !productIsSetWithPriceFlagIsPriceCalculatedFromElements))
+                    // Sets without a price, and sets with a price calculated from elements, are not
+                    // divided by the document rate here; their price comes from element results
+                    // that are already in the document currency.
+                    if (!productTypeIsSet || (productTypeIsSetWithPrice && !productIsSetWithPriceFlagIsPriceCalculatedFromElements))
                     {
                         result.Price = result.Price / requestCurrencyRate;
                     }
