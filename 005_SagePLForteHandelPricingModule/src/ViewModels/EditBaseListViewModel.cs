@@ -197,9 +197,10 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels
                 {
                     this.isDirty = value;
                     OnPropertyChanged("IsDirty");
-                    // Only the save command is re-evaluated here, so the cancel button's enabled
-                    // state is not refreshed when IsDirty changes.
+                    // Both commands are re-evaluated here, so the buttons' enabled state
+                    // follows IsDirty.
                     this.saveCommand.RaiseCanExecuteChanged();
+                    this.cancelCommand.RaiseCanExecuteChanged();
                 }
             }
         }
