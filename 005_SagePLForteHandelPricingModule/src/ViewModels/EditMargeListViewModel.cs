@@ -334,6 +334,10 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels
                         {
                             productPricingRepository.SetProductVatRate(productId, VatRateId);
                         }
+                        else
+                        {
+                            AreThereAnyProductsLocks = true;
+                        }
                     }
                 }
                 
