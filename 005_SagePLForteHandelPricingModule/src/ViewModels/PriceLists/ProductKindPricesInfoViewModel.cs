@@ -42,9 +42,11 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels.PriceLists
                             throw new Exception("Wskazany towar został usunięty z kartoteki");
                         }
                         ProductKindName = productKind.Name;
-                        // Writing the field directly skips the setter's notification, and
-                        // ProductKindName is also set without notifying.
+                        OnPropertyChanged("ProductKindName");
+                        // The symbol field is written directly and its change is announced
+                        // explicitly, as is the name's.
                         this._shortcut = productKind.Shortcut;
+                        OnPropertyChanged("Shortcut");
                     }
 
                     productKindId = value;
