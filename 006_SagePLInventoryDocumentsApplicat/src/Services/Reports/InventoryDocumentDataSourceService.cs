@@ -231,11 +231,12 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.Services.Reports
             // warehouse data.
             this.AssignCompanyData(documentExtendedInstance);
             this.AssignProductLine(documentExtendedInstance);
-            // ContractorAddress is dereferenced without a null check on the next line, so a
-            // document without a contractor address fails here, while Contractor itself may be
-            // null.
-            documentExtendedInstance.Buyer = Mapper.Map<DocumentContractorAddressInfoDBO, ContractorDtoForReport>(this.inventoryDocument.ContractorAddress);
-            documentExtendedInstance.Buyer.Name = this.inventoryDocument.ContractorAddress.ContractorName;
+            // ContractorAddress and Contractor may both be null; a document without a contractor
+            // address gets an empty buyer.
+            documentExtendedInstance.Buyer = this.inventoryDocument.ContractorAddress != null
+                ? Mapper.Map<DocumentContractorAddressInfoDBO, ContractorDtoForReport>(this.inventoryDocument.ContractorAddress)
+                : new ContractorDtoForReport();
+            documentExtendedInstance.Buyer.Name = this.inventoryDocument.ContractorAddress?.ContractorName;
             documentExtendedInstance.Buyer.Shortcut = this.inventoryDocument.Contractor?.Code;
             if (this.inventoryDocument.Contractor != null)
             {
