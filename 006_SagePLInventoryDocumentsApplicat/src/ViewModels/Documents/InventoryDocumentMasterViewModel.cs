@@ -1344,9 +1344,10 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
                 {
                     if (data != null && RelatedDataInfoService != null)
                     {
+                        var dispatcher = System.Windows.Application.Current.Dispatcher;
                         var task = new Task(() =>
                         {
-                            this.InProgress = true;
+                            dispatcher.Invoke(() => { this.InProgress = true; });
                             foreach (var productId in data.Items)
                             {
                                 if (ProductType.GS != this.RelatedDataInfoService.GetDocumentProductInfoDTO(productId).ProductType)
@@ -1354,14 +1355,17 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
                                     // The position is added to the list before ProductId is
                                     // assigned, so the product is set on an item already in the
                                     // collection.
-                                    var position = new InventoryDocumentPositionViewModel();
-                                    this.positionsViewModel.Positions.Add(position);
-                                    position.ProductId = productId;
+                                    dispatcher.Invoke(() =>
+                                    {
+                                        var position = new InventoryDocumentPositionViewModel();
+                                        this.positionsViewModel.Positions.Add(position);
+                                        position.ProductId = productId;
+                                    });
                                 }
                             }
                         });
 
-                        task.ContinueWith(t => { this.InProgress = false; });
+                        task.ContinueWith(t => { dispatcher.Invoke(() => { this.InProgress = false; }); });
                         task.Start();
                     }
                 });
@@ -1632,7 +1636,7 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
             {
                 positionsViewModel.ReLoadInventoryPositionsSettlements();
             }
-            var relatedDocuments = this.relatedDocumentsRepository.GetRelatedDocumentsForDocument((int)documentId, Tables.InventoryDocuments);
+            var relatedDocuments = documentId != null ? this.relatedDocumentsRepository.GetRelatedDocumentsForDocument((int)documentId, Tables.InventoryDocuments) : null;
             if (relatedDocuments != null)
             {
                 this.IsIORecUsed = true;
@@ -1987,7 +1991,7 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
 
             // The additional-data tab opens only when the contractor has more than one postal
             // address and the default-address parameter allows it.
-            if (this.ContractorAddressRepository.GetQueryable(base.MasterViewModel.WorkingContext).Where(a => a.Khid == eventArgs.NewContractorInfo.Id).ToList().Count() > 1 && showAdditinalDataWithAdress)
+            if (eventArgs.NewContractorInfo != null && this.ContractorAddressRepository.GetQueryable(base.MasterViewModel.WorkingContext).Where(a => a.Khid == eventArgs.NewContractorInfo.Id).ToList().Count() > 1 && showAdditinalDataWithAdress)
             {
                 ShowAdditionalDataTabWithAddress?.Invoke();
             }
@@ -2003,16 +2007,18 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
                     {
                         var doc = ((InventoryDocumentMasterViewModel)MasterViewModel);
 
-                        string newCoutry = eventArgs.NewContractorInfo.CountryName;
+                        string newCoutry = eventArgs.NewContractorInfo?.CountryName;
                         int? countryId = null;
                         if (doc.ContractorData.ContractorCountry.Length > 0)
                         {
                             countryId = doc.ActiveCountriesSource
-                            .FirstOrDefault(x => x.Shortcut == newCoutry).Id;
+                            .FirstOrDefault(x => x.Shortcut == newCoutry)?.Id;
                         } 
 
                         foreach (var position in this.PositionsViewModel.Positions)
                         {
+                            if (position.InventoryPositionSettlements == null)
+                                continue;
                             foreach (var i in position.InventoryPositionSettlements)
                             {
                                 i.WarehouseDelivery.CountryOfOriginId = countryId;
