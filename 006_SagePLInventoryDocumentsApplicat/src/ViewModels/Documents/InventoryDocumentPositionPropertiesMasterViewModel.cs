@@ -613,6 +613,7 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
                 if (ReservationType != ReservationType.Quantitative)
                 {
                     QuantityReservationInTheWholeInventory.Quantity = 0;
+                    QuantityReservation.Quantity = 0;
                 }
             }
             positionPropertiesDto.AccountingPattern = AccountingPattern;
