@@ -686,9 +686,9 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
                     IsIssued = false,
                     Price = EvidencePrice,
                     StockQuantity = EvidenceQuantity,
-                    StockValue = EvidenceQuantity,
+                    StockValue = ValueNet,
                     AvailableQuantity = EvidenceQuantity,
-                    AvailableValue = EvidenceQuantity,
+                    AvailableValue = ValueNet,
                     IsQuantitativeReservation = false,
                 };
 
