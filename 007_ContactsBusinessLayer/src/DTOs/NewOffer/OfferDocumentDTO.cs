@@ -21,6 +21,7 @@ namespace Contacts.BusinessLayer.DTOs.NewOffer
         {
             Positions = new List<ISalePositionDTO>();
             Attachments = new List<IAttachmentDTO>();
+            ExtraData = new Dictionary<string, object>();
         }
 
         /// <summary>
