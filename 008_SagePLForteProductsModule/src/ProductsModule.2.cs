@@ -163,7 +163,10 @@ namespace Sage.PL.Forte.Products.Module
                 // from an unknown one. A priceTypeValue outside A to T keeps the new PriceType
                 // made above, which belongs to no product, so the product's own price levels stay
                 // unchanged.
-                currentPrice.Currency.Value = currencyName;
+                if (currentPrice != null)
+                {
+                    currentPrice.Currency.Value = currencyName;
+                }
             }
             else
             {
