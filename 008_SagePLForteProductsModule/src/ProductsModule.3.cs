@@ -123,7 +123,7 @@ namespace Sage.PL.Forte.Products.Module
           operationProgressService.Maximum = departmentTable.Rows.Count;
 
           // Rows are processed independently. A failed row is recorded and the loop continues,
-          // except when a parsing error throws.
+          // including a row with a numeric cell that cannot be parsed.
           for (int i = 0; i < departmentTable.Rows.Count; i++)
           {
             bool unitOfMeasureValidated = true,
@@ -158,6 +158,8 @@ namespace Sage.PL.Forte.Products.Module
             // miary" cell overrides it and a blank one keeps it.
             SetDefaultUnitOfMeasure(productSettings, "szt");
 
+            try
+            {
             for (int j = 0; j < departmentTable.Columns.Count; j++)
             {
               string column = departmentTable.Columns[j].ToString();
@@ -1706,6 +1708,12 @@ namespace Sage.PL.Forte.Products.Module
                 }
               }
             }
+            }
+            catch (FormatException)
+            {
+              messageErrors.Add($"Nie zaimportowano towaru o kodzie {productSettings.Shortcut.Value}\n- Nieprawidłowa wartość liczbowa");
+              continue;
+            }
 
             // The flag is inverted relative to its name: true means a non-blank "Stawka VAT" cell
             // matched no rate in the database. A row with a blank VAT cell keeps false, so it is
@@ -1740,6 +1748,7 @@ namespace Sage.PL.Forte.Products.Module
                 string messageError = $"Nie zaimportowano towaru o kodzie {productSettings.Shortcut.Value}\n";
                 // Each message from the failed operation becomes its own line under the product
                 // code.
+                if (operationResult != null)
                 foreach (DataFieldMessage error in operationResult.Messages)
                 {
                   messageError += $"- {error}\n";
