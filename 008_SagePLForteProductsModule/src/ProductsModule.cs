@@ -53,9 +53,10 @@ namespace Sage.PL.Forte.Products.Module
             {
                 if (loginService.IsUserLoggedOn())
                 {
-                    // The cache is keyed by the permission string alone, so the cached answer is
-                    // reused across users until the cache policy expires the entry.
-                    var value = permisionsCache.Get(permission);
+                    // The cache is keyed by the user's login and the permission string, so a cached
+                    // answer is reused only for the same user until the cache policy expires it.
+                    var cacheKey = loginService.CurrentUser.Login + "|" + permission;
+                    var value = permisionsCache.Get(cacheKey);
                     // A null means the permission has not been checked yet; a cached false comes
                     // back as a boxed false, not null, so denials are cached too.
                     if (value != null)
@@ -70,7 +71,7 @@ namespace Sage.PL.Forte.Products.Module
                         var result = permissionsManager.SafeVerifyAccess(permission);
                         // Add leaves an existing entry in place, so if two callers miss at once
                         // the first stored result wins and both still return their own result.
-                        permisionsCache.Add(permission, result, cachePolicy);
+                        permisionsCache.Add(cacheKey, result, cachePolicy);
                         return result;
                     }
                 }
