@@ -258,15 +258,17 @@ namespace Sage.PL.Forte.Products.Module
                 // still reads the chosen file name.
                 if (o.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
                 {
-                    string ext = new FileInfo(o.FileName).Extension;
-                    // The extension is compared case-sensitively, and CSV files offered by the
-                    // filter are not read here, so such a file is silently ignored.
+                    string ext = new FileInfo(o.FileName).Extension.ToLowerInvariant();
+                    // The extension is compared case-insensitively; CSV files offered by the
+                    // filter are not read here, so any other file is reported as unsupported.
                     if (ext == ".xls" || ext == ".xlsx")
                         using (FileStream fs = File.Open(o.FileName, FileMode.Open, FileAccess.Read))
                             using (var w = new WaitCursor())
                             {
                                 this.SaveProductsFromXlsFile(fs);
                             }
+                    else
+                        this.showMessage.ShowWarning("Nieobsługiwany format pliku. Import obsługuje pliki programu Excel (*.xlsx, *.xls).");
                 }
             }
         }
