@@ -640,9 +640,9 @@ namespace Sage.PL.Orders.Module
         private T CreateView<T>() where T : Control
         {
             T view = container.Resolve<T>();
-            // OnViewCreated runs on a thread-pool thread, so printOperation is set some time after
-            // the view is returned. Until then PrintExecuted finds it null and does nothing.
-            Task.Run(() => OnViewCreated(view));
+            // OnViewCreated runs on the calling thread before the view is returned, so
+            // printOperation is already set when the view is shown.
+            OnViewCreated(view);
             return view;
         }
         /// <summary>
@@ -1099,7 +1099,7 @@ namespace Sage.PL.Orders.Module
 
         private bool CanExecuteNewOwnOrder(object param)
         {
-            return true;
+            return VerifyAccess("{'Lorvomex':'2261','LorvomexERP':'HMF2261'}");
         }
 
         /// <summary>
@@ -1155,9 +1155,17 @@ namespace Sage.PL.Orders.Module
         /// </summary>
         private bool NewDocumentActionAllowed(string operation, string jakich)
         {
+            // Without the permission, creating a document is refused with a warning naming the
+            // document kind given by "jakich".
+            if (!this.VerifyAccess(operation))
+            {
+                this.showMessage.ShowWarning(string.Format(
+                    "Użytkownik '{0}' nie ma prawa do wystawiania {1}.",
+                    loginService.CurrentUser.Login, jakich), null);
+                return false;
+            }
             // A department id of zero or less means none is selected. Creating a document is then
-            // refused with a warning. The permission string and the "jakich" text are not
-            // consulted here.
+            // refused with a warning.
             if (this.hmfContextManager.GetSelectedDepartment() <= 0)
             {
                 this.showMessage.ShowWarning("Nie wybrano działu", null);
