@@ -8,6 +8,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using Sage.PL.Documents;
 using System.Text;
+using System.Globalization;
 using System.Xml;
 using Sage.PL.Documents.Services;
 using Sage.PL.CommonDocuments.Client;
@@ -308,11 +309,11 @@ namespace Sage.PL.SODImport.Services
         }
         public double StringToDouble(string value)
         {
-            // Amounts are stored with a dot, so the dot is turned back into a comma before parsing
-            // with the current culture. For example, "12.50" is parsed as "12,50". Null, empty or
+            // Amounts are stored with a dot, so a comma is turned into a dot before parsing
+            // with the invariant culture. For example, "12,50" is parsed as "12.50". Null, empty or
             // unparsable text gives 0.0.
-            value = value?.Replace('.', ',');
-            double result = !string.IsNullOrEmpty(value) && double.TryParse(value, out var _result) ? (double)_result : 0.0;
+            value = value?.Replace(',', '.');
+            double result = !string.IsNullOrEmpty(value) && double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var _result) ? (double)_result : 0.0;
             return result;
         }
         public Stream GetAttachmentFromDocument(string guid)
