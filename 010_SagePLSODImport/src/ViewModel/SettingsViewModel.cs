@@ -46,6 +46,7 @@ namespace Sage.PL.SODImport.ViewModel
 				// starts from the saved values.
 				Settings = _settingsService.ReadSettings();
 				OnPropertyChanged(nameof(Settings));
+				OnPropertyChanged(nameof(PreferredDecreeIndex));
 				SaveCommand.RaiseCanExecuteChanged();
 			}
 		}
