@@ -139,7 +139,7 @@ namespace Sage.PL.Common.Business.ApplicationLayer.Dictionaries.ViewModels
             foreach (var dictElem in dictElements.OrderBy(d => d.Shortcut))
             {
                 _jpkV7DocumentsAttributes.Add(
-                    new JPKV7DocumentsAttribute() { Shortcut = dictElem.Shortcut, Description = dictElem.Description, IsSelected = IsShortcutInSelectedAttribute(dictElem.Shortcut), Type = Enum.TryParse<JPKV7DocumentsAttributeType>(dictElem.ExtendedAttributes?.FirstOrDefault(att => att.Name.Equals("Typ atrybutu dokumentu JPK V7")).Value.ToString(), out var type) ? type : JPKV7DocumentsAttributeType.WSPOLNY }
+                    new JPKV7DocumentsAttribute() { Shortcut = dictElem.Shortcut, Description = dictElem.Description, IsSelected = IsShortcutInSelectedAttribute(dictElem.Shortcut), Type = Enum.TryParse<JPKV7DocumentsAttributeType>(dictElem.ExtendedAttributes?.FirstOrDefault(att => att.Name.Equals("Typ atrybutu dokumentu JPK V7"))?.Value.ToString(), out var type) ? type : JPKV7DocumentsAttributeType.WSPOLNY }
                     );
 
             }
