@@ -136,7 +136,7 @@ namespace Sage.PL.Common.Business.ApplicationLayer.HtmlPreview.Services
                     var element = new XElement(nodeName, htmlContent);
                     element.Add(new XAttribute(nameof(attachment.Id), attachment.Id));
                     element.Add(new XAttribute(nameof(attachment.Name), attachment.Name));
-                    element.Add(new XAttribute(nameof(attachment.Description), attachment.Description));
+                    element.Add(new XAttribute(nameof(attachment.Description), attachment.Description ?? string.Empty));
                     element.Add(new XAttribute(nameof(attachment.OwnerType), attachment.OwnerType));
                     element.Add(new XAttribute(nameof(attachment.OwnerId), attachment.OwnerId));
                     element.Add(new XAttribute(nameof(attachment.CreatedByUserId), attachment.CreatedByUserId));
