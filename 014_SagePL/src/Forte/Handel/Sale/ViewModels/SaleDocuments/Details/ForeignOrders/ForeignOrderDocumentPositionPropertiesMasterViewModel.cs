@@ -499,6 +499,7 @@ namespace Sage.PL.Forte.Handel.Sale.ViewModels.SaleDocuments.Details.ForeignOrde
                             {
                                 positionWithTheSameDelivery.Quantity = positionWithTheSameDelivery.Quantity + newRow.Quantity;
                                 positionWithTheSameDelivery.Delivery_AvailableQuantity = newRow.Delivery_AvailableQuantity;
+                                continue;
                             }
 
                             this.PositionsViewModel.Positions.Add(newRow);
@@ -548,7 +549,7 @@ namespace Sage.PL.Forte.Handel.Sale.ViewModels.SaleDocuments.Details.ForeignOrde
 
             // Available deliveries from the inventory are offered only when the line can be
             // edited.
-            if (!IsReadOnly)
+            if (!IsReadOnly && ProductId.HasValue)
             {
                 IList<Sage.PL.Handel.Interfaces.DTO.InventoryDocuments.WarehouseDeliveryDTO> deliveries = ForeignDocumentsService.LoadProductDeliveriesFromInventory(ProductId.Value, InventoryId);
 
@@ -681,15 +682,11 @@ namespace Sage.PL.Forte.Handel.Sale.ViewModels.SaleDocuments.Details.ForeignOrde
 
                 // Deliveries are filled in list order, so the sort applied after loading decides
                 // which deliveries are used first. With 10 to spread over 4, 3 and 5, the rows get
-                // 4, 3 and 3, and the loop stops.
+                // 4, 3 and 3, and any later rows get 0.
                 foreach (var item in PositionsViewModel.PositionsDeliveries)
                 {
-                    item.Quantity = Math.Min(remainingPositionQuantity, item.AvailableQuantity);
+                    item.Quantity = Math.Max(0, Math.Min(remainingPositionQuantity, item.AvailableQuantity));
                     remainingPositionQuantity -= item.Quantity;
-                    if (remainingPositionQuantity <= 0)
-                    {
-                        break;
-                    }
                 }
             }
         }
