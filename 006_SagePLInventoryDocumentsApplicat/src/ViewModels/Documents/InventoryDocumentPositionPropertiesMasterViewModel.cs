@@ -563,7 +563,7 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
         /// Fills rows greedily in the current FIFO or LIFO order until the evidence quantity is
         /// covered or the available quantity runs out. For example, with an evidence quantity of 10
         /// and rows offering 4, 3 and 8, the rows get 4, 3 and 3. Rows after the stopping point
-        /// keep their previous quantity.
+        /// get 0.
         /// </summary>
         private void UpdatePositionsQuantitites()
         {
@@ -574,15 +574,12 @@ namespace Sage.PL.InventoryDocuments.ApplicationLayer.ViewModels.Documents
                 if (PositionsViewModel.Positions.Sum(x => x.Quantity) != EvidencePositionQuantity)
                 {
                     // Capped by the total available quantity, so it never allocates more than
-                    // exists. The break below then stops once nothing is left.
+                    // exists. Once nothing is left, the remaining rows get 0.
                     decimal quantityToAllocate = Math.Min(SummaryAvailableQuantityWithQuantityReservation, EvidencePositionQuantity);
                     foreach (var position in PositionsViewModel.Positions)
                     {
                         position.Quantity = Math.Min(quantityToAllocate, position.AvailableQuantity);
                         quantityToAllocate = quantityToAllocate - position.Quantity;
-
-                        if (quantityToAllocate <= 0)
-                            break;
                     }
                 }
             }
