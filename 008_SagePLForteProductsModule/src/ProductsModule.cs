@@ -283,15 +283,14 @@ namespace Sage.PL.Forte.Products.Module
 
 
         /// <summary>
-        /// Resolves the view and runs OnViewCreated on a thread-pool thread, so the caller gets the
-        /// view back before that setup finishes.
+        /// Resolves the view and runs OnViewCreated before returning it.
         /// </summary>
         T CreateView<T>() where T : System.Windows.Controls.Control
         {
             T view = this.container.Resolve<T>();
-            // OnViewCreated runs off the UI thread, so printOperation may still be unset when the
-            // view first appears.
-            Task.Run(() => { this.OnViewCreated(view); });
+            // OnViewCreated runs on the calling thread before the view is returned, so
+            // printOperation is already set when the view is shown.
+            this.OnViewCreated(view);
 
             // Retorna la vista
             return view;
