@@ -562,7 +562,7 @@ namespace Sage.PL.Orders.Module
 
         /// <summary>
         /// Cached permission check used by the command handlers. It returns false, never throws,
-        /// and is keyed by the full permission string, e.g.
+        /// and is keyed by the user's login and the full permission string, e.g.
         /// "{'Lorvomex':'2261','LorvomexERP':'HMF2261'}".
         /// </summary>
         private bool VerifyAccess(string permission)
@@ -574,7 +574,10 @@ namespace Sage.PL.Orders.Module
                     // MemoryCache.Get returns null for a missing or expired key. A cached false is
                     // a boxed bool, not null, so denials are served from the cache just like
                     // grants.
-                    object cachedResult = this.permisionsCache.Get(permission);
+                    // The cache is keyed by the user's login and the permission string, so a cached
+                    // answer is reused only for the same user.
+                    var cacheKey = loginService.CurrentUser.Login + "|" + permission;
+                    object cachedResult = this.permisionsCache.Get(cacheKey);
                     if (cachedResult != null)
                         return (bool)cachedResult;
 
@@ -584,7 +587,7 @@ namespace Sage.PL.Orders.Module
                     var result = this.permissionsManager.SafeVerifyAccess(permission);
                     // MemoryCache.Add leaves an existing live entry untouched. A concurrent second
                     // add of the same key keeps the first value.
-                    this.permisionsCache.Add(permission, result, this.cachePolicy);
+                    this.permisionsCache.Add(cacheKey, result, this.cachePolicy);
 
                     return result;
                 }
