@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using Lorvomex.HMF.ManagedExtensions.HmfInterop;
 using Sage.PL.Handel.BusinessLayer.Entities;
 using Sage.PL.Handel.BusinessLayer.Entities.Pricing;
@@ -31,7 +33,7 @@ namespace Enterprise.Tests.P003
             };
             return new DocumentCalculator(
                 new HmfCurrencyManager(),
-                new Fake<IVatRatesRepository>().On("GetById", a => new VatRate { Id = (int)a[0], Value = 0.23 }).Object,
+                new Fake<IVatRatesRepository>().On("GetById", a => new VatRate { Id = (int)a[0], Value = 0.23 }).On("GetNP", a => new VatRate { Id = 3, Value = 0 }).Object,
                 new Fake<ISellingPriceTypesRepository>().On("GetById", a => new SellingPriceType { Id = (int)a[0], IsGross = (int)a[0] == 2 }).Object,
                 new Fake<IPriceService>().On("GetPrice", a => price((PriceCalculationParameters)a[0])).Object,
                 new Fake<IProductRepository>().On("GetProduct", a => products[(int)a[0]]).Object,
@@ -98,6 +100,29 @@ namespace Enterprise.Tests.P003
 
             Assert.Equal((decimal)priceWithDiscount, result.PriceWithDiscount);
             Assert.Equal((decimal)discount, result.Discount);
+        }
+
+        [Fact]
+        public void RecalculatePosition_ReverseChargeBeforeNovember2019TakesTheNpRateUnderPolishDates()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pl-PL");
+            try
+            {
+                var line = Line(1, 1);
+                line.IssueDate = line.SaleDate = new DateTime(2019, 6, 3);
+                line.VatRateId = 1;
+                line.IsReverseCharge = true;
+
+                var result = Calculator(p => new PriceCalculationResult { Price = 10m, Currency = "" }).RecalculatePosition(line);
+
+                Assert.Equal(3, result.VatRateId);
+                Assert.True(result.IsReverseCharge);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -57,9 +57,10 @@ namespace Enterprise.Tests.P005
         private class Prices : IPriceService
         {
             public Dictionary<int, PriceCalculationResult> ByProduct = new Dictionary<int, PriceCalculationResult>();
+            public Exception Failure;
 
             public PriceCalculationResult GetPrice(PriceCalculationParameters parameters)
-                => ByProduct.TryGetValue(parameters.ProductId, out var result) ? result : new PriceCalculationResult();
+                => Failure != null ? throw Failure : ByProduct.TryGetValue(parameters.ProductId, out var result) ? result : new PriceCalculationResult();
         }
 
         private class Products : IProductRepository
@@ -191,7 +192,14 @@ namespace Enterprise.Tests.P005
         }
 
         [Fact]
-        public void RecalculatePosition_SetWithoutPriceSumsItsElements()
+        public void RecalculatePosition_PriceServiceFailureIsNotPricedAsZero()
+        {
+            prices.Failure = new InvalidOperationException("Brak połączenia");
+
+            Assert.Throws<InvalidOperationException>(() => calculator.RecalculatePosition(Line(10, 1)));
+        }
+
+        private PositionRecalculationRequest SetWithoutPrice()
         {
             PriceList(10, 10);
             PriceList(11, 5);
@@ -200,7 +208,13 @@ namespace Enterprise.Tests.P005
                 Id = 20, KindId = 1,
                 Elements = { new ProductElement { ElementId = 10, Count = 2 }, new ProductElement { ElementId = 11, Count = 1 } }
             };
-            var line = Line(20, 1);
+            return Line(20, 1);
+        }
+
+        [Fact]
+        public void RecalculatePosition_SetWithoutPriceSumsItsElements()
+        {
+            var line = SetWithoutPrice();
             line.VatRateId = 1;
 
             var result = calculator.RecalculatePosition(line);
@@ -209,6 +223,20 @@ namespace Enterprise.Tests.P005
             Assert.Equal(25, result.Price);
             Assert.Equal(25, result.ValueNet);
             Assert.Equal(30.75m, result.ValueGross);
+        }
+
+        [Fact]
+        public void RecalculatePosition_SetWithoutPriceOnAForeignCurrencyDocumentIsConvertedOnce()
+        {
+            var line = SetWithoutPrice();
+            line.VatRateId = 1;
+            line.Currency = "EUR";
+            line.CurrencyRates = new List<CurrencyRate> { new CurrencyRate { Currency = "EUR", Rate = 4.30m } };
+
+            var result = calculator.RecalculatePosition(line);
+
+            Assert.Equal(new[] { 2.33m, 1.16m }, result.ElementsCalculationResult.Select(e => e.Price));
+            Assert.Equal(5.82m, result.Price);       // 2 × 2.33 + 1 × 1.16, already in EUR
         }
 
         [Theory]

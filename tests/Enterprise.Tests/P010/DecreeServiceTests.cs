@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Sage.PL.SODImport.DTO;
 using Sage.PL.SODImport.Services;
 using Xunit;
@@ -44,6 +46,24 @@ namespace Enterprise.Tests.P010
             Assert.Equal(new int?[] { 1, 2, 3 }, records.Select(r => r.IdDlaRozliczen));
             Assert.All(records, r => Assert.Equal("430.50", r.Kwota));
             Assert.All(records, r => Assert.Equal("100.00", r.WKwota));
+        }
+
+        [Fact]
+        public void Amounts_AreReadBackAlikeUnderADotDecimalCulture()
+        {
+            var record = WriteAndReadBack((1234, 57))[0];
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                var service = new DecreeService(null, new TestFactoryService());
+                Assert.Equal(430.50, service.StringToDouble(record.Kwota));
+                Assert.Equal(100.00, service.StringToDouble(record.WKwota));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -77,6 +77,18 @@ namespace Enterprise.Tests.P014
         }
 
         [Fact]
+        public void Load_SavedQuantitiesAboveTheLineAreSpreadAgain()
+        {
+            stock.Deliveries.AddRange(new[] { Delivery(1, 1, 20), Delivery(2, 2, 20) });
+            var first = new ForeignOrdersPositionSettlementDTO { Id = 5, Quantity = 10, OriginalQuantity = 10, InventoryDocumentNumber = "", WarehouseDelivery = Delivery(1, 1, 20) };
+            var second = new ForeignOrdersPositionSettlementDTO { Id = 6, Quantity = 8, OriginalQuantity = 8, InventoryDocumentNumber = "", WarehouseDelivery = Delivery(2, 2, 20) };
+
+            var dialog = Load(Line(ProductSaleMethod.FIFO, first, second));
+
+            Assert.Equal(new[] { 12m, 0m }, dialog.PositionsViewModel.PositionsDeliveries.Select(r => r.Quantity));
+        }
+
+        [Fact]
         public void Save_WritesTheLineAndItsDeliveryRows()
         {
             stock.Deliveries.AddRange(new[] { Delivery(1, 1, 20), Delivery(2, 2, 4) });
