@@ -20,7 +20,7 @@ using Xunit;
 
 namespace Enterprise.Tests.P006
 {
-    /// <summary>Saving and issuing an inventory document through the document engine (job 21).</summary>
+    /// <summary>Saving and issuing an inventory document through the document engine.</summary>
     public class InventoryDocumentsIORecServiceTests
     {
         private class Engine : IHmfInventoryDocumentFactory, IHmfInventoryDocumentGenerator

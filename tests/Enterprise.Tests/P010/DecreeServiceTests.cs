@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Enterprise.Tests.P010
 {
-    /// <summary>The SOD postings written as the document's decree XML and read back (job 36).</summary>
+    /// <summary>The SOD postings written as the document's decree XML and read back.</summary>
     public class DecreeServiceTests
     {
         private static readonly SODVatNoteDetailDTO Invoice = new SODVatNoteDetailDTO

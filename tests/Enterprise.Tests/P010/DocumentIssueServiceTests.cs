@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Enterprise.Tests.P010
 {
-    /// <summary>Issuing a prepared document (job 36) through the automation-object stand-ins.</summary>
+    /// <summary>Issuing a prepared document through the automation-object stand-ins.</summary>
     public class DocumentIssueServiceTests
     {
         [Fact]

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Enterprise.Tests.P010
 {
-    /// <summary>Preparing (reconciling) a SOD invoice into a purchase document (job 34); VAT rates come from the stand-in.</summary>
+    /// <summary>Preparing (reconciling) a SOD invoice into a purchase document; VAT rates come from the stand-in.</summary>
     [Collection("SOD")]
     public class PurchaseDocumentServiceTests : IDisposable
     {

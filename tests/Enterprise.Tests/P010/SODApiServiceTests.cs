@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Enterprise.Tests.P010
 {
-    /// <summary>The import's REST client against the SOD server stand-in (jobs 32, 34, 36, 37).</summary>
+    /// <summary>The import's REST client against the SOD server stand-in.</summary>
     [Collection("SOD")]
     public class SODApiServiceTests : IDisposable
     {

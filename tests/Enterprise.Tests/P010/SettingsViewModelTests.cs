@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Enterprise.Tests.P010
 {
-    /// <summary>Connection settings: tested against the stand-in before they are saved (job 32).</summary>
+    /// <summary>Connection settings: tested against the stand-in before they are saved.</summary>
     [Collection("SOD")]
     public class SettingsViewModelTests : IDisposable
     {
