@@ -202,22 +202,22 @@ public abstract partial class HMBaseDocumentDataOperationsServiceWithGUI : HMFor
 			return new OperationResult(operationArgs, true);
 		}
 		string documentDataName = this._DocumentAllocator.GetDocumentDataName(operationArgs.DataXPath);
-		bool flag = false;
+		bool isEdited = false;
 		if (operationArgs.OperationParams != null && operationArgs.OperationParams.ContainsKey("IsEdited"))
 		{
 			// This is an unboxing cast, so the IsEdited value must be a boxed bool or it throws.
 			// If the key is absent, the document counts as not edited.
-			flag = (bool)operationArgs.OperationParams["IsEdited"];
+			isEdited = (bool)operationArgs.OperationParams["IsEdited"];
 		}
 		if (operationArgs.OperationName.Equals("ShowAccountAssignments"))
 		{
-			return new OperationResult(operationArgs, !flag);
+			return new OperationResult(operationArgs, !isEdited);
 		}
 		if (operationArgs.OperationName.Equals(HMBaseDocumentDataOperationsServiceWithGUI.PrintDocumentSubMenuClassic))
 		{
 			// Classic printing of an edited document is allowed only when documents are saved to
 			// the buffer automatically. Otherwise it waits until the edits are no longer pending.
-			return new OperationResult(operationArgs, !flag || this._WorkParametersRepository.AutoSaveDocumentToBuffer());
+			return new OperationResult(operationArgs, !isEdited || this._WorkParametersRepository.AutoSaveDocumentToBuffer());
 		}
 		bool isIssued = bool.Parse(this._DataToValuesService.GetValueByXPath(operationArgs.Data, new object[]
 		{
@@ -248,7 +248,7 @@ public abstract partial class HMBaseDocumentDataOperationsServiceWithGUI : HMFor
 		// the parsing block.
 		if (operationArgs.OperationName.Equals("CancelDocument"))
 		{
-			return new OperationResult(operationArgs, this._CancelDocService.CanCancel(flag, isIssued, isCancelled, isExported, docType, isImported));
+			return new OperationResult(operationArgs, this._CancelDocService.CanCancel(isEdited, isIssued, isCancelled, isExported, docType, isImported));
 		}
 		if (operationArgs.OperationName.Equals("DeleteFromBuffer"))
 		{
@@ -269,22 +269,22 @@ public abstract partial class HMBaseDocumentDataOperationsServiceWithGUI : HMFor
 			// to offer.
 			return new OperationResult(operationArgs, this.GetContractorId(documentDataName, operationArgs.Data) > 0U);
 		}
-		int num = 0;
+		int id = 0;
 		if (operationArgs.OperationParams != null && operationArgs.OperationParams.ContainsKey("Id"))
 		{
 			// This is an unboxing cast, so Id must be a boxed int. A missing Id stays 0 and
 			// disables report and extension operations.
-			num = (int)operationArgs.OperationParams["Id"];
+			id = (int)operationArgs.OperationParams["Id"];
 		}
-		bool flag2 = num > 0;
+		bool hasId = id > 0;
 		if (this.IsReportOperation(operationArgs.OperationName))
 		{
-			return new OperationResult(operationArgs, flag2);
+			return new OperationResult(operationArgs, hasId);
 		}
 		if (this.IsExtensionOperation(operationArgs.OperationName))
 		{
 			// The same Id is passed on as the record id that the extension checks against.
-			return new OperationResult(operationArgs, flag2 && this.CanExecuteExtensionOperation(operationArgs.DataXPath, operationArgs.OperationName, (uint)num));
+			return new OperationResult(operationArgs, hasId && this.CanExecuteExtensionOperation(operationArgs.DataXPath, operationArgs.OperationName, (uint)id));
 		}
 		// Any operation name not handled above is disabled.
 		return new OperationResult(operationArgs, false);
@@ -302,7 +302,6 @@ public abstract partial class HMBaseDocumentDataOperationsServiceWithGUI : HMFor
 
 	protected override void LoadCachedOperations(string dataXPath, List<DataOperation> operations)
 	{
-		bool flag = true;
 		string lastElement = dataXPath.GetLastElement();
 		// Address fields get only the delivery-address operation. Everything else, reports and
 		// extensions included, is for the document itself.
@@ -313,105 +312,90 @@ public abstract partial class HMBaseDocumentDataOperationsServiceWithGUI : HMFor
 			// receive report and extension operations below.
 			if (!documentDataName.Equals("ForeignOrderDocument"))
 			{
-				string text = new object[]
+				string toolbarPath = new object[]
 				{
 					"Form",
 					"Toolbar"
 				}.Join<object>();
-				DataOperation item = new UIDataOperationExt(dataXPath, HMBaseDocumentDataOperationsServiceWithGUI.PrintDocument, "Wydruk", "PrintIcon", text, MetadataConstHelper.Tags, "", "Wydruk")
+				operations.Add(new UIDataOperationExt(dataXPath, HMBaseDocumentDataOperationsServiceWithGUI.PrintDocument, "Wydruk", "PrintIcon", toolbarPath, MetadataConstHelper.Tags, "", "Wydruk")
 				{
 					DisplayOrder = 4
-				};
-				operations.Add(item);
+				});
 				// Items whose path ends in PrintDocument appear as entries in the print button's
 				// submenu.
-				string xpath = new object[]
+				string printDocumentPath = new object[]
 				{
-					text,
+					toolbarPath,
 					HMBaseDocumentDataOperationsServiceWithGUI.PrintDocument
 				}.Join<object>();
-				DataOperation item2 = new UIDataOperationExt(dataXPath, HMBaseDocumentDataOperationsServiceWithGUI.PrintDocumentSubMenuClassic, "Wydruk dokumentu (klasyczny)", "", xpath, MetadataConstHelper.Tags, "ALT+D", "Wydruk dokumentu (klasyczny)");
-				operations.Add(item2);
-				DataOperation item3 = new UIDataOperationExt(dataXPath, MetadataConstHelper.MainOperations, "Informacje", "InfoIconInfoBrush", text, MetadataConstHelper.Tags, "", "Informacje")
+				operations.Add(new UIDataOperationExt(dataXPath, HMBaseDocumentDataOperationsServiceWithGUI.PrintDocumentSubMenuClassic, "Wydruk dokumentu (klasyczny)", "", printDocumentPath, MetadataConstHelper.Tags, "ALT+D", "Wydruk dokumentu (klasyczny)"));
+				operations.Add(new UIDataOperationExt(dataXPath, MetadataConstHelper.MainOperations, "Informacje", "InfoIconInfoBrush", toolbarPath, MetadataConstHelper.Tags, "", "Informacje")
 				{
 					DisplayOrder = 9
-				};
-				operations.Add(item3);
+				});
 				// Items under this path go into the Informacje menu. DisplayOrder sets their
 				// position, and values 5 and 50 place separators between the groups.
-				string xpath2 = new object[]
+				string infoMenuPath = new object[]
 				{
-					text,
+					toolbarPath,
 					MetadataConstHelper.MainOperations
 				}.Join<object>();
-				string text2 = "";
 				// An operation with an empty name and a "-" caption is drawn as a separator.
-				DataOperation item4 = new UIDataOperationExt(dataXPath, text2, "-", text2, xpath2, MetadataConstHelper.Tags)
+				operations.Add(new UIDataOperationExt(dataXPath, "", "-", "", infoMenuPath, MetadataConstHelper.Tags)
 				{
 					DisplayOrder = 5
-				};
-				operations.Add(item4);
-				DataOperation item5 = new UIDataOperationExt(dataXPath, "ShowDefaultPositionDimensioning", "Domyślne wymiary pozycji...", "", xpath2, MetadataConstHelper.Tags, "ALT+C", "Wyświetlenie okna domyślnych wymiarów pozycji")
+				});
+				operations.Add(new UIDataOperationExt(dataXPath, "ShowDefaultPositionDimensioning", "Domyślne wymiary pozycji...", "", infoMenuPath, MetadataConstHelper.Tags, "ALT+C", "Wyświetlenie okna domyślnych wymiarów pozycji")
 				{
 					DisplayOrder = 30
-				};
-				operations.Add(item5);
+				});
 				// VAT registers are offered only for sale and purchase documents.
 				if (documentDataName.Equals("SaleDocument") || documentDataName.Equals("PurchaseDocument"))
 				{
-					DataOperation item6 = new UIDataOperationExt(dataXPath, "ShowVatRegisters", "Rejestry Vat...", "", xpath2, MetadataConstHelper.Tags, "", "Wyświetlenie okna rejestrów VAT")
+					operations.Add(new UIDataOperationExt(dataXPath, "ShowVatRegisters", "Rejestry Vat...", "", infoMenuPath, MetadataConstHelper.Tags, "", "Wyświetlenie okna rejestrów VAT")
 					{
 						DisplayOrder = 40
-					};
-					operations.Add(item6);
+					});
 				}
-				string text3 = "";
-				DataOperation item7 = new UIDataOperationExt(dataXPath, text3, "-", text3, xpath2, MetadataConstHelper.Tags)
+				operations.Add(new UIDataOperationExt(dataXPath, "", "-", "", infoMenuPath, MetadataConstHelper.Tags)
 				{
 					DisplayOrder = 50
-				};
-				operations.Add(item7);
-				DataOperation item8 = new UIDataOperationExt(dataXPath, "ShowAccountAssignments", "Dekretacje...", "", xpath2, MetadataConstHelper.Tags, "CTRL+E", "Wyświetlenie okna dekretacji księgowych")
+				});
+				operations.Add(new UIDataOperationExt(dataXPath, "ShowAccountAssignments", "Dekretacje...", "", infoMenuPath, MetadataConstHelper.Tags, "CTRL+E", "Wyświetlenie okna dekretacji księgowych")
 				{
 					DisplayOrder = 60
-				};
-				operations.Add(item8);
+				});
 				// The record preview and its separator appear only when this setting is true.
-				if (this._AppSettingsProvider.UseDataMetadataXMLPreview == flag)
+				if (this._AppSettingsProvider.UseDataMetadataXMLPreview)
 				{
-					text3 = "";
-					DataOperation item9 = new UIDataOperationExt(dataXPath, text3, "-", text3, xpath2, MetadataConstHelper.Tags)
+					operations.Add(new UIDataOperationExt(dataXPath, "", "-", "", infoMenuPath, MetadataConstHelper.Tags)
 					{
 						DisplayOrder = 70
-					};
-					operations.Add(item9);
-					DataOperation item10 = new UIDataOperationExt(dataXPath, "RemoveCorrectionItems", "Rekord", "", xpath2, MetadataConstHelper.Tags, "", "Pokaż rekord w tabeli")
+					});
+					operations.Add(new UIDataOperationExt(dataXPath, "RemoveCorrectionItems", "Rekord", "", infoMenuPath, MetadataConstHelper.Tags, "", "Pokaż rekord w tabeli")
 					{
 						DisplayOrder = 71
-					};
-					operations.Add(item10);
+					});
 				}
-				string xpath3 = new object[]
+				string operationsToolbarPath = new object[]
 				{
 					"Form",
 					"Toolbar",
 					"OperationsToolbar"
 				}.Join<object>();
-				DataOperation item11 = new UIDataOperationExt(dataXPath, "CancelDocument", "Anuluj dokument", "", xpath3, MetadataConstHelper.Tags, "", "Anuluj dokument")
+				operations.Add(new UIDataOperationExt(dataXPath, "CancelDocument", "Anuluj dokument", "", operationsToolbarPath, MetadataConstHelper.Tags, "", "Anuluj dokument")
 				{
 					ExecutionPriority = -100
-				};
-				operations.Add(item11);
+				});
 				// Inventory and purchase documents get no delete-from-buffer button.
 				if (!documentDataName.Equals("InventoryDocument") && !documentDataName.Equals("PurchaseDocument"))
 				{
-					string xpath4 = new object[]
+					string buttonsPath = new object[]
 					{
 						"Form",
 						"Buttons"
 					}.Join<object>();
-					DataOperation item12 = new UIDataOperationExt(dataXPath, "DeleteFromBuffer", "Usuń z bufora", "", xpath4, MetadataConstHelper.Tags, "", "Usunięcie z dokumentu bufora");
-					operations.Add(item12);
+					operations.Add(new UIDataOperationExt(dataXPath, "DeleteFromBuffer", "Usuń z bufora", "", buttonsPath, MetadataConstHelper.Tags, "", "Usunięcie z dokumentu bufora"));
 				}
 			}
 			// Report and extension operations are appended after the built-in ones, so they follow
@@ -448,20 +432,20 @@ public abstract partial class HMBaseDocumentDataOperationsServiceWithGUI : HMFor
 	protected void LoadReportOperations(string dataXPath, List<DataOperation> operations)
 	{
 		string documentDataName = this._DocumentAllocator.GetDocumentDataName(dataXPath);
-		ushort num;
+		ushort reportId;
 		// Each supported document kind maps to its own report id. Other kinds get no report
 		// operations.
 		if (documentDataName.Equals("SaleDocument"))
 		{
-			num = 12651;
+			reportId = 12651;
 		}
 		else if (documentDataName.Equals("ForeignOrderDocument"))
 		{
-			num = 12652;
+			reportId = 12652;
 		}
 		else if (documentDataName.Equals("InventoryDocument"))
 		{
-			num = 12653;
+			reportId = 12653;
 		}
 		else
 		{
@@ -469,9 +453,9 @@ public abstract partial class HMBaseDocumentDataOperationsServiceWithGUI : HMFor
 			{
 				return;
 			}
-			num = 12654;
+			reportId = 12654;
 		}
-		this.LoadReportOperations(num, dataXPath, operations);
+		this.LoadReportOperations(reportId, dataXPath, operations);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
