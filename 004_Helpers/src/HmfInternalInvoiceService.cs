@@ -22,11 +22,6 @@ public class HmfInternalInvoiceService : Sage.PL.Handel.Interfaces.HmfInterop.IH
 	[return: MarshalAs(UnmanagedType.U1)]
 	public virtual bool CanCreate([MarshalAs(UnmanagedType.U1)] bool isCanceled, [MarshalAs(UnmanagedType.U1)] bool isIssued, [MarshalAs(UnmanagedType.U1)] bool hasInternalInvoice, [MarshalAs(UnmanagedType.U1)] bool hasRelatedTradeDocuments)
 	{
-		int num;
-		if (isIssued && !isCanceled && !hasInternalInvoice)
-			num = ((!hasRelatedTradeDocuments) ? 1 : 0);
-		else
-			num = 0;
-		return num != 0;
+		return isIssued && !isCanceled && !hasInternalInvoice && !hasRelatedTradeDocuments;
 	}
 }

@@ -111,16 +111,14 @@ internal partial class StatusBarProc
             int parsed;
             if (group.Success && int.TryParse(group.Value, out parsed))
             {
-                int? nullable1 = parsed;
-                Progress = nullable1;
+                Progress = parsed;
             }
 
             group = match.Groups["schema"];
 
             if (group.Success && int.TryParse(group.Value, out parsed))
             {
-                int? nullable2 = parsed;
-                Scheme = nullable2;
+                Scheme = parsed;
             }
         }
     }
