@@ -439,7 +439,7 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels
         /// </summary>
         public bool CanExecuteSave()
         {
-            return IsDirty ? true : false;
+            return IsDirty;
         }
 
         #endregion
@@ -464,7 +464,7 @@ namespace Sage.PL.Forte.Handel.Pricing.Module.ViewModels
         /// <returns></returns>
         public bool CanExecuteCancel()
         {
-            return IsDirty ? true : false;
+            return IsDirty;
         }
 
         #endregion

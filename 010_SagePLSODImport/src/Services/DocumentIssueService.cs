@@ -363,7 +363,7 @@ namespace Sage.PL.SODImport.Services
                 }
                 // Every mismatch is collected before returning, so the caller sees all differing
                 // totals at once.
-                ret = errors.Any() ? false : true;
+                ret = !errors.Any();
             }
             return ret;
 
