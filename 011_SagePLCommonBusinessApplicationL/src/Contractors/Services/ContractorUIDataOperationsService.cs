@@ -814,16 +814,13 @@ namespace Sage.PL.Common.Business.ApplicationLayer.Contractors.Services
             }
 
             var accountsList = new List<KeyValuePair<int, string>>();
+            // Selected accounts with a blank number are not sent. They are left out of
+            // selectedIndexes, so results stay paired with the accounts that were sent.
             var selectedIndexes = ((List<int>)operationArgs.OperationParams["SelectedItems"]).Where(idx => !string.IsNullOrWhiteSpace(contractor.BankAccounts.Get<Business.Interfaces.Metadata.DTO.BankAccount>(idx).AccountNo.Value)).ToList();
             foreach (var index in selectedIndexes)
             {
                 var accountNo = contractor.BankAccounts.Get<Business.Interfaces.Metadata.DTO.BankAccount>(index).AccountNo.Value;
-                // Selected accounts with a blank number are not sent. They are already left out of
-                // selectedIndexes, so results stay paired with the accounts that were sent.
-                if (!string.IsNullOrWhiteSpace(accountNo))
-                {
-                    accountsList.Add(new KeyValuePair<int, string>(contractor.Id.Value, accountNo));
-                }
+                accountsList.Add(new KeyValuePair<int, string>(contractor.Id.Value, accountNo));
             }
 
             IList<ContractorSynchronizationResult<bool>> synchResult = contractorChecksUIService.CheckContractorsBankAccountsInTaxPayersRegistry(accountsList);
