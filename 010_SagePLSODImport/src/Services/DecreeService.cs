@@ -313,7 +313,7 @@ namespace Sage.PL.SODImport.Services
             // with the invariant culture. For example, "12,50" is parsed as "12.50". Null, empty or
             // unparsable text gives 0.0.
             value = value?.Replace(',', '.');
-            double result = !string.IsNullOrEmpty(value) && double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var _result) ? _result : 0.0;
+            double result = !string.IsNullOrEmpty(value) && double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var _result) ? _result : 0.0;
             return result;
         }
         public Stream GetAttachmentFromDocument(string guid)
