@@ -203,7 +203,7 @@ namespace Sage.PL.Forte.Subjects.DAL.Repositories
         /// </summary>
         protected void PrepareAddresses(Contractor contractor, IContractor iContractor)
         {
-            if (iContractor == null && iContractor.Contact == null && contractor.Addresses != null && contractor.Addresses.Count == 0)
+            if (iContractor == null || contractor.Addresses == null || contractor.Addresses.Count == 0)
                 return;
 
             if (iContractor.Contact == null)

@@ -18,6 +18,8 @@ namespace Enterprise.Tests.P001
 
             public void Prepare(Contractor contractor, IContractor stored, bool onlyWhiteList) =>
                 PrepareContractorBankInfo(contractor, stored, onlyWhiteList);
+
+            public void PrepareAddressesOf(Contractor contractor, IContractor stored) => PrepareAddresses(contractor, stored);
         }
 
         private static IContractor Stored(out CAccount account)
@@ -63,6 +65,16 @@ namespace Enterprise.Tests.P001
             Assert.Equal(0, saved.Id.IntId);
             Assert.True(saved.Active && saved.Electronic);
             Assert.Null(stored.BankingInfo.MainAccount);
+        }
+
+        [Fact]
+        public void SaveWithoutAddresses_LeavesTheStoredContactAsItIs()
+        {
+            var stored = new CContractor();
+
+            new Repository().PrepareAddressesOf(new Contractor { Name = "A" }, stored);
+
+            Assert.Null(stored.Contact);
         }
     }
 }
