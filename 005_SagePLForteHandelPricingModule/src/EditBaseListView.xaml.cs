@@ -87,8 +87,8 @@ namespace Sage.PL.Forte.Handel.Pricing.Module
 }
 
         /// <summary>
-        /// Only a dirty view asks. Yes and No both return true with no further action in this
-        /// method. Any other result, such as Cancel, keeps the view open.
+        /// Only a dirty view asks. Yes saves the prices and No drops them; both close the view.
+        /// Any other result, such as Cancel, keeps the view open.
         /// </summary>
         public bool CanClose()
         {
@@ -98,6 +98,7 @@ namespace Sage.PL.Forte.Handel.Pricing.Module
 
                 if (result == MessageResult.Yes)
                 {
+                    viewModel.OnSaveEexecuted();
                     return true;
                 }
                 if (result == MessageResult.No)
