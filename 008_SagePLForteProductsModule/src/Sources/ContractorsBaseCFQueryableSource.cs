@@ -5,6 +5,7 @@ using Sage.PL.Handel.Core.Interfaces.DTO.Contractors;
 using Sage.PL.Handel.Interfaces.Consts;
 using System.Data.Entity;
 using System.Linq;
+using System.Linq.Expressions;
 
 namespace Sage.PL.Forte.Products.Module.Sources
 {
@@ -39,7 +40,12 @@ namespace Sage.PL.Forte.Products.Module.Sources
             // contractors additional fields classification.
             dynamicDataRepository.Initialize(GetDataSourceName(), DataSourceSchema,
                 null, dimensions.ToArray(), typeof(ContractorsBase));
-            return dynamicDataRepository.GetDataQueryable();
+            // Only active contractors are listed, as in the base class; the filter keeps the
+            // generated row type, so the additional field columns stay.
+            var queryable = dynamicDataRepository.GetDataQueryable();
+            var row = Expression.Parameter(queryable.ElementType, "p");
+            return queryable.Provider.CreateQuery(Expression.Call(typeof(Queryable), nameof(Queryable.Where), new[] { queryable.ElementType },
+                queryable.Expression, Expression.Lambda(Expression.Property(row, nameof(ContractorsBase.Active)), row)));
         }
     }
 }
