@@ -464,7 +464,7 @@ namespace Sage.PL.Common.Metadata.ApplicationLayer.Server.Services
                                 {
                                     DictionaryElement newEntity = (DictionaryElement)Activator.CreateInstance(extendedEntityType);
                                     ObjectHelper.CopyProperties(newEntity, e);
-                                    foreach (ExAttribute item in e.ExtendedAttributes)
+                                    foreach (ExAttribute item in e.ExtendedAttributes ?? new ExAttribute[0])
                                     {
                                         try
                                         {
@@ -506,7 +506,7 @@ namespace Sage.PL.Common.Metadata.ApplicationLayer.Server.Services
                     // Materialising here runs the repository query and the extended-attribute
                     // projection once, under the entry lock, so later readers share one list
                     // instead of re-running the lazy Select.
-                    cd.elements = elements.ToList();
+                    cd.elements = elements?.ToList();
 
                     lock (this.readCache)
                     {

@@ -87,6 +87,7 @@ namespace Enterprise.Tests.P012
         {
             Assert.Throws<ArgumentException>(() => Read("/DictionaryElement"));
             Assert.True(service.ExecuteOperation(new ExecuteOperationArgs("/Product", "Read", null)).IsError);
+            Assert.True(service.ExecuteOperation(new ExecuteOperationArgs("/Dictionary", "Read", null, new Dictionary<string, object> { { "Filters", new[] { Dictionary("KOL") } } })).IsError);
             Assert.False(service.CanExecuteOperation(new ExecuteOperationArgs("/Dictionary", "Delete", null)).CanExecute);
             Assert.IsType<TradeDictionaryElement>(service.ExecuteOperation(new ExecuteOperationArgs("/TradeDictionaryElement", "New", null)).ResultData);
         }
@@ -104,6 +105,7 @@ namespace Enterprise.Tests.P012
                 {
                     new DictionaryElement { Shortcut = "R", IsActive = true, ExtendedAttributes = new[] { new ExAttribute { Name = "nazwa koloru", Value = "czerwony" } } },
                     new DictionaryElement { Shortcut = "G", IsActive = true, ExtendedAttributes = new ExAttribute[0] },
+                    new DictionaryElement { Shortcut = "B", IsActive = true },
                 };
             }
 
