@@ -89,6 +89,17 @@ namespace Enterprise.Tests.P014
         }
 
         [Fact]
+        public void ReservedAndAvailable_ShowsTheQuantityReservedInOtherWarehouses()
+        {
+            stock.Deliveries.Add(new WarehouseDeliveryDTO { Id = 9, Name = "R", IsQuantitativeReservation = true });
+            var elsewhere = new ForeignOrdersPositionSettlementDTO { Id = 0, Quantity = 20, InventoryDocumentNumber = "", WarehouseDelivery = Delivery(3, 1, 0) };
+
+            var dialog = Load(Line(ProductSaleMethod.FIFO, elsewhere));
+
+            Assert.Equal(20m, dialog.PositionsViewModel.PositionsReservedAndAvailable[1].Quantity);
+        }
+
+        [Fact]
         public void Save_WritesTheLineAndItsDeliveryRows()
         {
             stock.Deliveries.AddRange(new[] { Delivery(1, 1, 20), Delivery(2, 2, 4) });

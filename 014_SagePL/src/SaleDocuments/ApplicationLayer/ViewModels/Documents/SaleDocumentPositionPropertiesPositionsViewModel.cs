@@ -97,14 +97,17 @@ namespace Sage.PL.SaleDocuments.ApplicationLayer.ViewModels.Documents
                 if(masterViewModel != null && masterViewModel.QuantityReservationSettlement != null)
                 {
                     result.Add(masterViewModel.QuantityReservationSettlement);
-                    result.Add(new SaleDocumentPositionPropertiesPositionViewModel()
+                    var otherInventories = new SaleDocumentPositionPropertiesPositionViewModel()
                     {   MasterViewModel = masterViewModel,
                         Delivery_IsQuantitativeReservation = true,
-                        Quantity = masterViewModel.ReservationsInOtherInventoriesQuantity,
                         OriginalQuantity = masterViewModel.ReservationsInOtherInventoriesQuantity,
                         Delivery_AvailableQuantity = masterViewModel.AvaliableQuantityInAllInventories - masterViewModel.QuantityReservationSettlement.Delivery_AvailableQuantity,
                         Delivery_Name = "Suma w pozostałych magazynach"
-                    });
+                    };
+                    // The total is shown as stored, as loaded rows are, since the edit limits of
+                    // Quantity would refuse a total above the line's open quantity.
+                    otherInventories.InitQuantityAndValue(masterViewModel.ReservationsInOtherInventoriesQuantity, 0);
+                    result.Add(otherInventories);
                 }
                 
                 return result;

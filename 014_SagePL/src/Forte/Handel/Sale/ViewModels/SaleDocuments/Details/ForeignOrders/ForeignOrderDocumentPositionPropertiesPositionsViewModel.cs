@@ -140,15 +140,18 @@ namespace Sage.PL.Forte.Handel.Sale.ViewModels.SaleDocuments.Details.ForeignOrde
           result.Add(masterViewModel.QuantityReservationSettlement);
           // The second row's available quantity is the total across all warehouses minus this
           // warehouse's available quantity, e.g. 50 - 20 = 30.
-          result.Add(new ForeignOrderDocumentPositionPropertiesPositionViewModel
+          var otherInventories = new ForeignOrderDocumentPositionPropertiesPositionViewModel
           {
             MasterViewModel = masterViewModel,
             Delivery_IsQuantitativeReservation = true,
-            Quantity = masterViewModel.ReservationsInOtherInventoriesQuantity,
             OriginalQuantity = masterViewModel.ReservationsInOtherInventoriesQuantity,
             Delivery_AvailableQuantity = masterViewModel.AvaliableQuantityInAllInventories - masterViewModel.QuantityReservationSettlement.Delivery_AvailableQuantity,
             Delivery_Name = "Suma w pozostałych magazynach",
-          });
+          };
+          // The total is shown as stored, as loaded rows are, since the edit limits of Quantity
+          // would refuse a total above the line's open quantity.
+          otherInventories.InitQuantityAndValue(masterViewModel.ReservationsInOtherInventoriesQuantity, 0);
+          result.Add(otherInventories);
         }
         return result;
       }
